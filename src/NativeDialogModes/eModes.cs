@@ -1,0 +1,14 @@
+using UnityEngine;
+
+
+namespace NativeDialogModes {
+    /// <summary>
+    /// WEBVIEW_DIALOG_MODE is 0 and FAST_APP_SWITCH_SHARE_DIALOG is 1, by position.
+    /// </summary>
+    public enum  eModes {
+        WEBVIEW_DIALOG_MODE,
+        FAST_APP_SWITCH_SHARE_DIALOG
+    }
+
+
+}
