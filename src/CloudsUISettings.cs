@@ -546,7 +546,7 @@ public class CloudsUISettings : MonoBehaviour
 				_sc.currentPanel = levelPopup;
 				_sc.CoinsSepratedByComma (_temp.target.ToString (), targetValue);
 				Debug.Log ("current gametype:" + GameData.CurrentGameType);
-				if (_temp.levelType == GameType.TIME_LIMIT)
+				if (_temp.levelType == GameType.TYPE.TIMER_LEVEL)
 						targetTime.text = "in " + _temp.time.ToString () + " Seconds!";
 				else
 						targetTime.text = "in " + _temp.moves.ToString () + " Moves!";

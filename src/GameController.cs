@@ -1888,7 +1888,7 @@ public class GameController : BaseController
 							SendLog.Log("Adding Empty void " + Data.EmptyLocations.Count + " with column ID " + Data.ColumnID);
 							mEmptyGridData.Add(Data);
 						}
-						GetComponent<Random_trail>().ShowLightningEffect(mTarget, mLocations.ToArray());
+						GetComponent<trail_random>().ShowLightningEffect(mTarget, mLocations.ToArray());
 						CurrentAnimationType = AnimationType.FIVE_COMBO_BLAST;
 						scoreToAdd = matchedCandies.Count*GameSettings.ONE_CANDY_BLAST_SCORE;
 					}
@@ -1973,7 +1973,7 @@ public class GameController : BaseController
 			}
 		}
 		
-		if(GameData.CurrentGameType == GameType.TYPE.CLASSIC)
+		if(GameData.CurrentGameType == GameType.TYPE.TIMER_LEVEL)
 		{
 			uiRefrence.UpdateLabels();
 		}
@@ -2468,7 +2468,7 @@ public class GameController : BaseController
 			mEmptyGridData.Add(Data);
 		}
 		
-		GetComponent<Random_trail>().ShowLightningEffect(_target, mLocations.ToArray());
+		GetComponent<trail_random>().ShowLightningEffect(_target, mLocations.ToArray());
 		CurrentAnimationType = AnimationType.FIVE_COMBO_BLAST;
 	}
 	

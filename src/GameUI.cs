@@ -714,7 +714,7 @@ public class GameUI : UIHandler
             }
         }
 
-        if (GameStarted && GameData.CurrentGameType == GameType.TYPE.TIME_LEVEL)
+        if (GameStarted && GameData.CurrentGameType == GameType.TYPE.TIMER_LEVEL)
         {
             // The remaining time is computed from Time.time since StartGame, not from accumulated
             // deltas. Because of this, pausing with timeScale = 0 does not stop Time.time, while
@@ -4522,7 +4522,7 @@ public class GameUI : UIHandler
         {
             EnableExtraTime();
             GameData.BOOST_FREEZE_TIME_COUNT--;
-            if (gameInst != null && GameData.CurrentGameType == GameType.TYPE.TIME_LEVEL)
+            if (gameInst != null && GameData.CurrentGameType == GameType.TYPE.TIMER_LEVEL)
             {
                 Timer.SetActive(true);
                 UpdateLabels();

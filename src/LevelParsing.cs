@@ -56,7 +56,7 @@ public class LevelParsing : MonoBehaviour
 
             CD.levelNo = index;
             // Any Level_Type other than exactly "Timer" becomes a Moves level.
-            CD.levelType = (type == "Timer") ? GameType.TYPE.Timer : GameType.TYPE.Moves;
+            CD.levelType = (type == "Timer") ? GameType.TYPE.TIMER_LEVEL : GameType.TYPE.MOVES_LEVEL;
             CD.time = time;
             CD.moves = moves;
             CD.target = target;

@@ -6,7 +6,7 @@ using System;
 
 public class api_general : MonoBehaviour {
 
-	static string baseurl = "https://game-api.example/app/app_api/";
+	static string baseurl = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "https://game-api.example/app/app_api/";
 
 	static string login_url = string.Empty;
 	static string updatePoints_url = string.Empty;
@@ -446,10 +446,10 @@ public class api_general : MonoBehaviour {
 			
 			Debug.Log ("update:" + update.Count);
 
-			Debug.Log ("update:" + update[0].ToString());
-
 			if(update.Count>0)
 			{
+				Debug.Log ("update:" + update[0].ToString());
+
 				IDictionary popupdata = (IDictionary)update[0];
 				
 				string text = popupdata["text"].ToString();
