@@ -158,7 +158,7 @@ namespace Player
 				sb.AppendLine();
 			}
 			foreach (Transform c in go.transform)
-				if (c.gameObject.activeSelf) Describe(c.gameObject, depth + 1, sb);
+				if (c.gameObject.activeSelf && c.name != "Matrix") Describe(c.gameObject, depth + 1, sb);
 			return sb;
 		}
 

@@ -14,6 +14,7 @@ namespace Player
 			while (!UnityEngine.EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 			{
 				if (line.Trim() == "quit") break;
+				Console.WriteLine("> " + line.Trim());
 				Console.WriteLine(Host.Run(line));
 			}
 			if (UnityEngine.EngineHost.QuitRequested) Console.WriteLine("The game has quit.");

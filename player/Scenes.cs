@@ -8,10 +8,11 @@ namespace Player
 {
 	public static class Scenes
 	{
-		/// <summary>The loading scene: the spinner, which loads saved progress and then the main scene.</summary>
+		/// <summary>The loading scene: the level table, and the spinner, which loads saved progress and then the main scene.</summary>
 		public static void BuildLoading()
 		{
 			GameObject spinner = new GameObject("Loading");
+			spinner.AddComponent<LevelParsing>();
 			spinner.AddComponent<LoadingStart>();
 		}
 

@@ -4,7 +4,8 @@ public class LoadingStart : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		GameData.Instance.Init();
+		Application.LoadLevel(1);
 	}
 	
 	// Update is called once per frame

@@ -1,0 +1,43 @@
+// Runs the game through the host (player) in a process of its own, as a person would: commands in,
+// screens out. Each run has its own PlayerPrefs file; a run may point the game at a server stand-in.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+namespace Game.Tests
+{
+	public sealed class Play : IDisposable
+	{
+		public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+		public string ServerUrl = "http://127.0.0.1:9/";
+
+		/// <summary>Starts the game, runs the commands, quits; returns what each command showed, the start screen first.</summary>
+		public List<string> Run(params string[] commands)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
+			{
+				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+				WorkingDirectory = Path.GetDirectoryName(Prefs),
+			};
+			psi.Environment["GAME_PREFS"] = Prefs;
+			psi.Environment["GAME_SERVER_URL"] = ServerUrl;
+			using (Process p = Process.Start(psi))
+			{
+				p.ErrorDataReceived += (s, e) => { };
+				p.BeginErrorReadLine();
+				foreach (string c in commands) p.StandardInput.WriteLine(c);
+				p.StandardInput.WriteLine("quit");
+				string output = p.StandardOutput.ReadToEnd();
+				if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output); }
+				return ("\n" + output).Split(new[] { "\n> " }, StringSplitOptions.None).ToList();
+			}
+		}
+
+		/// <summary>The screen after the last command.</summary>
+		public string Last(params string[] commands) { return Run(commands).Last(); }
+
+		public void Dispose() { File.Delete(Prefs); }
+	}
+}
