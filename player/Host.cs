@@ -134,7 +134,7 @@ namespace Player
 			EngineHost.SetTouches();
 		}
 
-		/// <summary>The current panel's name, then every active object with its label text or sprite.</summary>
+		/// <summary>The current panel's name, then every active object (the board's cells aside) with its label text or sprite.</summary>
 		public static string Screen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -150,7 +150,7 @@ namespace Player
 		{
 			UILabel label = go.GetComponent<UILabel>();
 			UISprite sprite = go.GetComponent<UISprite>();
-			if (label || sprite || depth < 2)
+			if (go.hideFlags == HideFlags.None)
 			{
 				sb.Append(' ', depth * 2).Append(go.name);
 				if (label && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');

@@ -23,6 +23,15 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>A button: a collider and a UIButtonMessage that sends function (to its target, set by the code).</summary>
+		public static GameObject Button(GameObject parent, string name, string function)
+		{
+			GameObject go = Obj(name, parent);
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<UIButtonMessage>().functionName = function;
+			return go;
+		}
+
 		static Camera Cam(GameObject go, float size)
 		{
 			Camera c = go.AddComponent<Camera>();
@@ -100,7 +109,13 @@ namespace Player
 			gc.CandyPrefab = Resources.Load<GameObject>("Candy");
 			gc.BoardPanel = board;
 			gc.EnableDebugs = false;
-			tutorial.AddComponent<Tutorial>();
+			Tutorial pages = tutorial.AddComponent<Tutorial>();
+			pages.Pages = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				pages.Pages[i] = Obj("Page" + (i + 1), tutorial);
+				Button(pages.Pages[i], "Next", "OnNext");
+			}
 			GameUI gameUI = ui.AddComponent<GameUI>();
 			gc.uiRefrence = gameUI;
 			ui.AddComponent<Store>();

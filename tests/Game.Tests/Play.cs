@@ -13,6 +13,19 @@ namespace Game.Tests
 		public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		public string ServerUrl = "http://127.0.0.1:9/";
 
+		/// <summary>Saved progress as the game keeps it: whole numbers and texts by key.</summary>
+		public Play Saved(string json)
+		{
+			File.WriteAllText(Prefs, json);
+			return this;
+		}
+
+		/// <summary>A returning player: tutorial done, a guest's access token, and the given whole numbers (e.g. "ShowAlert":4).</summary>
+		public Play Returning(string moreInts = "")
+		{
+			return Saved("{\"int\":{\"TutorialDone\":1,\"hospital_id\":1" + (moreInts == "" ? "" : "," + moreInts) + "},\"string\":{\"accessToken\":\"token-1\",\"hospital_name\":\"North Valley Children's Hospital\",\"hospital_state\":\"CA\"}}");
+		}
+
 		/// <summary>Starts the game, runs the commands, quits; returns what each command showed, the start screen first.</summary>
 		public List<string> Run(params string[] commands)
 		{
