@@ -19,7 +19,7 @@ namespace Player
 			EngineHost.ClearScenes();
 			EngineHost.AddScene("loading_scene", Scenes.BuildLoading);
 			EngineHost.AddScene("main", Scenes.BuildMain);
-			Prefabs.Register();
+			Scenes.Register();
 			EngineHost.LoadScene(0);
 			EngineHost.RunSeconds(1);
 		}

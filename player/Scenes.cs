@@ -6,8 +6,31 @@ using UnityEngine;
 
 namespace Player
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
+		/// <summary>The main scene's objects that the other parts of the scene hang on.</summary>
+		public static GameObject UI, UIPanel, UIRoot, GamePlayCamera;
+
+		// The parts of the scene, and the prefabs, that each area of the game needs: a file each.
+		static partial void BuildGameplay();
+		static partial void BuildLevelMap();
+		static partial void BuildMenus();
+		static partial void BuildServerScreens();
+		static partial void RegisterGameplayPrefabs();
+		static partial void RegisterMenuPrefabs();
+		static partial void RegisterStorePrefabs();
+		static partial void RegisterServerPrefabs();
+
+		/// <summary>The prefabs that the game loads by name, registered once the scenes are.</summary>
+		public static void Register()
+		{
+			Prefabs.Register();
+			RegisterGameplayPrefabs();
+			RegisterMenuPrefabs();
+			RegisterStorePrefabs();
+			RegisterServerPrefabs();
+		}
+
 		/// <summary>The loading scene: the level table, and the spinner, which loads saved progress and then the main scene.</summary>
 		public static void BuildLoading()
 		{
@@ -92,6 +115,12 @@ namespace Player
 			AudioHandler audioHandler = audio.AddComponent<AudioHandler>();
 			audioHandler.BackVolume = audioHandler.FX_Volume = 0.5f;
 			audioHandler.CrossFadeTime = 1f;
+
+			UI = ui; UIPanel = uiPanel; UIRoot = uiRoot; GamePlayCamera = camera;
+			BuildGameplay();
+			BuildLevelMap();
+			BuildMenus();
+			BuildServerScreens();
 
 			// Scripts: the canvas first, then the board, then the menus.
 			uiRoot.AddComponent<CanvasHeightHandler>();
