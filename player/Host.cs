@@ -131,6 +131,9 @@ namespace Player
 				EngineHost.SetTouches(new UnityEngine.Touch(0, c - d, -step, ph), new UnityEngine.Touch(1, c + d, step, ph));
 				EngineHost.Step();
 			}
+			Vector2 end = d0 * factor;
+			EngineHost.SetTouches(new UnityEngine.Touch(0, c - end, Vector2.zero, TouchPhase.Ended), new UnityEngine.Touch(1, c + end, Vector2.zero, TouchPhase.Ended));
+			EngineHost.Step();
 			EngineHost.SetTouches();
 		}
 
@@ -148,8 +151,9 @@ namespace Player
 
 		static StringBuilder Describe(GameObject go, int depth, StringBuilder sb)
 		{
-			UILabel label = go.GetComponent<UILabel>();
-			UISprite sprite = go.GetComponent<UISprite>();
+			// Looked at without GetComponent, which would fill a placeholder with blank widgets.
+			UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
+			UISprite sprite = go.GetComponents<UISprite>().FirstOrDefault();
 			if (go.hideFlags == HideFlags.None)
 			{
 				sb.Append(' ', depth * 2).Append(go.name);

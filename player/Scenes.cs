@@ -10,12 +10,16 @@ namespace Player
 	{
 		/// <summary>The main scene's objects that the other parts of the scene hang on.</summary>
 		public static GameObject UI, UIPanel, UIRoot, GamePlayCamera;
+		/// <summary>GameUI's inspector fields for the level map, set by its part of the scene.</summary>
+		static GameObject LevelMap;
+		static MoveBallon Balloon;
 
 		// The parts of the scene, and the prefabs, that each area of the game needs: a file each.
 		static partial void BuildGameplay();
 		static partial void BuildLevelMap();
 		static partial void BuildMenus();
 		static partial void BuildServerScreens();
+		static partial void BuildStore();
 		static partial void RegisterGameplayPrefabs();
 		static partial void RegisterMenuPrefabs();
 		static partial void RegisterStorePrefabs();
@@ -121,6 +125,7 @@ namespace Player
 			BuildLevelMap();
 			BuildMenus();
 			BuildServerScreens();
+			BuildStore();
 
 			// Scripts: the canvas first, then the board, then the menus.
 			uiRoot.AddComponent<CanvasHeightHandler>();
@@ -146,6 +151,8 @@ namespace Player
 				Button(pages.Pages[i], "Next", "OnNext");
 			}
 			GameUI gameUI = ui.AddComponent<GameUI>();
+			gameUI.levelMap = LevelMap;
+			gameUI.ballonRefrence = Balloon;
 			gc.uiRefrence = gameUI;
 			ui.AddComponent<Store>();
 			ui.AddComponent<Login_FB>();
@@ -154,6 +161,11 @@ namespace Player
 			ui.AddComponent<Takescreenshot>();
 			ui.AddComponent<HandleTimeVariables>();
 
+			// Unity gives a scene script's serialized text fields "", never null.
+			foreach (GameObject root in new[] { camera, tutorial, audio, uiRoot, ui })
+				foreach (MonoBehaviour script in root.GetComponentsInChildren<MonoBehaviour>(true))
+					foreach (System.Reflection.FieldInfo f in script.GetType().GetFields())
+						if (f.FieldType == typeof(string) && f.GetValue(script) == null && !f.IsStatic) f.SetValue(script, "");
 			// Woken in the order the scripts expect: the objects that are looked up first.
 			foreach (GameObject go in new[] { camera, tutorial, audio, uiRoot, ui }) go.SetActive(true);
 		}

@@ -15,6 +15,8 @@ public class Store : MonoBehaviour
 	public static int testing = 1;
 	/// <summary>Set by api_general.update_popup_check once the server has answered.</summary>
 	public static bool CheckUpdate, UpdateAvailable, ForcedUpdate;
+	/// <summary>The server's update notice.</summary>
+	public static string UpdateText;
 
 	public GameUI refrence;
 	public GameObject popup_created;
@@ -56,11 +58,11 @@ public class Store : MonoBehaviour
 			CheckUpdate = false;
 			if (ForcedUpdate)
 			{
-				popup_call("A new version of the game is out. Please update it to go on playing.", true, true, "popup_created");
+				popup_call(UpdateText, true, true, "popup_created");
 			}
 			else if (UpdateAvailable)
 			{
-				popup_call("A new version of the game is available. Please update.", true, false, "popup_created");
+				popup_call(UpdateText, true, false, "popup_created");
 			}
 		}
 	}
@@ -133,8 +135,7 @@ public class Store : MonoBehaviour
 		}
 		else if (name == "Alert")
 		{
-			// The Facebook prompt's yes goes on as a guest; its cross leads back to the hospital
-			// screen and its login button.
+			// The Facebook prompt's yes (and the back key) goes on as a guest; its cross logs in.
 			refrence.ProceedNext();
 		}
 		else if (coinPack)
@@ -167,6 +168,10 @@ public class Store : MonoBehaviour
 		if (name == "HospitalAlert")
 		{
 			refrence.OnStartSplashPressed();
+		}
+		else if (name == "Alert")
+		{
+			GetComponent<Login_FB>().login();
 		}
 		else if (refrence.BoostInst != null && !refrence.BoostInst.activeSelf)
 		{

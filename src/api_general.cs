@@ -455,8 +455,9 @@ public class api_general : MonoBehaviour {
 				string text = popupdata["text"].ToString();
 
 				Debug.Log ("text:" + text);
+				Store.UpdateText = text;
 				
-				Refrence = GameObject.Find("SplashScreen").GetComponent<Store>();
+				Refrence = GameObject.Find("UI").GetComponent<Store>();
 				
 				if(popupdata["is_forced"].ToString()=="0")
 				{

@@ -32,8 +32,11 @@ namespace GameServer
         readonly HttpListener listener = new();
         readonly List<User> users = new();
         readonly List<Dictionary<string, string>> hospitals;
+        readonly List<string> received = new();
 
         public string BaseUrl { get; }
+        /// <summary>What was posted, in order: each "action?form" as sent.</summary>
+        public IReadOnlyList<string> Received { get { lock (users) return received.ToArray(); } }
         /// <summary>The update notice that update_popup answers (null: none); from GAME_SERVER_UPDATE.</summary>
         public string UpdateText { get; set; } = Environment.GetEnvironmentVariable("GAME_SERVER_UPDATE");
         /// <summary>Whether that update is forced; from GAME_SERVER_UPDATE_FORCED=1.</summary>
@@ -81,9 +84,11 @@ namespace GameServer
         {
             try
             {
-                var form = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
-                object reply = c.Request.Url.AbsolutePath.EndsWith("index.php")
-                    ? Handle(c.Request.QueryString["action"] ?? "", form) : null;
+                string body = new StreamReader(c.Request.InputStream).ReadToEnd();
+                var form = HttpUtility.ParseQueryString(body);
+                string action = c.Request.QueryString["action"] ?? "";
+                lock (users) received.Add(action + "?" + body);
+                object reply = c.Request.Url.AbsolutePath.EndsWith("index.php") ? Handle(action, form) : null;
                 c.Response.StatusCode = reply == null ? 404 : 200;
                 c.Response.ContentType = "application/json";
                 byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(reply ?? Error("1", "Not found"), Json);

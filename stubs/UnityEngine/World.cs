@@ -433,8 +433,8 @@ namespace UnityEngine
             RunCos(false);
             Physics.StepTriggers();
             foreach (var b in behaviours.ToArray()) if (b.started && b.onState && !b.destroyed) Send(b, "LateUpdate");
-            RunCos(true);
             ProcessDestroys();
+            RunCos(true);
             objects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             if (pendingLoad != null)
