@@ -18,6 +18,8 @@ namespace Player
 				Console.WriteLine(Host.Run(line));
 			}
 			if (UnityEngine.EngineHost.QuitRequested) Console.WriteLine("The game has quit.");
+			// Unity destroys every object when the game ends.
+			UnityEngine.EngineHost.Reset();
 			return 0;
 		}
 	}

@@ -87,14 +87,47 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-/// <summary>A call to make later: a delegate, or a method (any access, no parameter) of a behaviour by name.</summary>
+/// <summary>A call to make later: a delegate, or a method (any access) of a behaviour by name, its arguments bound as the inspector binds them.</summary>
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	/// <summary>An argument of the method: the value of the field or property <see cref="field"/> of <see cref="obj"/> when the call runs.</summary>
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public string field;
+
+		public object value
+		{
+			get
+			{
+				if (obj == null || string.IsNullOrEmpty(field)) return null;
+				PropertyInfo p = obj.GetType().GetProperty(field);
+				return p != null ? p.GetValue(obj, null) : obj.GetType().GetField(field).GetValue(obj);
+			}
+		}
+	}
+
 	readonly Callback mCallback;
 	readonly MonoBehaviour mTarget;
 	readonly string mMethodName;
+	Parameter[] mParameters;
+
+	/// <summary>One argument for each parameter of the method.</summary>
+	public Parameter[] parameters
+	{
+		get
+		{
+			if (mParameters == null)
+			{
+				MethodInfo m = Method(-1);
+				mParameters = new Parameter[m == null ? 0 : m.GetParameters().Length];
+				for (int i = 0; i < mParameters.Length; i++) mParameters[i] = new Parameter();
+			}
+			return mParameters;
+		}
+	}
 
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
@@ -109,12 +142,20 @@ public class EventDelegate
 			return;
 		}
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return;
+		int count = mParameters == null ? 0 : mParameters.Length;
+		MethodInfo m = Method(count);
+		if (m != null) { m.Invoke(mTarget, count == 0 ? null : Array.ConvertAll(mParameters, p => p.value)); return; }
+		Debug.LogWarning("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + " with " + count + " parameters");
+	}
+
+	/// <summary>The target's method of that name with that many parameters (any number if negative).</summary>
+	MethodInfo Method(int count)
+	{
+		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return null;
 		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			if (m != null) { m.Invoke(mTarget, null); return; }
-		}
-		Debug.LogWarning("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + "()");
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (m.Name == mMethodName && (count < 0 || m.GetParameters().Length == count)) return m;
+		return null;
 	}
 
 	bool Same(EventDelegate d)

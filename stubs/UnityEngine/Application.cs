@@ -16,10 +16,11 @@ namespace UnityEngine
         public static string loadedLevelName => World.loadedLevelName;
         public static void Quit() => World.Quit();
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
-        // As on a phone, a relative file name goes under persistentDataPath.
+        // As in a desktop player (the F9 key's), a relative file name goes under the current folder, where
+        // Takescreenshot looks for the next free name.
         public static void CaptureScreenshot(string filename, int superSize = 1)
         {
-            var path = Path.Combine(persistentDataPath, filename);
+            var path = filename;
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllBytes(path, Png.Blank(Screen.width * Math.Max(1, superSize), Screen.height * Math.Max(1, superSize)));
         }

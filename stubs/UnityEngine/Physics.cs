@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics (ray casts against box colliders, trigger enter/exit), colliders, rigidbodies, rays.
+// Stand-in for the Unity engine: Physics (ray casts against box colliders, trigger enter/exit, collision enter), colliders, rigidbodies, rays.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -103,7 +103,8 @@ namespace UnityEngine
             return got;
         }
 
-        // Triggers: pairs of enabled colliders on active objects, one side with a Rigidbody, one side a trigger.
+        // Triggers: pairs of enabled colliders on active objects, one side with a Rigidbody, one side a trigger;
+        // two solid colliders paired the same way collide (OnCollisionEnter, with a Collision).
         static Dictionary<(int, int), (Collider, Collider)> touching = new Dictionary<(int, int), (Collider, Collider)>();
         internal static void Reset() => touching.Clear();
 
@@ -121,23 +122,25 @@ namespace UnityEngine
             foreach (var a in bodies)
                 foreach (var b in cols)
                 {
-                    if (ReferenceEquals(a, b) || !(a.isTrigger || b.isTrigger) || ReferenceEquals(a.attachedRigidbody, b.attachedRigidbody)) continue;
+                    if (ReferenceEquals(a, b) || ReferenceEquals(a.attachedRigidbody, b.attachedRigidbody)) continue;
                     var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
                     if (!now.ContainsKey(key) && Overlap(a, b)) now[key] = a.id < b.id ? (a, b) : (b, a);
                 }
             var alive = new HashSet<Collider>(cols, ReferenceEqualityComparer.Instance);
             foreach (var kv in touching)
-                if (!now.ContainsKey(kv.Key) && alive.Contains(kv.Value.Item1) && alive.Contains(kv.Value.Item2)) Tell(kv.Value, "OnTriggerExit");
-            foreach (var kv in now) if (!touching.ContainsKey(kv.Key)) Tell(kv.Value, "OnTriggerEnter");
+                if (!now.ContainsKey(kv.Key) && alive.Contains(kv.Value.Item1) && alive.Contains(kv.Value.Item2) && Trigger(kv.Value)) Tell(kv.Value, "OnTriggerExit");
+            foreach (var kv in now) if (!touching.ContainsKey(kv.Key)) Tell(kv.Value, Trigger(kv.Value) ? "OnTriggerEnter" : "OnCollisionEnter");
             touching = now;
         }
+
+        static bool Trigger((Collider a, Collider b) k) => k.a.isTrigger || k.b.isTrigger;
 
         static void Tell((Collider a, Collider b) k, string message)
         {
             foreach (var (self, other) in new[] { (k.a, k.b), (k.b, k.a) })
                 if (!self.destroyed && self.go.live && self.go.ActiveH() && !other.destroyed)
                     foreach (var c in self.go.comps.ToArray())
-                        if (c is MonoBehaviour mb && !mb.destroyed) World.Send(mb, message, other, true);
+                        if (c is MonoBehaviour mb && !mb.destroyed) World.Send(mb, message, Trigger(k) ? (object)other : new Collision { collider = other }, true);
         }
     }
 }
