@@ -40,7 +40,7 @@ namespace Player
 					case "button": Button(a[1]); break;
 					case "send": Send(a); break;
 					case "tap": Touch(Cell(a[1], a[2]), Vector2.zero); break;
-					case "swipe": Touch(Cell(a[1], a[2]), Direction(a[3]) * 40); break;
+					case "swipe": Touch(Cell(a[1], a[2]), Direction(a[3]) * 60); break;
 					case "drag": Touch(new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f), new Vector2(F(a[1]), F(a[2]))); break;
 					case "pinch": Pinch(F(a[1])); break;
 					case "key": EngineHost.PressKey(a[1].ToLower() == "escape" ? KeyCode.Escape : (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); EngineHost.Step(2); break;
@@ -105,7 +105,7 @@ namespace Player
 			return gc.GamePlayCamera.WorldToScreenPoint(cell.transform.position);
 		}
 
-		/// <summary>One finger: down at p, moved by delta over a few frames, then up.</summary>
+		/// <summary>One finger: down at p, moved by delta over four frames (a swipe moves over 10 pixels a frame), then up.</summary>
 		static void Touch(Vector2 p, Vector2 delta)
 		{
 			EngineHost.SetTouches(new UnityEngine.Touch(0, p, Vector2.zero, TouchPhase.Began)); EngineHost.Step();
