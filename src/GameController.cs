@@ -821,7 +821,7 @@ public class GameController : BaseController
 			candy = (GameObject)Instantiate(CandyPrefab);
 			candy.transform.parent = GameObject.Find("Board/Matrix").transform;
 			candy.transform.localScale = mCandyScale;
-			candy.GetComponent<UISprite>().spriteName = ImageAtlas.GetListOfSprites()[UnityEngine.Random.Range(0, ImageAtlas.GetListOfSprites().size-1)];
+			candy.GetComponent<UISprite>().spriteName = ImageAtlas.GetListOfSprites()[UnityEngine.Random.Range(0, ImageAtlas.GetListOfSprites().size)];
 			float mCandySize = GridPoints[0][0].y - GridPoints[1][0].y;
 			SendLog.LogError("Empty Candy ref " + candy.name);
 			try
@@ -3852,7 +3852,7 @@ public class GameController : BaseController
 							// The GameObject to bool cast follows Unity's rule that a destroyed or
 							// null object is false. The indexer throws outside the board, and only
 							// in-range cells count as voids.
-							bool ok = (bool)GridObjects[pivotPoint.ColumnNo-1+j][pivotPoint.RowNo-1+i];
+							bool ok = (bool)GridObjects[pivotPoint.RowNo-1+j][pivotPoint.ColumnNo-1+i];
 							_voids++;
 							
 							if(!_hasLowestRowID)

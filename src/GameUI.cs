@@ -687,12 +687,11 @@ public class GameUI : UIHandler
     /// </summary>
     public void EnableExtraTime()
     {
-        // Each use adds 15 to ExtraTime. In a moves level the running total is passed as extra
-        // moves.
+        // Each use adds 15 to ExtraTime. In a moves level each use adds 15 moves.
         ExtraTime += 15;
         if (GameData.CurrentGameType == GameType.TYPE.MOVES_LEVEL)
         {
-            GamePlayui.GetComponent<GameController>().EnableExtraMoves(ExtraTime);
+            GamePlayui.GetComponent<GameController>().EnableExtraMoves(15);
         }
     }
 
@@ -1740,8 +1739,6 @@ public class GameUI : UIHandler
             listInst.name = name;
             GameObject Grid = listInst.transform.FindChild("Scroll View/Grid").gameObject;
 
-            SetTargetFunction(listInst);
-
             float CellHeight = Grid.GetComponent<UIGrid>().cellHeight;
             float OriginalY = 0;
 
@@ -1766,7 +1763,29 @@ public class GameUI : UIHandler
                 B.transform.localPosition = new Vector3(0, OriginalY, 0);
                 OriginalY -= CellHeight;
             }
+            // Set once the rows are in, so their buttons report to this object too.
+            SetTargetFunction(listInst);
         }
+    }
+
+    /// <summary>
+    /// Takes the pick of a row of the state or hospital list and gives back the hospital panel.
+    /// </summary>
+    void OnListPicked(GameObject row)
+    {
+        string picked = row.GetComponentInChildren<UILabel>().text;
+        if (listInst.name == "SelectState")
+        {
+            State_Name.GetComponent<UILabel>().text = selectedState = picked;
+            Hospital_Name.GetComponent<UILabel>().text = "Choose your Hospital";
+            stateSelected = true;
+        }
+        else
+        {
+            Hospital_Name.GetComponent<UILabel>().text = selectedHospital = picked;
+            int.TryParse(row.name, out GameData.hospital_id);
+        }
+        CancelSelection();
     }
 
     /// <summary>
@@ -4252,6 +4271,8 @@ public class GameUI : UIHandler
         Time.timeScale = 1;
         powerUpSprite.transform.parent.GetComponent<UILabel>().text = "PowerUp Equipped";
         Destroy(equippedInst);
+        previousPanel = currentPanel;
+        currentPanel = gameInst;
         gameInst.SetActive(true);        
         Board.SetActive(true);
     }

@@ -22,17 +22,19 @@ public Material mat;
 		StartCoroutine (line (transform.position, points));
 	}
 	/// <summary>
-	/// Draws one line from the source candy to each other target candy (world positions). The
-	/// source itself is skipped: a line to its own position has 0/0 slope and step.
+	/// Draws one line from the source candy to each other target candy, in screen pixels through
+	/// the main camera, the units line() steps in (in world units its zig-zag spacing comes out 0
+	/// and divides by zero). The source itself is skipped: a line to its own position has 0/0 slope
+	/// and step.
 	/// </summary>
 	public void ShowLightningEffect (GameObject source, GameObject[] targets) {
 		List<Vector3> points = new List<Vector3> ();
 		foreach (GameObject target in targets)
 			if (target != source)
-				points.Add (target.transform.position);
+				points.Add (Camera.main.WorldToScreenPoint (target.transform.position));
 		game = new GameObject[points.Count];
 		if (points.Count > 0)
-			StartCoroutine (line (source.transform.position, points.ToArray ()));
+			StartCoroutine (line (Camera.main.WorldToScreenPoint (source.transform.position), points.ToArray ()));
 	}
 	/// <summary>
 	/// Looks objects up by the index names set in line(), so it only removes the lines for the

@@ -27,6 +27,8 @@ namespace UnityEngine
         public static string PrefsPath { get => PlayerPrefs.Path; set => PlayerPrefs.Path = value; }
         public static string ResourcesFolder { get; set; } = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
         public static void RegisterPrefab(string resourcePath, Func<GameObject> build) => Resources.prefabs[Resources.Key(resourcePath)] = build;
+        /// <summary>An asset other than a prefab (a clip, a texture) that an untyped Resources.Load gets as its own type.</summary>
+        public static void RegisterAsset(string resourcePath, Func<Object> build) => Resources.assets[Resources.Key(resourcePath)] = build;
         public static GameObject Placeholder(string name) => new GameObject(name, World.buildingAssets > 0, true);
         public static bool IsPlaceholder(GameObject go) => !ReferenceEquals(go, null) && go.placeholder;
         public static IEnumerable<GameObject> RootObjects => World.objects.Where(g => !g.destroyed && g.tr.par == null).ToArray();

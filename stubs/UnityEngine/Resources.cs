@@ -19,6 +19,7 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+        internal static readonly Dictionary<string, Func<Object>> assets = new Dictionary<string, Func<Object>>();
         static readonly Dictionary<string, GameObject> built = new Dictionary<string, GameObject>();
         static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
         internal static string Key(string p) => (p ?? "").Replace('\\', '/').Trim('/');
@@ -35,6 +36,11 @@ namespace UnityEngine
                 var t = Text(key);
                 if (t != null) return t;
                 if (type == typeof(TextAsset)) { Debug.LogWarning("Resources.Load: no data file '" + key + "'"); return null; }
+            }
+            if (assets.TryGetValue(key, out var make))
+            {
+                if (!cache.TryGetValue((key, typeof(Object)), out var a) || !a) cache[(key, typeof(Object))] = a = make();
+                if (type.IsInstanceOfType(a)) return a;
             }
             if (prefabs.TryGetValue(key, out var build))
             {
