@@ -100,37 +100,14 @@ namespace Game.Tests
 
 	/// <summary>The map camera, whose place and zoom the screen does not show: run in this process through the host.</summary>
 	[Collection("in process")]
-	public class LevelMapCameraTests : IDisposable
+	public class LevelMapCameraTests : InProcessGame
 	{
-		readonly string prefs = Path.Combine(Path.GetTempPath(), "map-" + Guid.NewGuid().ToString("N") + ".json");
-		readonly FieldInfo baseUrl = typeof(api_general).GetField("baseurl", BindingFlags.NonPublic | BindingFlags.Static);
-		readonly object savedUrl;
-		readonly TextWriter stderr = Console.Error;
 		Camera map;
 
 		public LevelMapCameraTests()
 		{
-			savedUrl = baseUrl.GetValue(null);
-			baseUrl.SetValue(null, "http://127.0.0.1:9/");
-			Console.SetError(TextWriter.Null);
-			File.WriteAllText(prefs, "{\"int\":{\"TutorialDone\":1,\"hospital_id\":1,\"LEVELCLEARED\":3,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1},\"string\":{\"accessToken\":\"token-1\"}}");
-			EngineHost.PrefsPath = prefs;
-			Host.Boot();
-			Host.Run("button ActivateLevelMapPanel");
-			Host.Run("wait 3");
+			Boot("{\"int\":{\"TutorialDone\":1,\"hospital_id\":1,\"LEVELCLEARED\":3,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1},\"string\":{\"accessToken\":\"token-1\"}}", "button ActivateLevelMapPanel", "wait 3");
 			map = GameObject.Find("MapCamera").camera;
-		}
-
-		public void Dispose()
-		{
-			EngineHost.Reset();
-			Console.SetError(stderr);
-			Time.timeScale = 1;
-			baseUrl.SetValue(null, savedUrl);
-			GameUI.HitButton = false;
-			GameData.LEVEL_CLEARED = GameData.ANIMATION_PLAYED = GameData.FirstAnimationPlayed = 0;
-			GameData.LevelMapOpened = false;
-			File.Delete(prefs);
 		}
 
 		static float[] Round(Vector3 p) { return new[] { (float)Math.Round(p.x, 1), (float)Math.Round(p.y, 1) }; }

@@ -146,47 +146,10 @@ namespace Game.Tests
 
 	/// <summary>The menus whose results the screen does not show: slider and toggle values, textures, positions, analytics.</summary>
 	[Collection("in process")]
-	public class MenuTestsInProcess : IDisposable
+	public class MenuTestsInProcess : InProcessGame
 	{
-		readonly string prefs = Path.Combine(Path.GetTempPath(), "menus-" + Guid.NewGuid().ToString("N") + ".json");
-		readonly FieldInfo baseUrl = typeof(api_general).GetField("baseurl", BindingFlags.NonPublic | BindingFlags.Static);
-		readonly object savedUrl;
-		readonly TextWriter stderr = Console.Error;
-		readonly StringWriter log = new StringWriter();
-
-		public MenuTestsInProcess()
-		{
-			savedUrl = baseUrl.GetValue(null);
-			baseUrl.SetValue(null, "http://127.0.0.1:9/");
-			Console.SetError(log);
-		}
-
-		public void Dispose()
-		{
-			EngineHost.Reset();
-			Console.SetError(stderr);
-			Time.timeScale = 1;
-			baseUrl.SetValue(null, savedUrl);
-			GameUI.PredictionsOn = true;
-			GameUI.HitButton = false;
-			File.Delete(prefs);
-		}
-
 		/// <summary>Starts a returning player with these saved whole numbers and fractions, then runs the commands; returns the last screen.</summary>
-		string Start(string ints, string floats, params string[] commands)
-		{
-			File.WriteAllText(prefs, "{\"int\":{\"TutorialDone\":1,\"hospital_id\":1" + ints + "},\"float\":{" + floats + "},\"string\":{\"accessToken\":\"token-1\"}}");
-			EngineHost.PrefsPath = prefs;
-			Host.Boot();
-			return Run(commands);
-		}
-
-		static string Run(params string[] commands)
-		{
-			string s = "";
-			foreach (string c in commands) s = Host.Run(c);
-			return s;
-		}
+		string Start(string ints, string floats, params string[] commands) { return Boot(Returning(ints, floats), commands); }
 
 		[Fact]
 		public void TheSettingsSlidersShowAndSetTheVolumesKeptOnLeavingAndTheHintsToggleTurnsHintsOffAndOn()
@@ -238,16 +201,11 @@ namespace Game.Tests
 		public void TheAnalyticsSessionStartsAndEndsAndTheMenusLogTheirEvents()
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
-			using (HttpClient http = new HttpClient())
 			{
-				string login = http.PostAsync(server.BaseUrl + "index.php?action=device_token_login",
-					new FormUrlEncodedContent(new Dictionary<string, string> { { "device_token", "menus-test" }, { "hospital_id", "1" } })).Result.Content.ReadAsStringAsync().Result;
-				File.WriteAllText(prefs, "{\"int\":{\"TutorialDone\":1,\"hospital_id\":1},\"string\":{\"accessToken\":\"" + Regex.Match(login, "\"access_token\":\"(\\w+)\"").Groups[1].Value + "\"}}");
-				EngineHost.PrefsPath = prefs;
-				baseUrl.SetValue(null, server.BaseUrl);
+				Url = server.BaseUrl;
 				int before = FlurryAgent.Logged.Count;
-				Host.Boot();
-				Run("button OnDonatePressed", "button OnMoreInfoButtonPressed", "button OnWheelPressed", "wait 3", "button TurnButton", "wait 15", "button ClaimPrize", "wait 3",
+				Boot(Returning("", "", Play.Player(server, "device_token=menus-test&hospital_id=1")),
+					"button OnDonatePressed", "button OnMoreInfoButtonPressed", "button OnWheelPressed", "wait 3", "button TurnButton", "wait 15", "button ClaimPrize", "wait 3",
 					"button OnStorePressed", "wait 3", "button OnSettingBack", "wait 3", "button OnLeaderBoardPressed", "wait 3");
 				EngineHost.Reset();
 				Assert.Equal(new[] { "Donate", "dorlafen_site", "Wheel_Start", "Store_Open", "Leaderboard_Open" }, FlurryAgent.Logged.Skip(before).Where(e => e != "test update"));

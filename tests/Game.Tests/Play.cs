@@ -52,5 +52,19 @@ namespace Game.Tests
 		public string Last(params string[] commands) { return Run(commands).Last(); }
 
 		public void Dispose() { File.Delete(Prefs); }
+
+		/// <summary>Another player's post to the server, as their game would send it: returns the reply.</summary>
+		public static string Post(GameServer.Server server, string action, string form)
+		{
+			using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+				return http.PostAsync(server.BaseUrl + "index.php?action=" + action, new System.Net.Http.FormUrlEncodedContent(
+					form.Split('&').Select(kv => new KeyValuePair<string, string>(kv.Split('=')[0], kv.Split('=')[1])))).Result.Content.ReadAsStringAsync().Result;
+		}
+
+		/// <summary>Registers another player (fb_login when the form has fb_id): returns their access token.</summary>
+		public static string Player(GameServer.Server server, string form)
+		{
+			return Post(server, form.StartsWith("fb_id") ? "fb_login" : "device_token_login", form).Split("\"access_token\":\"")[1].Split('"')[0];
+		}
 	}
 }

@@ -13,20 +13,6 @@ namespace Game.Tests
 		const string Splash = "{\"int\":{\"TutorialDone\":1,\"TotalCoins\":700}}";
 		static readonly string[] ChooseTexas = { "button StartPressed", "button cross", "wait 4", "button OpenStateList", "click 3", "button OpenHospitalList", "click 4" };
 
-		/// <summary>Another player's post to the server, as their game would send it: returns the reply.</summary>
-		static string Post(GameServer.Server server, string action, string form)
-		{
-			using (HttpClient http = new HttpClient())
-				return http.PostAsync(server.BaseUrl + "index.php?action=" + action, new FormUrlEncodedContent(
-					form.Split('&').Select(kv => new KeyValuePair<string, string>(kv.Split('=')[0], kv.Split('=')[1])))).Result.Content.ReadAsStringAsync().Result;
-		}
-
-		/// <summary>Registers another player (fb_login when the form has fb_id): returns their access token.</summary>
-		static string Player(GameServer.Server server, string form)
-		{
-			return Post(server, form.StartsWith("fb_id") ? "fb_login" : "device_token_login", form).Split("\"access_token\":\"")[1].Split('"')[0];
-		}
-
 		static string Saved(string prefs, string key) { return prefs.Split("\"" + key + "\": ")[1].Split(',', '\n')[0]; }
 
 		/// <summary>A returning player with that token, up to level 3 (a timer level) on the map, and the given whole numbers.</summary>
@@ -101,7 +87,7 @@ namespace Game.Tests
 			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Splash))
 			{
 				// The test user played before on another device: the server keeps their coins and counts.
-				Player(server, "fb_id=100000000000001&fb_name=Test User&coins=4200&points=1500&boost_bomb=3");
+				Play.Player(server, "fb_id=100000000000001&fb_name=Test User&coins=4200&points=1500&boost_bomb=3");
 				List<string> s = play.Run("button StartPressed", "button cross", "wait 4", "button login", "wait 4");
 				Assert.Contains("panel: Home", s[5]);
 				string sent = server.Received.Last();
@@ -139,9 +125,9 @@ namespace Game.Tests
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
 			{
-				string me = Player(server, "device_token=me&hospital_id=1");
-				for (int i = 1; i <= 11; i++) Post(server, "update_points", "points=" + i * 1000 + "&access_token=" + Player(server, "device_token=p" + i + "&hospital_id=" + (i % 3 + 2)));
-				Post(server, "update_points", "points=500&access_token=" + me);
+				string me = Play.Player(server, "device_token=me&hospital_id=1");
+				for (int i = 1; i <= 11; i++) Play.Post(server, "update_points", "points=" + i * 1000 + "&access_token=" + Play.Player(server, "device_token=p" + i + "&hospital_id=" + (i % 3 + 2)));
+				Play.Post(server, "update_points", "points=500&access_token=" + me);
 				using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Returning(me)))
 				{
 					List<string> s = play.Run("button OnLeaderBoardPressed", "wait 3", "button OnGlobal_LeaderBoardPressed", "button OnHospital_LeaderBoardPressed");
@@ -169,7 +155,7 @@ namespace Game.Tests
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
 			{
-				string me = Player(server, "device_token=me&hospital_id=1");
+				string me = Play.Player(server, "device_token=me&hospital_id=1");
 				using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Returning(me, ",\"TotalCoins\":5000,\"BoostBomb\":2,\"PowerUpMultiplier\":1")))
 				{
 					// Level 3 is a timer level: left alone, it ends failed after its 62 seconds.
@@ -191,7 +177,7 @@ namespace Game.Tests
 		public void SharingFromTheWinPanelLogsInFirstThenPostsOnce()
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
-			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Returning(Player(server, "device_token=me&hospital_id=1"))))
+			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Returning(Play.Player(server, "device_token=me&hospital_id=1"))))
 			{
 				// The win panel is brought up by its handler (OnGameWin) in play, as a win brings it up.
 				List<string> s = play.Run("button ActivateLevelMapPanel", "wait 3", "click level3", "button Play", "wait 3", "send UI OnGameWin", "wait 1",

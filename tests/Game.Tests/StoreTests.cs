@@ -123,34 +123,13 @@ namespace Game.Tests
 	}
 
 	[Collection("in process")]
-	public class StoreInProcessTests : IDisposable
+	public class StoreInProcessTests : InProcessGame
 	{
-		readonly string prefs = Path.Combine(Path.GetTempPath(), "store-" + Guid.NewGuid().ToString("N") + ".json");
-		readonly FieldInfo baseUrl = typeof(api_general).GetField("baseurl", BindingFlags.NonPublic | BindingFlags.Static);
-		readonly object savedUrl;
-		readonly bool sceneLoaded = Store.SceneLoaded;
-
-		public StoreInProcessTests() { savedUrl = baseUrl.GetValue(null); }
-
-		public void Dispose()
-		{
-			EngineHost.Reset();
-			Time.timeScale = 1;
-			baseUrl.SetValue(null, savedUrl);
-			Store.SceneLoaded = sceneLoaded;
-			File.Delete(prefs);
-		}
-
 		/// <summary>Starts the game for a returning player with these saved whole numbers and token, the game's server at url; runs the commands.</summary>
 		string Start(string ints, string token, string url, params string[] commands)
 		{
-			File.WriteAllText(prefs, "{\"int\":{\"TutorialDone\":1,\"hospital_id\":1," + ints + "},\"string\":{\"accessToken\":\"" + token + "\"}}");
-			EngineHost.PrefsPath = prefs;
-			baseUrl.SetValue(null, url);
-			Host.Boot();
-			string s = null;
-			foreach (string c in commands) s = Host.Run(c);
-			return s;
+			Url = url;
+			return Boot(Returning("," + ints, "", token), commands);
 		}
 
 		[Fact]
@@ -177,14 +156,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public async Task APaidCoinPackAddsTheCoinsSavesThemAndSendsThemToTheServer()
+		public void APaidCoinPackAddsTheCoinsSavesThemAndSendsThemToTheServer()
 		{
 			using (var server = GameServer.Server.Start(0))
-			using (var http = new HttpClient())
 			{
-				HttpResponseMessage answer = await http.PostAsync(server.BaseUrl + "index.php?action=device_token_login",
-					new FormUrlEncodedContent(new Dictionary<string, string> { { "device_token", "store-test" } }));
-				string token = Regex.Match(await answer.Content.ReadAsStringAsync(), "\"access_token\":\"(\\w+)\"").Groups[1].Value;
+				string token = Play.Player(server, "device_token=store-test");
 				Start("\"TotalCoins\":500", token, server.BaseUrl, "wait 3", "button OnStorePressed", "wait 3", "button OnBuy10000Coins");
 				GoogleIAB.TestMakeNextPurchasePay();
 				string s = Host.Run("button yes");
