@@ -9,14 +9,6 @@ namespace Player
 {
 	public static partial class Scenes
 	{
-		/// <summary>A blank child: the code may look up any path or component inside it.</summary>
-		static GameObject Blank(string name, GameObject parent)
-		{
-			GameObject go = EngineHost.Placeholder(name);
-			if (parent) go.transform.parent = parent.transform;
-			return go;
-		}
-
 		/// <summary>A blank child that is a button sending function to "UI" (GameUI sets each panel's targets).</summary>
 		static GameObject BlankButton(string name, GameObject parent, string function)
 		{

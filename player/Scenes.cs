@@ -50,6 +50,14 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>A blank child: the code may look up any path or component inside it.</summary>
+		public static GameObject Blank(string name, GameObject parent)
+		{
+			GameObject go = EngineHost.Placeholder(name);
+			if (parent) go.transform.parent = parent.transform;
+			return go;
+		}
+
 		/// <summary>A button: a collider and a UIButtonMessage that sends function (to its target, set by the code).</summary>
 		public static GameObject Button(GameObject parent, string name, string function)
 		{

@@ -6,33 +6,25 @@ namespace Player
 {
 	public static partial class Scenes
 	{
-		/// <summary>A blank node of a prefab: the code may look up any path or component inside it.</summary>
-		static GameObject ServerNode(string name, GameObject parent)
-		{
-			GameObject go = EngineHost.Placeholder(name);
-			if (parent) go.transform.parent = parent.transform;
-			return go;
-		}
-
 		static partial void RegisterServerPrefabs()
 		{
 			// The hospital choice: state and hospital labels, the guest's title, login, next (SKIP or NEXT), its loader.
 			EngineHost.RegisterPrefab("ChooseHospital", () =>
 			{
-				GameObject panel = ServerNode("ChooseHospital", null);
-				ServerNode("Label", ServerNode("StateName", panel));
-				ServerNode("Label", ServerNode("HospitalName", panel));
-				foreach (string name in new[] { "Text", "LoginButton" }) ServerNode(name, panel);
-				ServerNode("Background", ServerNode("NextButton", panel));
-				ServerNode("Loader", panel);
+				GameObject panel = Blank("ChooseHospital", null);
+				Blank("Label", Blank("StateName", panel));
+				Blank("Label", Blank("HospitalName", panel));
+				foreach (string name in new[] { "Text", "LoginButton" }) Blank(name, panel);
+				Blank("Background", Blank("NextButton", panel));
+				Blank("Loader", panel);
 				return panel;
 			});
 
 			// The state or hospital list; each row (named by id) is a button that reports the pick.
 			EngineHost.RegisterPrefab("GetScroll", () =>
 			{
-				GameObject list = ServerNode("GetScroll", null);
-				ServerNode("Grid", ServerNode("Scroll View", list)).AddComponent<UIGrid>().cellHeight = 60;
+				GameObject list = Blank("GetScroll", null);
+				Blank("Grid", Blank("Scroll View", list)).AddComponent<UIGrid>().cellHeight = 60;
 				return list;
 			});
 			EngineHost.RegisterPrefab("FillData", () =>
@@ -47,11 +39,11 @@ namespace Player
 			// The leaderboard: its list is the first child of LeaderboardScroll, the rows go in the list's first child.
 			EngineHost.RegisterPrefab("LeaderBoard", () =>
 			{
-				GameObject board = ServerNode("LeaderBoard", null);
-				ServerNode("Value", ServerNode("Score", board));
-				GameObject grid = ServerNode("Grid", ServerNode("Hospital_Scroll", ServerNode("LeaderboardScroll", board)));
+				GameObject board = Blank("LeaderBoard", null);
+				Blank("Value", Blank("Score", board));
+				GameObject grid = Blank("Grid", Blank("Hospital_Scroll", Blank("LeaderboardScroll", board)));
 				grid.AddComponent<UIGrid>().cellHeight = 60;
-				ServerNode("BackButton", board).AddComponent<UIButtonMessage>().functionName = "OnSettingBack";
+				Blank("BackButton", board).AddComponent<UIButtonMessage>().functionName = "OnSettingBack";
 				return board;
 			});
 			foreach (string name in new[] { "Leaderboard_Data", "Global_Data" })
@@ -59,8 +51,8 @@ namespace Player
 				string rowName = name;
 				EngineHost.RegisterPrefab(rowName, () =>
 				{
-					GameObject row = ServerNode(rowName, null);
-					foreach (string column in new[] { "Number", "HospitalName", "Points", "Line" }) ServerNode(column, row);
+					GameObject row = Blank(rowName, null);
+					foreach (string column in new[] { "Number", "HospitalName", "Points", "Line" }) Blank(column, row);
 					return row;
 				});
 			}
