@@ -7,9 +7,7 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public int tangentMode;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; tangentMode = 0; }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
     [Serializable]
@@ -23,7 +21,6 @@ namespace UnityEngine
             set { m_keys.Clear(); if (value != null) m_keys.AddRange(value); m_keys.Sort((p, q) => p.time.CompareTo(q.time)); }
         }
         public int length => m_keys.Count;
-        public Keyframe this[int i] => m_keys[i];
 
         public float Evaluate(float time)
         {
@@ -41,23 +38,10 @@ namespace UnityEngine
             return (2f * t3 - 3f * t2 + 1f) * k0.value + (t3 - 2f * t2 + t) * k0.outTangent * dt
                  + (-2f * t3 + 3f * t2) * k1.value + (t3 - t2) * k1.inTangent * dt;
         }
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-        public int AddKey(Keyframe key)
-        {
-            if (m_keys.Exists(k => k.time == key.time)) return -1;
-            int i = 0;
-            while (i < m_keys.Count && m_keys[i].time < key.time) i++;
-            m_keys.Insert(i, key);
-            return i;
-        }
-        public int MoveKey(int index, Keyframe key) { m_keys.RemoveAt(index); return AddKey(key); }
-        public void RemoveKey(int index) { m_keys.RemoveAt(index); }
-        public void SmoothTangents(int index, float weight) { }
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
         {
             float s = t1 != t0 ? (v1 - v0) / (t1 - t0) : 0f;
             return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f));
         }
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
     }
 }
