@@ -6,7 +6,5 @@ namespace Facebook.MiniJSON
         /// <summary>See global::MiniJSON.Json.Deserialize.</summary>
         public static object Deserialize(string json) => global::MiniJSON.Json.Deserialize(json);
 
-        /// <summary>See global::MiniJSON.Json.Serialize.</summary>
-        public static string Serialize(object obj) => global::MiniJSON.Json.Serialize(obj);
     }
 }

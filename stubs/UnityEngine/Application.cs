@@ -13,7 +13,6 @@ namespace UnityEngine
         public static void LoadLevel(int index) => World.pendingLoad = index;
         public static void LoadLevel(string name) => World.pendingLoad = name;
         public static int loadedLevel => World.loadedLevel;
-        public static string loadedLevelName => World.loadedLevelName;
         public static void Quit() => World.Quit();
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
         // As in a desktop player (the F9 key's), a relative file name goes under the current folder, where
@@ -25,9 +24,6 @@ namespace UnityEngine
             File.WriteAllBytes(path, Png.Blank(Screen.width * Math.Max(1, superSize), Screen.height * Math.Max(1, superSize)));
         }
         public static RuntimePlatform platform => EngineHost.Platform;
-        public static bool isEditor => false;
-        // The player's own files live beside its PlayerPrefs file.
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.Path));
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
     }
@@ -37,7 +33,6 @@ namespace UnityEngine
         internal static int w = 640, h = 960;
         public static int width => w;
         public static int height => h;
-        public static float dpi => 320f;
     }
 
     public static class SystemInfo

@@ -16,7 +16,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color { get; set; } = new Color(1, 1, 1, 1);
         public Texture mainTexture { get; set; }
     }
 

@@ -13,34 +13,21 @@ namespace UnityEngine
         internal override string GetName() => go != null ? go.objName : objName;
         internal override void SetName(string v) { if (go != null) go.objName = v; else objName = v; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.CompareTag(t);
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
 
         public Camera camera => gameObject.camera;
         public Collider collider => gameObject.collider;
-        public AudioSource audio => gameObject.audio;
-        public Rigidbody rigidbody => gameObject.rigidbody;
         public Renderer renderer => gameObject.renderer;
 
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
         public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
-        public void SendMessageUpwards(string methodName) => gameObject.SendMessageUpwards(methodName);
-        public void SendMessageUpwards(string methodName, object value) => gameObject.SendMessageUpwards(methodName, value);
         public void SendMessageUpwards(string methodName, SendMessageOptions options) => gameObject.SendMessageUpwards(methodName, options);
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) => gameObject.SendMessageUpwards(methodName, value, options);
         public void BroadcastMessage(string methodName) => gameObject.BroadcastMessage(methodName);
         public void BroadcastMessage(string methodName, object parameter) => gameObject.BroadcastMessage(methodName, parameter);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => gameObject.BroadcastMessage(methodName, options);
@@ -59,10 +46,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Alive(); World.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Alive(); World.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() => World.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => World.CancelInvoke(this, methodName);
-        public bool IsInvoking() => World.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => World.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) { Alive(); return World.StartCo(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -75,8 +59,6 @@ namespace UnityEngine
             return null;
         }
         public void StopCoroutine(string methodName) => World.StopCo(this, c => c.methodName == methodName);
-        public void StopCoroutine(IEnumerator routine) => World.StopCo(this, c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => World.StopCo(this, c => c == routine);
         public void StopAllCoroutines() => World.StopCo(this, c => true);
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, World.buildingAssets > 0, false) { }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool asset, bool placeholder)
         {
             objName = name; isAsset = asset; this.placeholder = placeholder;
@@ -32,10 +31,8 @@ namespace UnityEngine
         public Transform transform { get { Alive(); return tr; } }
         public bool activeSelf { get { Alive(); return selfActive; } }
         public bool activeInHierarchy { get { Alive(); return ActiveH(); } }
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
         public int layer { get; set; }
         public string tag { get { Alive(); return tagName; } set { Alive(); tagName = value ?? "Untagged"; } }
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -60,7 +57,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)FindOrFill(typeof(T));
         public Component GetComponent(Type type) { Alive(); return FindOrFill(type); }
-        public Component GetComponent(string type) { Alive(); foreach (var c in comps) if (!c.destroyed && c.GetType().Name == type) return c; return null; }
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
         public Component[] GetComponents(Type type) { Alive(); return comps.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
@@ -78,9 +74,6 @@ namespace UnityEngine
             return found;
         }
         public T GetComponentInChildren<T>() => (T)(object)InChildren(typeof(T), false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)InChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type) { Alive(); return InChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { Alive(); return InChildren(type, includeInactive); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             Alive();
@@ -123,8 +116,6 @@ namespace UnityEngine
             bool got = World.SendToObject(this, methodName, value);
             if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessageUpwards(string methodName, object value) => SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
@@ -160,7 +151,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             World.objects.Where(g => !g.destroyed && g.ActiveH() && g.tagName == tag).ToArray();
     }

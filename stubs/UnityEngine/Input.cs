@@ -46,7 +46,6 @@ namespace UnityEngine
         internal static void Reset() { pending = current = new Touch[0]; pendingKeys.Clear(); down.Clear(); up.Clear(); }
 
         public static int touchCount => current.Length;
-        public static Touch[] touches => (Touch[])current.Clone();
         public static Touch GetTouch(int index) => current[index];
 
         static KeyCode Parse(string name)
@@ -61,7 +60,5 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyDown(string name) => GetKeyDown(Parse(name));
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetKeyUp(string name) => GetKeyUp(Parse(name));
-        public static bool GetKey(KeyCode key) => down.Contains(key);
     }
 }

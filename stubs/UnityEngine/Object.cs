@@ -25,7 +25,6 @@ namespace UnityEngine
         }
         internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
 
-        public int GetInstanceID() => id;
         public override int GetHashCode() => id;
         public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
         public override string ToString() => destroyed ? "null" : GetName() + " (" + GetType().FullName + ")";
@@ -40,7 +39,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (obj) World.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (obj) World.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.go;
@@ -48,10 +46,8 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => World.Instantiate(original, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => World.Instantiate(original, position, rotation);
 
         public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type)
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal byte[] data = new byte[0];
         public TextAsset() { }
         public string text { get { var s = Encoding.UTF8.GetString(data); return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s; } }
-        public byte[] bytes => data;
         public override string ToString() => text;
     }
 

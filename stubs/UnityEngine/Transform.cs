@@ -76,7 +76,6 @@ namespace UnityEngine
             get { Alive(); return par == null ? lr : par.rotation * lr; }
             set { Alive(); lr = par == null ? value : Quaternion.Inverse(par.rotation) * value; }
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale { get { Alive(); return par == null ? ls : Mul(par.lossyScale, ls); } }
 
         public Vector3 TransformPoint(Vector3 p)

@@ -27,7 +27,6 @@ namespace UnityEngine
         string err;
         byte[] body = new byte[0];
 
-        public WWW(string url) : this(url, (byte[])null) { }
         public WWW(string url, WWWForm form) : this(url, form?.data ?? new byte[0]) { }
         WWW(string url, byte[] postData)
         {
@@ -55,7 +54,6 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => done;
         public string error => done ? err : null;
-        public byte[] bytes => done ? body : new byte[0];
         public string text => done ? Encoding.UTF8.GetString(body) : "";
         public void Dispose() { }
     }

@@ -13,8 +13,7 @@ namespace UnityEngine
     {
         internal const double Dt = 1.0 / 60.0;
         internal static int buildingAssets, frame, loadedLevel;
-        internal static string loadedLevelName = "";
-        internal static double time, realTime;
+        internal static double time;
         internal static float timeScale = 1f;
         internal static object pendingLoad;
         internal static bool quit;
@@ -153,8 +152,6 @@ namespace UnityEngine
             foreach (var i in invokes) if (ReferenceEquals(i.mb, mb) && (name == null || i.name == name)) i.dead = true;
             invokes.RemoveAll(i => i.dead);
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string name) =>
-            invokes.Exists(i => !i.dead && ReferenceEquals(i.mb, mb) && (name == null || i.name == name));
         static void RunInvokes()
         {
             foreach (var i in invokes.ToArray())
@@ -420,7 +417,6 @@ namespace UnityEngine
             var sw = Stopwatch.StartNew();
             frame++;
             time += Dt * timeScale;
-            realTime += Dt;
             Input.NextFrame();
             for (int pass = 0; pass < 8; pass++)
             {
@@ -457,7 +453,6 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             loadedLevel = index;
-            loadedLevelName = scenes[index].name;
             scenes[index].build();
             foreach (var b in behaviours.ToArray()) if (b.onState && !b.destroyed) Send(b, "OnLevelWasLoaded", index, true);
         }
@@ -472,8 +467,8 @@ namespace UnityEngine
         {
             foreach (var g in objects.ToArray()) if (!g.destroyed && g.tr.par == null) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); doomed.Clear(); cos.Clear(); invokes.Clear(); dying.Clear();
-            time = realTime = 0; frame = 0; timeScale = 1f;
-            pendingLoad = null; quit = false; loadedLevel = 0; loadedLevelName = "";
+            time = 0; frame = 0; timeScale = 1f;
+            pendingLoad = null; quit = false; loadedLevel = 0;
             Input.Reset();
             Physics.Reset();
             Resources.Reset();
