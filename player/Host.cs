@@ -62,7 +62,7 @@ namespace Player
 			foreach (GameObject root in EngineHost.RootObjects)
 			{
 				if (root.name == path) return root;
-				Transform t = root.transform.Find(path);
+				Transform t = Path(root.transform, path);
 				if (t) return t.gameObject;
 				foreach (Transform c in root.GetComponentsInChildren<Transform>(true))
 					if (c.name == path) return c.gameObject;
@@ -70,15 +70,30 @@ namespace Player
 			throw new ArgumentException("no object " + path);
 		}
 
+		/// <summary>The child at path, looked up without making one (Transform.Find fills a placeholder).</summary>
+		static Transform Path(Transform t, string path)
+		{
+			foreach (string name in path.Split('/'))
+				if (t) t = t.Cast<Transform>().FirstOrDefault(c => c.name == name);
+			return t;
+		}
+
 		static GameUI UI { get { return GameObject.Find("UI").GetComponent<GameUI>(); } }
 
-		/// <summary>A button of the current panel: its UIButtonMessage, or the handler the panel's button sends to "UI".</summary>
+		/// <summary>
+		/// A button that the screen shows, by its name or the function it sends: the current panel's, then
+		/// those of the panels it sits in (a store's tabs around its grid), below the UI camera.
+		/// </summary>
 		static void Button(string name)
 		{
-			GameObject panel = UI.currentPanel;
-			UIButtonMessage b = panel ? panel.GetComponentsInChildren<UIButtonMessage>().FirstOrDefault(m => m.name == name || m.functionName == name) : null;
-			if (b != null) UICamera.Click(b.gameObject);
-			else UI.gameObject.SendMessage(name, SendMessageOptions.RequireReceiver);
+			Transform t = UI.currentPanel ? UI.currentPanel.transform : null;
+			do
+			{
+				UIButtonMessage b = t ? t.gameObject.GetComponentsInChildren<UIButtonMessage>().FirstOrDefault(m => m.name == name || m.functionName == name) : null;
+				if (b != null) { UICamera.Click(b.gameObject); return; }
+				t = t ? t.parent : null;
+			} while (t && t.parent && t.name != "UICamera");
+			throw new ArgumentException("the screen has no button " + name);
 		}
 
 		static void Send(string[] a)

@@ -1,5 +1,6 @@
-// The host's menu prefabs whose own scripts or named children the Home menus' jobs need: the prize
-// wheel, the credits roll, the settings panel's sliders and hints toggle, the badges grid. What else
+// The host's menu prefabs whose own scripts, named children or buttons the Home menus' jobs need: Home,
+// the prize wheel, the credits roll, the settings panel's sliders, hints toggle and buttons, the badges
+// grid. What else
 // the code looks up in the settings and badges panels stays blank (placeholder roots).
 using System;
 using UnityEngine;
@@ -13,7 +14,28 @@ namespace Player
 
 		static partial void RegisterMenuPrefabs()
 		{
+			// Home: its loader and the buttons of its menus.
+			EngineHost.RegisterPrefab("Home", () =>
+			{
+				GameObject home = Obj("Home", null);
+				Obj("Loader", home);
+				Button(home, "Play", "ActivateLevelMapPanel");
+				Button(home, "StoreButton", "OnStorePressed");
+				Button(home, "SettingButton", "OnSettingPressed");
+				Button(home, "WheelButton", "OnWheelPressed");
+				Button(home, "BadgesButton", "OnBadgesPressed");
+				Button(home, "LeaderBoardButton", "OnLeaderBoardPressed");
+				Button(home, "DonateButton", "OnDonatePressed");
+				Button(home, "MoreInfoButton", "OnMoreInfoButtonPressed");
+				return home;
+			});
 			EngineHost.RegisterPrefab("Wheel", WheelPrefab);
+			EngineHost.RegisterPrefab("wheelPrize", () =>
+			{
+				GameObject prize = EngineHost.Placeholder("wheelPrize");
+				Button(prize, "ClaimButton", "ClaimPrize");
+				return prize;
+			});
 			EngineHost.RegisterPrefab("CreditsScreen", CreditsPrefab);
 			EngineHost.RegisterPrefab("Setting", () =>
 			{
@@ -21,6 +43,11 @@ namespace Player
 				VolumeSlider(setting, "MusicProgressBar", "ChangeGameMusicVolume");
 				VolumeSlider(setting, "SettingProgressBar", "ChangeEffectsVolume");
 				Obj("HintsCheck", setting).AddComponent<UIToggle>();
+				Button(setting, "LoginButton", "LoginLogoutButtonPressed");
+				Button(setting, "LogoutButton", "LoginLogoutButtonPressed");
+				Button(setting, "CreditsButton", "OnCreditScreenPressed");
+				Button(setting, "TutorialButton", "TutorialPanel");
+				Button(setting, "BackButton", "OnSettingBack");
 				return setting;
 			});
 			EngineHost.RegisterPrefab("Badges", () =>
@@ -28,6 +55,7 @@ namespace Player
 				GameObject badges = EngineHost.Placeholder("Badges");
 				GameObject grid = Obj("Grid", badges);
 				for (int i = 1; i <= 10; i++) Obj("Points", Obj(i.ToString(), grid)).AddComponent<UILabel>();
+				Button(badges, "BackButton", "OnSettingBack");
 				return badges;
 			});
 		}
@@ -43,9 +71,11 @@ namespace Player
 		}
 
 		/// <summary>
-		/// The wheel: "WheelElement" turns six trigger segments (radius 100, 60 degrees apart, none
-		/// under the needle at rest) past the "Pointer" above it, which holds collision, its
-		/// Rigidbody and trigger, and the "Needle"; "TurnButton" sends stop_button to it.
+		/// The wheel: "WheelElement" turns six segments (radius 100, 60 degrees apart) past the "Pointer"
+		/// above it, which holds collision, its Rigidbody and trigger, and the "Needle"; "TurnButton"
+		/// sends stop_button to it. Each segment's trigger lies 34.5 degrees behind it (none under the
+		/// needle at rest): it meets the pointer when the segment is 20 degrees past it, and the wheel's
+		/// swing back of 20 degrees then leaves that segment under the pointer.
 		/// </summary>
 		static GameObject WheelPrefab()
 		{
@@ -55,10 +85,11 @@ namespace Player
 			GameObject element = Obj("WheelElement", handler.WheelBase);
 			for (int i = 0; i < WheelPrizes.Length; i++)
 			{
-				float a = (30 + 60 * i) * Mathf.Deg2Rad;
+				float a = (30 + 60 * i) * Mathf.Deg2Rad, s = a + 34.5f * Mathf.Deg2Rad;
 				GameObject segment = Obj(WheelPrizes[i], element);
-				segment.transform.localPosition = new Vector3(100 * Mathf.Sin(a), 100 * Mathf.Cos(a), 0);
+				segment.transform.localPosition = new Vector3(100 * Mathf.Sin(s), 100 * Mathf.Cos(s), 0);
 				BoxCollider box = segment.AddComponent<BoxCollider>();
+				box.center = new Vector3(100 * (Mathf.Sin(a) - Mathf.Sin(s)), 100 * (Mathf.Cos(a) - Mathf.Cos(s)), 0);
 				box.size = new Vector3(40, 40, 10);
 				box.isTrigger = true;
 			}
@@ -94,6 +125,7 @@ namespace Player
 			list.AddComponent<Rigidbody>().useGravity = false;
 			list.AddComponent<CheckCollision>();
 			Obj("Collider", screen).AddComponent<BoxCollider>().transform.localPosition = new Vector3(0, 801, 0);
+			Button(screen, "BackButton", "BackFromCredits");
 			return screen;
 		}
 	}

@@ -100,6 +100,7 @@ namespace Player
 			GameObject splash = Obj("Splash", uiPanel);
 			GameObject splashScreen = Obj("SplashScreen", splash);
 			Obj("Loader", splashScreen);
+			Button(splashScreen, "StartButton", "StartPressed").GetComponent<UIButtonMessage>().target = ui;
 			Obj("BTTWave", uiPanel).AddComponent<UITexture>().height = 700;
 
 			// The board: four anchors around an 8x8 grid that fills the gameplay camera's view.

@@ -1,5 +1,6 @@
 // The host's part for the screens that talk to the game's server: the hospital choice and its
-// state and hospital lists, and the leaderboard. Only the named children the code finds.
+// state and hospital lists, and the leaderboard. Only the named children the code finds, and the
+// buttons whose handlers the screens offer.
 using UnityEngine;
 
 namespace Player
@@ -8,14 +9,17 @@ namespace Player
 	{
 		static partial void RegisterServerPrefabs()
 		{
-			// The hospital choice: state and hospital labels, the guest's title, login, next (SKIP or NEXT), its loader.
+			// The hospital choice: the state and hospital buttons with their prompts, the guest's title,
+			// login, next (SKIP or NEXT), back, its loader.
 			EngineHost.RegisterPrefab("ChooseHospital", () =>
 			{
 				GameObject panel = Blank("ChooseHospital", null);
-				Blank("Label", Blank("StateName", panel));
-				Blank("Label", Blank("HospitalName", panel));
-				foreach (string name in new[] { "Text", "LoginButton" }) Blank(name, panel);
-				Blank("Background", Blank("NextButton", panel));
+				Blank("Label", BlankButton("StateName", panel, "OpenStateList")).AddComponent<UILabel>().text = "Choose your State/Province";
+				Blank("Label", BlankButton("HospitalName", panel, "OpenHospitalList")).AddComponent<UILabel>().text = "Choose your Hospital";
+				Blank("Text", panel);
+				BlankButton("LoginButton", panel, "login");
+				Blank("Background", BlankButton("NextButton", panel, "Alert"));
+				BlankButton("BackButton", panel, "OnHospitalBackButtonPressed");
 				Blank("Loader", panel);
 				return panel;
 			});
@@ -25,6 +29,7 @@ namespace Player
 			{
 				GameObject list = Blank("GetScroll", null);
 				Blank("Grid", Blank("Scroll View", list)).AddComponent<UIGrid>().cellHeight = 60;
+				BlankButton("BackButton", list, "CancelSelection");
 				return list;
 			});
 			EngineHost.RegisterPrefab("FillData", () =>
@@ -44,6 +49,9 @@ namespace Player
 				GameObject grid = Blank("Grid", Blank("Hospital_Scroll", Blank("LeaderboardScroll", board)));
 				grid.AddComponent<UIGrid>().cellHeight = 60;
 				Blank("BackButton", board).AddComponent<UIButtonMessage>().functionName = "OnSettingBack";
+				GameObject options = Blank("Options", board);
+				BlankButton("HospitalWise", Blank("1", options), "OnHospital_LeaderBoardPressed");
+				BlankButton("GlobalWise", Blank("2", options), "OnGlobal_LeaderBoardPressed");
 				return board;
 			});
 			foreach (string name in new[] { "Leaderboard_Data", "Global_Data" })

@@ -43,6 +43,18 @@ namespace Game.Tests
 			return Run(commands);
 		}
 
+		/// <summary>
+		/// A returning player who cleared 2 levels (and has these saved whole numbers and token) plays timer
+		/// level 3 from the map, scores its target and runs out its time: returns the win panel.
+		/// </summary>
+		protected string WinLevel3(string ints = "", string token = "token-1")
+		{
+			Boot(Returning(",\"LEVELCLEARED\":2,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1" + ints, "", token),
+				"button Play", "wait 3", "click level3", "button Play", "wait 3");
+			GameData.GAME_SCORE = 1500; // the level's target, as if scored
+			return Run("wait 70");
+		}
+
 		protected static string Run(params string[] commands)
 		{
 			string s = null;

@@ -14,7 +14,7 @@ namespace Game.Tests
 {
 	public class LevelMapTests
 	{
-		const string Open = "button ActivateLevelMapPanel", Balloon = " Balloon\n"; // a cloud's own balloon: unlocked
+		internal const string Open = "button ActivateLevelMapPanel", Balloon = " Balloon\n"; // a cloud's own balloon: unlocked
 
 		/// <summary>Saved progress: levels cleared, the balloon's move shown (1) or not yet (0), the intro played.</summary>
 		static Play Progress(int cleared, int animationPlayed)
@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Cloud "levelN" and what it shows under it.</summary>
-		static string Cloud(string screen, int n)
+		internal static string Cloud(string screen, int n)
 		{
 			return Regex.Match(screen, "\n {8}level" + n + "\n( {10,}.*\n)*").Value;
 		}
@@ -51,7 +51,7 @@ namespace Game.Tests
 		{
 			using (Play play = Progress(3, 1))
 			{
-				List<string> s = play.Run(Open, "wait 3", "click level3", "button Close", "wait 1", "send Clouds OnLevelSelected @level4", "key escape", "wait 1",
+				List<string> s = play.Run(Open, "wait 3", "click level3", "button Close", "wait 1", "click level4", "key escape", "wait 1",
 					"click level4", "button Play", "wait 3");
 				Assert.Contains("panel: LevelPopup", s[3]);
 				Assert.Contains("LevelLabel \"LEVEL 3\"\n      TargetValue \"1,500\"\n      TargetTime \"in 62 Seconds!\"", s[3]);
@@ -67,23 +67,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ContinuingAfterAWinOpensTheMapAndMovesTheBalloonOnToTheNewlyUnlockedCloud()
-		{
-			// Level 1 just won: LEVELCLEARED 1, the balloon's move not shown; Continue is the win panel's button.
-			using (Play play = Progress(1, 0))
-			{
-				List<string> s = play.Run("button OnContinuePressed", "wait 2", "wait 5");
-				Assert.Contains("panel: levelMap", s[2]);
-				Assert.DoesNotContain(Balloon, Cloud(s[2], 2));
-				Assert.Contains("MyBalloon", Cloud(s[3], 2));
-				Assert.Contains(Balloon, Cloud(s[3], 2));
-				Assert.DoesNotContain(Balloon, Cloud(s[3], 3));
-				Assert.Contains("LevelTop", s[3]);
-				Assert.Contains("\"ANIMATIONPLAYED\": 1", File.ReadAllText(play.Prefs));
-			}
-		}
-
-		[Fact]
 		public void TheFirstVisitPansToTheBalloonAndUnlocksLevelOneOnceOnly()
 		{
 			using (Play play = new Play().Returning())
@@ -95,6 +78,26 @@ namespace Game.Tests
 				Assert.Contains("LevelTop", s[3]);
 				Assert.Contains("panel: LevelPopup", play.Run(Open, "wait 3", "click level1")[3]);
 			}
+		}
+	}
+
+	/// <summary>The map after a level won in play: run in this process through the host.</summary>
+	[Collection("in process")]
+	public class LevelMapAfterAWinTests : InProcessGame
+	{
+		[Fact]
+		public void ContinuingAfterAWinOpensTheMapAndMovesTheBalloonOnToTheNewlyUnlockedCloud()
+		{
+			WinLevel3();
+			Run("button ContinueButton");
+			string opened = Run("wait 2"), moved = Run("wait 5");
+			Assert.Contains("panel: levelMap", opened);
+			Assert.DoesNotContain(LevelMapTests.Balloon, LevelMapTests.Cloud(opened, 4));
+			Assert.Contains("MyBalloon", LevelMapTests.Cloud(moved, 4));
+			Assert.Contains(LevelMapTests.Balloon, LevelMapTests.Cloud(moved, 4));
+			Assert.DoesNotContain(LevelMapTests.Balloon, LevelMapTests.Cloud(moved, 5));
+			Assert.Contains("LevelTop", moved);
+			Assert.Contains("\"ANIMATIONPLAYED\": 1", File.ReadAllText(prefs));
 		}
 	}
 

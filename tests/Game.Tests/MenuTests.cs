@@ -170,6 +170,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AtRestThePrizesSegmentIsTheOneUnderThePointer()
+		{
+			Start("", "", "button OnWheelPressed", "wait 3", "button TurnButton", "wait 15");
+			Vector3 pointer = GameObject.Find("Pointer").transform.position;
+			Transform nearest = GameObject.Find("WheelElement").transform.Cast<Transform>().OrderBy(t => (t.position - pointer).magnitude).First();
+			Assert.Equal(GameObject.Find("UI").GetComponent<GameUI>().prizeName, nearest.name);
+		}
+
+		[Fact]
 		public void TheCreditsRollUpUntilTheyMeetTheCollider()
 		{
 			Start("", "", "button OnSettingPressed", "wait 3", "button OnCreditScreenPressed");

@@ -174,26 +174,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SharingFromTheWinPanelLogsInFirstThenPostsOnce()
-		{
-			using (GameServer.Server server = GameServer.Server.Start(0))
-			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Returning(Play.Player(server, "device_token=me&hospital_id=1"))))
-			{
-				// The win panel is brought up by its handler (OnGameWin) in play, as a win brings it up.
-				List<string> s = play.Run("button ActivateLevelMapPanel", "wait 3", "click level3", "button Play", "wait 3", "send UI OnGameWin", "wait 1",
-					"button ShareOnFacebook", "wait 3", "button cross", "button ShareOnFacebook");
-				Assert.Contains("panel: GameWin", s[7]);
-				Assert.Contains("Facebook", s[7]);
-				Assert.Contains("\"Successfully Shared!\"", s[9]);
-				Assert.Single(server.Received, r => r.StartsWith("fb_login?"));
-				Assert.Contains("panel: GameWin", s[10]);
-				Assert.DoesNotContain("Facebook", s[10]);
-				Assert.Contains("panel: GameWin", s[11]);
-				Assert.DoesNotContain("Successfully", s[11]);
-			}
-		}
-
-		[Fact]
 		public void TheServersUpdateNoticeShowsAtStartAndAForcedOneQuitsTheGame()
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
@@ -229,6 +209,28 @@ namespace Game.Tests
 					Assert.Equal("\"\"", Saved(File.ReadAllText(play.Prefs), "accessToken"));
 					Assert.Contains("panel: Tutorial", s[4]);
 				}
+			}
+		}
+	}
+
+	/// <summary>The server's screens after a level won: run in this process through the host.</summary>
+	[Collection("in process")]
+	public class ServerTestsInProcess : InProcessGame
+	{
+		[Fact]
+		public void SharingFromTheWinPanelLogsInFirstThenPostsOnce()
+		{
+			using (GameServer.Server server = GameServer.Server.Start(0))
+			{
+				Url = server.BaseUrl;
+				Assert.Contains("Facebook", WinLevel3("", Play.Player(server, "device_token=me&hospital_id=1")));
+				Run("button ShareOnFacebook");
+				Assert.Contains("\"Successfully Shared!\"", Run("wait 3"));
+				Assert.Single(server.Received, r => r.StartsWith("fb_login?"));
+				string shared = Run("button cross");
+				Assert.Contains("panel: GameWin", shared);
+				Assert.DoesNotContain("Facebook", shared);
+				Assert.Contains("no button ShareOnFacebook", Run("button ShareOnFacebook"));
 			}
 		}
 	}

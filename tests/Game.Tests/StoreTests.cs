@@ -63,10 +63,12 @@ namespace Game.Tests
 			};
 			using (Play play = new Play().Returning("\"TotalCoins\":30000"))
 			{
-				List<string> s = play.Run(Then(new[] { "button OnBoostsPressed" }.Concat(items.SelectMany(i => new[] { "button " + i[0], "button yes", "button OnPowerUpsPressed", "button OnBoostsPressed" })).ToArray()));
+				// Each item is pressed on its own tab.
+				Func<string, string> tab = item => item.StartsWith("Buy_") ? "OnBoostsPressed" : item.StartsWith("BoostPlus") ? "OnCombosPressed" : "OnPowerUpsPressed";
+				List<string> s = play.Run(Then(items.SelectMany(i => new[] { "button " + tab(i[0]), "button " + i[0], "button yes", "button OnPowerUpsPressed", "button OnBoostsPressed" }).ToArray()));
 				for (int i = 0; i < items.Length; i++)
 				{
-					string powerUps = s[7 + 4 * i], boosts = s[8 + 4 * i];
+					string powerUps = s[7 + 5 * i], boosts = s[8 + 5 * i];
 					Assert.Equal(new[] { items[i][1], items[i][2], items[i][3] }, new[] { Coins(boosts), Counts(boosts, "BoostsGrid"), Counts(powerUps, "PowerUpsGrid") });
 				}
 				s = play.Run(Then("button OnBoostsPressed", "button OnPowerUpsPressed"));
@@ -135,10 +137,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheWinPanelOpensTheStoreWhichSellsAndLeadsBackToTheWinPanel()
 		{
-			Start("\"TotalCoins\":5000,\"LEVELCLEARED\":2,\"FirstAnimationPlayed\":1,\"ANIMATIONPLAYED\":1", "token-1", "http://127.0.0.1:9/",
-				"button ActivateLevelMapPanel", "wait 3", "click level3", "button Play", "wait 3");
-			GameData.GAME_SCORE = 1500; // the level's target, as if scored: the time's end wins it
-			Assert.Contains("panel: GameWin", Host.Run("wait 70"));
+			Assert.Contains("panel: GameWin", WinLevel3(",\"TotalCoins\":5000"));
 			Host.Run("button OnGameWinStorePressed");
 			string store = Host.Run("wait 3");
 			Host.Run("button OnBoostsPressed");
