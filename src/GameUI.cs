@@ -3035,12 +3035,10 @@ public class GameUI : UIHandler
     void OnGameWin()
     {
         buttonName = "GameWin";
-        // Coins earned in the level are added every time this runs, including the re-show branch
-        // below.
-        GameData.TOTAL_COINS += GameData.GAME_COINS;
         if (gamewinInst == null && !Splash.activeInHierarchy)
         {
             GameStarted = false;
+            GameData.TOTAL_COINS += GameData.GAME_COINS;
 
             if (achievementInst != null && achievementInst.activeInHierarchy)
             {
@@ -3092,6 +3090,7 @@ public class GameUI : UIHandler
             currentPanel.SetActive(false);
             AllocateBadges();           
             StartCoroutine(api_general.update_PointsnWait());
+            FlurryAgent.Instance.logEvent("Level" + GameData.CurrentPlayingLevel + "_clear");
         }
         else if (gamewinInst != null)
         {           
@@ -3101,8 +3100,6 @@ public class GameUI : UIHandler
 			previousPanel = currentPanel;
         	currentPanel = gamewinInst;
 			currentPanel.SetActive(true);
-
-            FlurryAgent.Instance.logEvent("Level" + GameData.CurrentPlayingLevel + "_clear");
         }
     }
 
