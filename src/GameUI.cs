@@ -3263,6 +3263,7 @@ public class GameUI : UIHandler
     /// </summary>
     public void OnEndPressed()
     {
+        bool fromPause = currentPanel.name == "GamePause";
         // Ending a level throws away its score and coins before returning home.
         GameData.GAME_SCORE = 0;
 		GameData.GAME_COINS = 0;
@@ -3288,7 +3289,7 @@ public class GameUI : UIHandler
        
         // This is reached when ending from the pause panel, which BackToHome has just destroyed.
         // In that case EndGame records it as a failure.
-        if (currentPanel.name == "GamePause")
+        if (fromPause)
         {
             EndGame();
         }
