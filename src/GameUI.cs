@@ -761,7 +761,7 @@ public class GameUI : UIHandler
             // The Escape key acts as the Android back button. Each panel name maps to the same
             // handler its on-screen back or close button uses, so the names here must match the
             // names given when the panels are created.
-            string panel = currentPanel.name;
+            string panel = currentPanel == storegridInst ? storeGrid.name : currentPanel.name;
 
             if (panel == "Home" || panel == "Splash" || panel == "Tutorial")
             {
@@ -792,7 +792,7 @@ public class GameUI : UIHandler
                 OnHospitalBackButtonPressed();
             }
             else if (panel == "Setting" || panel == "LeaderBoard" || panel == "Store" || panel == "Badges" ||
-                     panel == "Wheel" && !currentPanel.GetComponentInChildren<WheelHandler>().WheelBase)
+                     panel == "Wheel" && !currentPanel.GetComponentInChildren<WheelHandler>().WheelBase.activeSelf)
             {
                 OnSettingBack();
                 SendLog.Log("CurrentPanelentInst:" + currentPanel, null);

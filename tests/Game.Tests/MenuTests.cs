@@ -85,6 +85,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBackKeyLeavesTheStoreAfterATabAndATurnedWheel()
+		{
+			using (Play play = new Play().Saved(TurnedAgo(1)))
+			{
+				List<string> s = play.Run("button OnStorePressed", "wait 3", "button OnBoostsPressed", "key escape", "wait 3", "button OnWheelPressed", "wait 3", "key escape", "wait 3");
+				Assert.Contains("panel: Home", s[5]);
+				Assert.Contains("BackButton", s[7]);
+				Assert.Contains("panel: Home", s[9]);
+			}
+		}
+
+		[Fact]
 		public void CreditsOpenFromTheSettingsAndTheBackKeyGivesTheSettingsBack()
 		{
 			using (Play play = new Play().Returning())
