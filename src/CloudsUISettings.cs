@@ -518,7 +518,6 @@ public class CloudsUISettings : MonoBehaviour
 		#region
 		void PlayLevel ()
 		{
-				refrence.i++;
 				ClosePopup ();
 				GameUI _temp = GameObject.Find ("UI").GetComponent<GameUI> ();
 				// Kills every running HOTween tween, not only this map's.

@@ -15,6 +15,7 @@ public class MoveBallon : MonoBehaviour
     void OnEnable()
     {
         startMarker = transform;
+        i = GameData.LEVEL_CLEARED + 1;
         Debug.Log("i :"+i);
         // A scene object named "level" plus i, e.g. level1, must be active here, otherwise reading
         // transform throws.

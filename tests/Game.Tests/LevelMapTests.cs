@@ -137,6 +137,13 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheBalloonStaysOnTheCloudOfTheNextLevel()
+		{
+			After("wait 3");
+			Assert.InRange((GameObject.Find("MyBalloon").transform.position - GameObject.Find("level4").transform.position).magnitude, 0, 0.05f);
+		}
+
+		[Fact]
 		public void PastEachBoundTheCameraSpringsBackToIt()
 		{
 			Vector3 p = After("drag 0 -30000");
