@@ -4533,7 +4533,7 @@ public class GameController : BaseController
 	
 	/// <summary>
 	/// Rebuilds the board by clearing the grid lists and calling Start again, then snaps every
-	/// candy to its cell before the panel slides in. StartGame waits for the slide's duration.
+	/// candy to its cell before the panel slides in.
 	/// </summary>
 	public void OnRefresh ()
 	{
@@ -4561,7 +4561,7 @@ public class GameController : BaseController
 		GameUI.IsGameInProgress=true;
 		SendMessage("DisableIllumination",SendMessageOptions.DontRequireReceiver);
 		uiRefrence.OnTweenComplete();
-		uiRefrence.Invoke("StartGame", BoardPanel.GetComponent<TweenPosition>().duration);
+		uiRefrence.StartGame();
 	}
 #endregion
 }
