@@ -290,7 +290,8 @@ public class api_general : MonoBehaviour {
 				GameData.HAS_USED_THE_POWERUP = true;
 			}
 
-			GameData.Instance.UpdatePowerUpTime((int)GameData.CURRENT_POWERUP);
+			if(power_up_name!=0)
+				GameData.Instance.UpdatePowerUpTime((int)GameData.CURRENT_POWERUP);
 
 			//id 16
 			string dt = fb_data["popup"].ToString();

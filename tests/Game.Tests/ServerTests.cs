@@ -100,6 +100,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AFacebookLoginWithNoPowerUpOnTheServerLeavesOneToEquip()
+		{
+			using (GameServer.Server server = GameServer.Server.Start(0))
+			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Splash))
+				Assert.Contains("Power \"PowerUp Equip\"", play.Last("button StartPressed", "button cross", "wait 4", "button login", "wait 4", "send UI OnStartPressed", "wait 3"));
+		}
+
+		[Fact]
 		public void LogoutFromSettingsTellsTheServerWipesTheSavedDataAndGoesBackToTheSplash()
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
