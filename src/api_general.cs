@@ -587,7 +587,6 @@ public class api_general : MonoBehaviour {
 			int val;
 			int.TryParse(fb_data["level"].ToString(),out val);
 			GameData.LEVEL_CLEARED=val;
-			GameData.LEVEL_CLEARED=0;
 
 			GameData.Instance.SaveData();
 			

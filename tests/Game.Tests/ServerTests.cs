@@ -1,9 +1,12 @@
 // Jobs against the server stand-in: choosing a hospital, Facebook login and logout, the leaderboard,
 // the store's counts reaching the server, the update notice, the forced logout on a bad token.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
 using Xunit;
 
 namespace Game.Tests
@@ -105,6 +108,20 @@ namespace Game.Tests
 			using (GameServer.Server server = GameServer.Server.Start(0))
 			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Splash))
 				Assert.Contains("Power \"PowerUp Equip\"", play.Last("button StartPressed", "button cross", "wait 4", "button login", "wait 4", "send UI OnStartPressed", "wait 3"));
+		}
+
+		[Fact]
+		public void AReturningGuestKeepsTheLevelsTheServerHasCleared()
+		{
+			using (GameServer.Server server = GameServer.Server.Start(0))
+			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Splash))
+			{
+				// Registered before from this device, whose id the engine stand-in makes of where its prefs live.
+				string device = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Path.GetFullPath(play.Prefs)))).ToLowerInvariant();
+				Play.Player(server, "device_token=" + device + "&level=3&points=5000");
+				play.Run(ChooseTexas.Concat(new[] { "button Alert", "button yes", "wait 4" }).ToArray());
+				Assert.Equal("3", Saved(File.ReadAllText(play.Prefs), "LEVELCLEARED"));
+			}
 		}
 
 		[Fact]
