@@ -761,7 +761,7 @@ public class GameUI : UIHandler
             // The Escape key acts as the Android back button. Each panel name maps to the same
             // handler its on-screen back or close button uses, so the names here must match the
             // names given when the panels are created.
-            string panel = currentPanel.name;
+            string panel = currentPanel == storegridInst ? storeGrid.name : currentPanel.name;
 
             if (panel == "Home" || panel == "Splash" || panel == "Tutorial")
             {
@@ -792,7 +792,7 @@ public class GameUI : UIHandler
                 OnHospitalBackButtonPressed();
             }
             else if (panel == "Setting" || panel == "LeaderBoard" || panel == "Store" || panel == "Badges" ||
-                     panel == "Wheel" && !currentPanel.GetComponentInChildren<WheelHandler>().WheelBase)
+                     panel == "Wheel" && !currentPanel.GetComponentInChildren<WheelHandler>().WheelBase.activeSelf)
             {
                 OnSettingBack();
                 SendLog.Log("CurrentPanelentInst:" + currentPanel, null);
@@ -3035,12 +3035,10 @@ public class GameUI : UIHandler
     void OnGameWin()
     {
         buttonName = "GameWin";
-        // Coins earned in the level are added every time this runs, including the re-show branch
-        // below.
-        GameData.TOTAL_COINS += GameData.GAME_COINS;
         if (gamewinInst == null && !Splash.activeInHierarchy)
         {
             GameStarted = false;
+            GameData.TOTAL_COINS += GameData.GAME_COINS;
 
             if (achievementInst != null && achievementInst.activeInHierarchy)
             {
@@ -3092,6 +3090,7 @@ public class GameUI : UIHandler
             currentPanel.SetActive(false);
             AllocateBadges();           
             StartCoroutine(api_general.update_PointsnWait());
+            FlurryAgent.Instance.logEvent("Level" + GameData.CurrentPlayingLevel + "_clear");
         }
         else if (gamewinInst != null)
         {           
@@ -3101,8 +3100,6 @@ public class GameUI : UIHandler
 			previousPanel = currentPanel;
         	currentPanel = gamewinInst;
 			currentPanel.SetActive(true);
-
-            FlurryAgent.Instance.logEvent("Level" + GameData.CurrentPlayingLevel + "_clear");
         }
     }
 
@@ -3266,6 +3263,7 @@ public class GameUI : UIHandler
     /// </summary>
     public void OnEndPressed()
     {
+        bool fromPause = currentPanel.name == "GamePause";
         // Ending a level throws away its score and coins before returning home.
         GameData.GAME_SCORE = 0;
 		GameData.GAME_COINS = 0;
@@ -3291,7 +3289,7 @@ public class GameUI : UIHandler
        
         // This is reached when ending from the pause panel, which BackToHome has just destroyed.
         // In that case EndGame records it as a failure.
-        if (currentPanel.name == "GamePause")
+        if (fromPause)
         {
             EndGame();
         }

@@ -290,7 +290,8 @@ public class api_general : MonoBehaviour {
 				GameData.HAS_USED_THE_POWERUP = true;
 			}
 
-			GameData.Instance.UpdatePowerUpTime((int)GameData.CURRENT_POWERUP);
+			if(power_up_name!=0)
+				GameData.Instance.UpdatePowerUpTime((int)GameData.CURRENT_POWERUP);
 
 			//id 16
 			string dt = fb_data["popup"].ToString();
@@ -586,7 +587,6 @@ public class api_general : MonoBehaviour {
 			int val;
 			int.TryParse(fb_data["level"].ToString(),out val);
 			GameData.LEVEL_CLEARED=val;
-			GameData.LEVEL_CLEARED=0;
 
 			GameData.Instance.SaveData();
 			
