@@ -107,7 +107,8 @@ namespace Game.Tests
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
 			using (Play play = new Play { ServerUrl = server.BaseUrl }.Saved(Splash))
-				Assert.Contains("Power \"PowerUp Equip\"", play.Last("button StartPressed", "button cross", "wait 4", "button login", "wait 4", "send UI OnStartPressed", "wait 3"));
+				Assert.Contains("Power \"PowerUp Equip\"", play.Last("button StartPressed", "button cross", "wait 4", "button login", "wait 4",
+					"button Play", "wait 11", "click level1", "button Play", "wait 3"));
 		}
 
 		[Fact]
