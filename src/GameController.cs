@@ -1038,8 +1038,9 @@ public class GameController : BaseController
 						// matchCount 2 when j reaches 4, so LowestRowID is 2 and EmptyRowLength is
 						// 3. Because "j < 7" fails at row 7, the else branch always runs at the
 						// bottom of a column, which closes a run that touches the edge and resets
-						// matchCount before the next column.
-						if(matchCount >= 2)
+						// matchCount before the next column. A run whose bottom candy an earlier
+						// run's blast already took is left to that blast.
+						if(matchCount >= 2 && !matchedCandies.Contains(GridObjects[j][i]))
 						{
 							IsHorizontal = false;
 							SendLog.Log("Current Column " + i);
@@ -1066,12 +1067,13 @@ public class GameController : BaseController
 							// For vertical runs the score and animation type are set per run, so
 							// when several runs are found the last one sets scoreToAdd. The
 							// upgraded-blast branches replace it with the number of cleared
-							// candies times the single-candy blast score.
+							// candies times the single-candy blast score. Only this run's candies,
+							// the last ones added, are asked for a special one.
 							if(matchCount == 2)
 							{
 								scoreToAdd = GameSettings.NORMAL_SCORE;
 								CurrentAnimationType = AnimationType.NORMAL;
-								bool hasUpgraded = hasUpgradedCandy(CurrentAnimationType, matchedCandies, ref mUpgradedAtlas);
+								bool hasUpgraded = hasUpgradedCandy(CurrentAnimationType, matchedCandies.GetRange(matchedCandies.Count-matchCount-1, matchCount+1), ref mUpgradedAtlas);
 								SendLog.Log("Has upgraded candy " + hasUpgraded);
 								if(hasUpgraded)
 								{
@@ -1093,7 +1095,7 @@ public class GameController : BaseController
 							{
 								scoreToAdd = GameSettings.FOUR_COMBO_FORMATION;
 								CurrentAnimationType = AnimationType.FOUR_COMBO_VERTICAL;
-								bool hasUpgraded = hasUpgradedCandy(CurrentAnimationType, matchedCandies, ref mUpgradedAtlas);
+								bool hasUpgraded = hasUpgradedCandy(CurrentAnimationType, matchedCandies.GetRange(matchedCandies.Count-matchCount-1, matchCount+1), ref mUpgradedAtlas);
 								SendLog.Log("Has upgraded candy " + hasUpgraded);
 								if(hasUpgraded)
 								{
@@ -3622,8 +3624,9 @@ public class GameController : BaseController
 	/// <summary>
 	/// Striped blast for a horizontal run. Without the upgrade, each striped candy in the run also
 	/// clears the cells above and below it, and at the run ends the next cell outward. Its
-	/// EmptyGridData entry grows to match and is found by the same index as the candy. This relies
-	/// on the first candies of the list lining up with the first entries of _gridData.
+	/// EmptyGridData entry grows by the cells above and below that no other run took, and is found
+	/// by the same index as the candy. This relies on the first candies of the list lining up with
+	/// the first entries of _gridData.
 	/// </summary>
 	List<GameObject> UpdateMatchedCandies(List<GameObject> _MATCHES, ref List<EmptyGridData> _gridData)
 	{
@@ -3654,23 +3657,19 @@ public class GameController : BaseController
 								if(!_MATCHES.Contains(GridObjects[row+1][col]))
 								{
 									_MATCHES.Add(GridObjects[row+1][col]);
+									totModifiedSize++;
 								}
-								totModifiedSize++;
 							}
 							if(row > 0)
 							{
 								if(!_MATCHES.Contains(GridObjects[row-1][col]))
 								{
 									_MATCHES.Add(GridObjects[row-1][col]);	
+									totModifiedSize++;
+									_gridData[i].LowestRowID -=1;
 								}
-								totModifiedSize++;
 							}
 							_gridData[i].EmptyRowLength = totModifiedSize;
-							
-							if(row != 0)
-							{
-								_gridData[i].LowestRowID -=1;
-							}
 						}
 						else if(i == 0)
 						{
@@ -3689,23 +3688,19 @@ public class GameController : BaseController
 								if(!_MATCHES.Contains(GridObjects[row+1][col]))
 								{
 									_MATCHES.Add(GridObjects[row+1][col]);
+									totModifiedSize++;
 								}
-								totModifiedSize++;
 							}
 							if(row > 0)
 							{
 								if(!_MATCHES.Contains(GridObjects[row-1][col]))
 								{
 									_MATCHES.Add(GridObjects[row-1][col]);	
+									totModifiedSize++;
+									_gridData[i].LowestRowID -=1;
 								}
-								totModifiedSize++;
 							}
 							_gridData[i].EmptyRowLength = totModifiedSize;
-							
-							if(row != 0)
-							{
-								_gridData[i].LowestRowID -=1;
-							}
 						}
 						else 
 						{
@@ -3719,23 +3714,19 @@ public class GameController : BaseController
 								if(!_MATCHES.Contains(GridObjects[row+1][col]))
 								{
 									_MATCHES.Add(GridObjects[row+1][col]);
+									totModifiedSize++;
 								}
-								totModifiedSize++;
 							}
 							if(row > 0)
 							{
 								if(!_MATCHES.Contains(GridObjects[row-1][col]))
 								{
 									_MATCHES.Add(GridObjects[row-1][col]);	
+									totModifiedSize++;
+									_gridData[i].LowestRowID -=1;
 								}
-								totModifiedSize++;
 							}
 							_gridData[i].EmptyRowLength = totModifiedSize;
-							
-							if(row != 0)
-							{
-								_gridData[i].LowestRowID -=1;
-							}
 						}
 					}
 				}
