@@ -1039,23 +1039,24 @@ public class GameController : BaseController
 						// 3. Because "j < 7" fails at row 7, the else branch always runs at the
 						// bottom of a column, which closes a run that touches the edge and resets
 						// matchCount before the next column. A run whose bottom candy an earlier
-						// run's blast already took is left to that blast.
+						// run's blast already took is left to that blast; of one whose upper
+						// candies it took, the entry counts only the candies below them.
 						if(matchCount >= 2 && !matchedCandies.Contains(GridObjects[j][i]))
 						{
 							IsHorizontal = false;
 							SendLog.Log("Current Column " + i);
+							EmptyGridData Data = new EmptyGridData();
 							for(int k = 0 ; k <= matchCount ; k++)
 							{
 								SendLog.Log("Adding Matches in List  " + GridObjects[j-k][i].transform.name);
 								if(!matchedCandies.Contains(GridObjects[j-k][i]))
 								{
 									matchedCandies.Add(GridObjects[j-k][i]);
+									Data.EmptyRowLength++;
 								}
 							}
-							EmptyGridData Data = new EmptyGridData();
 							Data.ColumnID = i;
-							Data.EmptyRowLength = matchCount+1;
-							Data.LowestRowID = j-matchCount;
+							Data.LowestRowID = j-Data.EmptyRowLength+1;
 							
 							RC_Struct startPoint = new RC_Struct(_rowIndex,_columnIndex);
 							RC_Struct endPoint = new RC_Struct(_targetRow, _targetColumn);
@@ -3933,8 +3934,8 @@ public class GameController : BaseController
 	
 	/// <summary>
 	/// Vertical-run striped blast: a 3x3 square around the striped candy, or 5x5 when upgraded.
-	/// Side columns become new entries, and the run's own column is lengthened through Data so it
-	/// is not added twice.
+	/// Side columns become new entries of the cells that no other run took, and the run's own
+	/// column is lengthened through Data so it is not added twice.
 	/// </summary>
 	List<GameObject> UpdateMatchedCandies (List<GameObject> _MATCHES, ref EmptyGridData Data, ref List<EmptyGridData> _gridData)
 	{
@@ -3952,6 +3953,8 @@ public class GameController : BaseController
 		}
 		if(!HasUpgradedBlasts)
 		{
+			int[] _voids = new int[8];
+			int[] _lowestRowID = new int[8];
 			for(int i = 0 ; i < 3 ; i ++)
 			{
 				for(int j = 0 ; j < 3 ; j ++)
@@ -3961,6 +3964,8 @@ public class GameController : BaseController
 						if(!_MATCHES.Contains(GridObjects[pivotPoint.RowNo+j-1][pivotPoint.ColumnNo+i-1]))
 						{
 							_MATCHES.Add(GridObjects[pivotPoint.RowNo+j-1][pivotPoint.ColumnNo+i-1]);
+							if(_voids[pivotPoint.ColumnNo+i-1]++ == 0)
+								_lowestRowID[pivotPoint.ColumnNo+i-1] = pivotPoint.RowNo+j-1;
 						}
 					}
 					catch(System.Exception)
@@ -3978,8 +3983,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 3;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 					else if(pivotPoint.RowNo == Data.LowestRowID)
@@ -4001,8 +4006,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i;
-						newData.EmptyRowLength = 3;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 					else if(pivotPoint.RowNo == Data.LowestRowID)
@@ -4024,8 +4029,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 3;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 					else if(pivotPoint.RowNo == Data.LowestRowID)
@@ -4047,8 +4052,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
@@ -4061,8 +4066,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
@@ -4075,8 +4080,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
@@ -4089,8 +4094,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
@@ -4103,8 +4108,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
@@ -4117,8 +4122,8 @@ public class GameController : BaseController
 					{
 						EmptyGridData newData = new EmptyGridData();
 						newData.ColumnID = Data.ColumnID+i-1;
-						newData.EmptyRowLength = 2;
-						newData.LowestRowID = pivotPoint.RowNo-1;
+						newData.EmptyRowLength = _voids[newData.ColumnID];
+						newData.LowestRowID = _lowestRowID[newData.ColumnID];
 						mEmptyGridData.Add(newData);
 					}
 				}
