@@ -49,11 +49,13 @@ namespace Game.Tests
 		/// </summary>
 		protected string WinLevel3(string ints = "", string token = "token-1")
 		{
-			Boot(Returning(",\"LEVELCLEARED\":2,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1" + ints, "", token),
-				"button Play", "wait 3", "click level3", "button Play", "wait 3");
+			Boot(Returning(",\"LEVELCLEARED\":2,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1" + ints, "", token), Level(3));
 			GameData.GAME_SCORE = 1500; // the level's target, as if scored
 			return Run("wait 70");
 		}
+
+		/// <summary>From Home: the map, level n's cloud, its popup's Play.</summary>
+		public static string[] Level(int n) { return new[] { "button Play", "wait 3", "click level" + n, "button Play", "wait 3" }; }
 
 		protected static string Run(params string[] commands)
 		{
