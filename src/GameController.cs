@@ -3517,8 +3517,8 @@ public class GameController : BaseController
 	}
 	
 	/// <summary>
-	/// Vertical-run variant: the pivot column is written into the caller's Data, which SCAN_GRID
-	/// adds to mEmptyGridData afterwards, so it is not added twice here.
+	/// Vertical-run variant: the pivot column is written into the caller's Data and added here,
+	/// since SCAN_GRID adds no entry for a wrapped vertical blast.
 	/// </summary>
 	List<GameObject> UpdateMatchedCandiesForWrapperBlast (List<GameObject> _MATCHES, ref EmptyGridData mData,ref List<EmptyGridData> _gridData)
 	{
@@ -3557,6 +3557,7 @@ public class GameController : BaseController
 					mData.ColumnID = i;
 					mData.EmptyRowLength = 8;
 					mData.LowestRowID = 0;
+					_gridData.Add(mData);
 					for(int j = 0 ; j < 8 ; j++)
 					{
 						if(!_MATCHES.Contains(GridObjects[j][i]))

@@ -4262,6 +4262,7 @@ public class GameUI : UIHandler
     void crosspressed()
     {        
         setPanels();
+        powerUpSprite.transform.parent.GetComponent<UILabel>().text = "PowerUp Equip";
     }
 
     void setPanels()
