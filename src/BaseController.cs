@@ -53,9 +53,6 @@ public class BaseController : MonoBehaviour {
         Application.targetFrameRate = 60;
         Application.runInBackground = false;
 
-        if (HasTween)
-            ResetCandyTween();
-
         IsSwiping = false;
 
         GameData.IS_DEBUGGING_BUILD = EnableDebugs;
@@ -63,6 +60,10 @@ public class BaseController : MonoBehaviour {
         Rows = FindObjectsOfType(typeof(Row)) as Row[];
         SendLog.Log(Rows.Length.ToString());
         ArrangeRows(Rows);
+
+        // After ArrangeRows, which fills GridObjects with the cells whose tweens are removed.
+        if (HasTween)
+            ResetCandyTween();
 
         // Taken after ArrangeRows has scaled the cells, so it holds the final cell size used for
         // particle offsets.

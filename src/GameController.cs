@@ -398,7 +398,7 @@ public class GameController : BaseController
 		int mLowestRow = mEmptyGridData[0].LowestRowID;
 		mEmptyGridData.Clear();
 		
-		if(mColumn > 0 && mColumn > 5 && _rowIndex > 0 && _rowIndex < 7)
+		if(mColumn > 0 && mColumn < 5 && _rowIndex > 0 && _rowIndex < 7)
 		{
 			for(int i = 0 ; i < 5 ; i++)
 			{
@@ -565,7 +565,7 @@ public class GameController : BaseController
 	
 	/// <summary>
 	/// Vertical variant: the centre column is changed in place through _data, and side columns are
-	/// added as new entries. Candies are added only when they are already in the list.
+	/// added as new entries. Candies of the widened area are added once each.
 	/// </summary>
 	List<GameObject> UpdateCandiesForUpgradedBlastsVertical (List<GameObject> _matchedCandies, ref EmptyGridData _data)
 	{
@@ -576,7 +576,7 @@ public class GameController : BaseController
 				EmptyGridData newData = new EmptyGridData();
 				newData.ColumnID = _data.ColumnID-1+i;
 				newData.EmptyRowLength = 5;
-				newData.LowestRowID = _data.ColumnID-1;
+				newData.LowestRowID = _data.LowestRowID-1;
 				if(newData.ColumnID == _data.ColumnID)
 				{
 					_data.EmptyRowLength = 4;
@@ -588,7 +588,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 5 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID-1+j][_data.ColumnID-1+i]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID-1+j][_data.ColumnID-1+i]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID-1+j][_data.ColumnID-1+i]);
 					}
@@ -613,7 +613,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]);
 					}
@@ -638,7 +638,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID+i]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID+i]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j][_data.ColumnID+i]);
 					}
@@ -663,7 +663,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j][_data.ColumnID-1+i]);
 					}
@@ -688,7 +688,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i]);
 					}
@@ -713,7 +713,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]);
 					}
@@ -738,7 +738,7 @@ public class GameController : BaseController
 				}
 				for(int j = 0 ; j < 4 ; j++)
 				{
-					if(_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]))
+					if(!_matchedCandies.Contains(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]))
 					{
 						_matchedCandies.Add(GridObjects[_data.LowestRowID+j-1][_data.ColumnID+i-1]);
 					}
@@ -4303,6 +4303,9 @@ public class GameController : BaseController
 	{
 		for(int i = 0 ; i < mCandies.Count ; i ++)
 		{
+			// A special candy that an earlier blast took is gone: there is nothing left to set off.
+			if(mCandies[i] == null)
+				continue;
 			ProcessSpecialCandy(mCandies[i]);
 			yield return new WaitForSeconds(0.9f);
 		}

@@ -108,12 +108,10 @@ public Material mat;
 			// Slope from pivot to target. Straight-segment vertices are placed on this line.
 			m [i] = ((pivot.y - points [i].y) / (pivot.x - points [i].x));
 			y [i] = 0;
-			// The pen moves toward negative x for targets left of the origin or closer to it than
-			// the pivot, and toward positive x otherwise. The same test repeats before every step.
-			if (points [i].x < 0f) {
+			// The pen moves toward negative x for targets left of the pivot, and toward positive x
+			// otherwise. The same test repeats before every step.
+			if (points [i].x < pivot.x) {
 				SendLog.Log ("is negative" + i);
-				y [i] = pivot.x - delta [i];
-			} else if (points [i].x > 0f && points [i].magnitude < pivot.magnitude) {
 				y [i] = pivot.x - delta [i];
 			} else {
 				SendLog.Log ("is positive" + i);
@@ -131,11 +129,9 @@ public Material mat;
 			for (int mid = 0; mid<points.Length; mid++)
 			{
 				if(done[mid]==1){
-					if (points [mid].x < 0f) {
+					if (points [mid].x < pivot.x) {
 						y [mid] -= delta [mid];
 						SendLog.Log ("is negative first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x[mid]+"and the delat is"+delta[mid]);
-					} else if (points [mid].x > 0f && points [mid].magnitude < pivot.magnitude) {
-						y [mid] -= delta [mid];
 					} else {
 						SendLog.Log ("is positive first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x[mid]+ "and the delta is"+delta[mid]);
 						y [mid] += delta [mid];
@@ -165,16 +161,14 @@ public Material mat;
 						my_line [mid].SetPosition (x [mid], points [mid]);
 						x [mid] += 1;
 						done [mid] = 0;
-						// Leaves the for loop, so lines with a higher index skip the rest of this
-						// pass.
-						break;
+						// On to the next line: lines with a higher index still take this pass.
+						continue;
 					}
 				}
 			}				
 			
-				// Waits a frame on every fifth pass, but only while line 0 is still drawing. Once
-				// it finishes, the rest runs without waiting.
-				if (done [0] == 1 && x1 % 5 == 0) {
+				// Waits a frame on every fifth pass while any line is still drawing.
+				if (System.Array.IndexOf (done, 1) >= 0 && x1 % 5 == 0) {
 					yield return new WaitForSeconds (0);
 				}
 			for (int mid = 0;mid < points.Length; mid++) {
@@ -182,11 +176,9 @@ public Material mat;
 				// 100).
 				if (done [mid] == 1 && x [mid] % div_factor [mid] == 0 && x[mid]<no-12) {
 
-						if (points [mid].x < 0f) {
+						if (points [mid].x < pivot.x) {
 							y [mid] -= delta [mid]*10f;
 							SendLog.Log ("is negative first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
-						} else if (points [mid].x > 0f && points [mid].magnitude < pivot.magnitude) {
-							y [mid] -= delta [mid]*10f;
 						} else {
 							SendLog.Log ("is positive first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
 							y [mid] += delta [mid]*10f;
@@ -212,18 +204,16 @@ public Material mat;
 							my_line [mid].SetPosition (x [mid], points [mid]);
 							x [mid] += 1;
 							done [mid] = 0;
-							break;
+							continue;
 						}
 					
-					// Five small steps. A break here only ends this inner loop, and the code after
-					// it still runs for this line.
+					// Five small steps. A break here only ends this inner loop, so a line finished
+					// in it is passed over after it.
 					for(int rep=0; rep<=4; rep++)
 					{
-							if (points [mid].x < 0f) {
+							if (points [mid].x < pivot.x) {
 								y [mid] -= delta [mid] / 2f;
 								SendLog.Log ("is negative first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
-							} else if (points [mid].x > 0f && points [mid].magnitude < pivot.magnitude) {
-								y [mid] -= delta [mid] / 2f;
 							} else {
 								y [mid] += delta [mid] / 2f;
 								SendLog.Log ("is positive first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
@@ -250,10 +240,10 @@ public Material mat;
 								break;
 							}
 					}
-					if (points [mid].x < 0f) {
+					if (done [mid] == 0)
+						continue;
+					if (points [mid].x < pivot.x) {
 						SendLog.Log ("is negative first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
-						y [mid] -= delta [mid] * 10f;
-					} else if (points [mid].x > 0f && points [mid].magnitude < pivot.magnitude) {
 						y [mid] -= delta [mid] * 10f;
 					} else {
 						SendLog.Log ("is positive first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
@@ -277,15 +267,13 @@ public Material mat;
 						my_line [mid].SetPosition (x [mid], points [mid]);
 						x [mid] += 1;
 						done [mid] = 0;
-						break;
+						continue;
 					}
 					for(int rep=0; rep<=4; rep++)
 					{
-						if (points [mid].x < 0f) {
+						if (points [mid].x < pivot.x) {
 							y [mid] -= delta [mid] / 2f;
 							SendLog.Log ("is negative first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
-						} else if (points [mid].x > 0f && points [mid].magnitude < pivot.magnitude) {
-							y [mid] -= delta [mid] / 2f;
 						} else {
 							y [mid] += delta [mid] / 2f;
 							SendLog.Log ("is positive first" + mid + "n the points is " + y [mid] + "n the value of x is:- " + x [mid]);
@@ -324,8 +312,8 @@ public Material mat;
 			{
 			if (done[mid]==1)
 			{
-				my_line[mid].SetVertexCount(x[mid]+2);
-				my_line[mid].SetPosition(x[mid]+1,points[mid]);
+				my_line[mid].SetVertexCount(x[mid]+1);
+				my_line[mid].SetPosition(x[mid],points[mid]);
 				done[mid]=0;
 				
 			}
@@ -346,16 +334,16 @@ public Material mat;
 	}
 	
 	/// <summary>
-	/// The loop never yields, so alpha drops from 1 in 0.03 steps to about -0.02 within a single
-	/// frame, after 34 steps.
+	/// Alpha drops from 1 by 0.03 a frame, to 0 after 34 frames.
 	/// </summary>
 	IEnumerator fade(LineRenderer my_line, float delta1, float c)
 	{
 		SendLog.Log("called once");	
 		while (c>0)
 		{
-			c-=0.03f;	
+			c=Mathf.Clamp01(c-0.03f);
 				my_line.SetColors(new Color(0f,1f,0f,c),new Color(0f,1f,0f,c));
+			yield return null;
 		}
 		SendLog.Log("oya end ho gaya");
 		yield return 0;
