@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 [HideInInspector]
 [Serializable]
@@ -195,7 +196,7 @@ public class GameData {
 	}
 	
 	public void UpdateWheelTime() {
-		WHEEL_TURN_TIME = System.DateTime.Now.ToString();
+		WHEEL_TURN_TIME = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		SendLog.LogWarning(GameData.WHEEL_TURN_TIME, null);
 		HAS_TURNED_THE_WHEEL = true;
 	}
@@ -205,7 +206,7 @@ public class GameData {
 	/// next SaveData.
 	/// </summary>
 	public void UpdatePowerUpTime(int TypeNumber) {
-		POWERUP_USED_TIME  = System.DateTime.Now.ToString();
+		POWERUP_USED_TIME  = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
 		
 		PlayerPrefs.SetInt("CurrentPowerUp", TypeNumber);
 		HAS_USED_THE_POWERUP = true;
@@ -222,10 +223,10 @@ public class GameData {
 		if(PlayerPrefs.GetString("PreviousWheelPlayedTime") != string.Empty) {
 			SendLog.LogWarning(PlayerPrefs.GetString("PreviousWheelPlayedTime"), null);
 			string LastPlayedTime = PlayerPrefs.GetString("PreviousWheelPlayedTime");
-			// Convert.ToDateTime parses with the current culture, matching DateTime.Now.ToString()
-			// used when the time was stored; a value that will not parse throws here.
-			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime);
-			WHEEL_TURN_TIME = LpTime.ToString();
+			// Times are kept in the invariant culture's format, so a change of the device's region
+			// does not stop them parsing; a value that will not parse throws here.
+			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime, CultureInfo.InvariantCulture);
+			WHEEL_TURN_TIME = LpTime.ToString(CultureInfo.InvariantCulture);
 			
 			// Expected wait is always exactly one day; the wheel unlocks once more than 24 hours
 			// have passed since the stored time, not at midnight.
@@ -250,9 +251,9 @@ public class GameData {
 		}
 		if(PlayerPrefs.GetString("PreviousPowerupUsedTime") != string.Empty) {
 			string LastPlayedTime = PlayerPrefs.GetString("PreviousPowerupUsedTime");
-			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime);
+			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime, CultureInfo.InvariantCulture);
 			System.DateTime BackTime 		= LpTime.AddDays(1.0f);
-			POWERUP_USED_TIME = LpTime.ToString();
+			POWERUP_USED_TIME = LpTime.ToString(CultureInfo.InvariantCulture);
 			TimeSpan ExpectedWaitTime 	= BackTime - LpTime;
 			TimeSpan ActualWaitTime 		= CurrentTime - LpTime;
 			

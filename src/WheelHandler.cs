@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class WheelHandler : MonoBehaviour {
 
@@ -14,7 +15,7 @@ public class WheelHandler : MonoBehaviour {
 		
 		string prevDate=PlayerPrefs.GetString("PreviousWheelPlayedTime");
 		
-		DateTime _previousDate =Convert.ToDateTime(prevDate);
+		DateTime _previousDate =Convert.ToDateTime(prevDate, CultureInfo.InvariantCulture);
 		
 		// The next spin is due one day after the stored time.
 		DateTime  newTime=_previousDate.AddDays(1);

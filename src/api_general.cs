@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
 using System;
+using System.Globalization;
 
 public class api_general : MonoBehaviour {
 
@@ -354,11 +355,12 @@ public class api_general : MonoBehaviour {
 		if (DATE == string.Empty)
 			return string.Empty;
 
-		DateTime dateTime = Convert.ToDateTime (DATE);
+		DateTime dateTime = Convert.ToDateTime (DATE, CultureInfo.InvariantCulture);
 		
-		String date = dateTime.ToShortDateString().ToString();
+		// The invariant culture's MM/dd/yyyy and HH:mm:ss, whatever the device's region.
+		String date = dateTime.ToString("d", CultureInfo.InvariantCulture);
 		
-		String time = dateTime.ToLongTimeString().ToString();
+		String time = dateTime.ToString("T", CultureInfo.InvariantCulture);
 		
 		String[] splitArray= date.Split(new string[] { "/" }, StringSplitOptions.None);
 		String final = splitArray[2]+ "-" + splitArray[0] +"-"+splitArray[1] +" "+ time;
@@ -381,7 +383,7 @@ public class api_general : MonoBehaviour {
 		string[] splitArray1 = date.Split(new string[] { "-" }, StringSplitOptions.None);
 		date=splitArray1[1]+"/"+splitArray1[2] +"/"+splitArray1[0] +" "+ time;
 
-		DateTime dateTime = Convert.ToDateTime (date);
+		DateTime dateTime = Convert.ToDateTime (date, CultureInfo.InvariantCulture);
 
 		return date;
 	}
@@ -1270,7 +1272,7 @@ public class api_general : MonoBehaviour {
 			SendLog.Log("Unable to fetch list.");
 		}
 
-		if(w.text!=string.Empty || w.error==null)
+		if(w.text!=string.Empty && w.error==null)
 		{
 
 			Dictionary<string, List<string>> _DATA = getHospitalData(w.text);

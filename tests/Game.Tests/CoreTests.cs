@@ -1,5 +1,6 @@
-// The level table, saved progress, and the engine's frame loop under the game's own scripts: run in
-// this process, one at a time, each on a fresh engine and PlayerPrefs file.
+// The level table, saved progress (also across a change of the device's region), and the engine's
+// frame loop under the game's own scripts: run in this process, one at a time, each on a fresh
+// engine and PlayerPrefs file.
 using System;
 using System.Globalization;
 using System.IO;
@@ -64,6 +65,28 @@ namespace Game.Tests
 			Assert.Equal("North Valley", GameData.hospital_name);
 			Assert.True(GameData.HAS_TURNED_THE_WHEEL);
 			Assert.False(GameData.HAS_USED_THE_POWERUP);
+		}
+
+		[Fact]
+		public void ProgressSavedUnderOneRegionIsRestoredUnderAnother()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try
+			{
+				new GameObject("Audio").AddComponent<AudioHandler>();
+				CultureInfo.CurrentCulture = new CultureInfo("en-US");
+				GameData.hospital_name = "North Valley";
+				GameData.Instance.UpdateWheelTime();
+				GameData.Instance.SaveData();
+
+				GameData.hospital_name = ""; GameData.HAS_TURNED_THE_WHEEL = false;
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				EngineHost.PrefsPath = prefs;
+				GameData.Instance.Init();
+				Assert.Equal("North Valley", GameData.hospital_name);
+				Assert.True(GameData.HAS_TURNED_THE_WHEEL);
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]

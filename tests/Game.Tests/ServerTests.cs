@@ -1,7 +1,9 @@
 // Jobs against the server stand-in: choosing a hospital, Facebook login and logout, the leaderboard,
-// the store's counts reaching the server, the update notice, the forced logout on a bad token.
+// the store's counts reaching the server (a power-up's time in any region), the update notice, the
+// forced logout on a bad token.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -239,10 +241,28 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>The server's screens after a level won: run in this process through the host.</summary>
+	/// <summary>The server's screens after a level won, and a region's dates: run in this process through the host.</summary>
 	[Collection("in process")]
 	public class ServerTestsInProcess : InProcessGame
 	{
+		[Fact]
+		public void APowerUpsTimeReachesTheServerAsYearMonthDayWhateverTheRegion()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				using (GameServer.Server server = GameServer.Server.Start(0))
+				{
+					Url = server.BaseUrl;
+					Boot(Returning(",\"LEVELCLEARED\":2,\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1,\"PowerUpMultiplier\":1", "", Play.Player(server, "device_token=me&hospital_id=1")),
+						Level(3).Concat(new[] { "button PowerEquippedPressed", "button MultiplierPowerUpPressed", "wait 2" }).ToArray());
+					Assert.Contains("power_time=" + DateTime.Now.ToString("yyyy-MM-dd") + "+", server.Received.Single(r => r.StartsWith("update_power_up?")));
+				}
+			}
+			finally { CultureInfo.CurrentCulture = culture; }
+		}
+
 		[Fact]
 		public void SharingFromTheWinPanelLogsInFirstThenPostsOnce()
 		{
