@@ -222,7 +222,7 @@ Debug.Log("Forcing mZoomOut out ");
 		
 		
 		
-		Vector2 _thresholdValue = Vector2.zero;
+		Vector3 _thresholdValue = Vector3.zero;
 		
 		// A zero position is taken as nothing to do, so a camera sitting at the origin is never
 		// pulled back.
@@ -259,7 +259,7 @@ Debug.Log("Forcing mZoomOut out ");
 			_thresholdValue = new Vector3(XMin,YMax,mCamera.transform.localPosition.z);
 			SpringVelocity = Vector2.zero;
 		}
-		if(_thresholdValue!=Vector2.zero)
+		if(_thresholdValue!=Vector3.zero)
 			SpringPanel.Begin(mCamera.gameObject,_thresholdValue,8f);
 		
 	}

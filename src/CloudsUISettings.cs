@@ -314,7 +314,7 @@ public class CloudsUISettings : MonoBehaviour
 				if (GameData.LEVEL_CLEARED != 0) {
 						// Follows the balloon clamped to the CameraHandler bounds read in Awake;
 						// Update calls this every frame while IsAutomaticPanning is set.
-						Vector3 camPos = mCamera.transform.parent.InverseTransformPoint (MyBalloon.transform.TransformPoint (MyBalloon.transform.position));
+						Vector3 camPos = mCamera.transform.parent.InverseTransformPoint (MyBalloon.transform.position);
 						camPos = new Vector3 (Mathf.Clamp (camPos.x, _xMin, _xMax), Mathf.Clamp (camPos.y, _yMin, _yMax), camPos.z);
 						mCamera.transform.localPosition = camPos;
 				}
@@ -322,7 +322,7 @@ public class CloudsUISettings : MonoBehaviour
 				else if (GameData.FirstAnimationPlayed != 1) {
 						mCamera.transform.localPosition = new Vector3 (-453.1711f, 2386f, 0);     
 				} else {
-						Vector3 camPos = mCamera.transform.parent.InverseTransformPoint (MyBalloon.transform.TransformPoint (MyBalloon.transform.position));
+						Vector3 camPos = mCamera.transform.parent.InverseTransformPoint (MyBalloon.transform.position);
 						camPos = new Vector3 (Mathf.Clamp (camPos.x, _xMin, _xMax), Mathf.Clamp (camPos.y, _yMin, _yMax), camPos.z);
 						mCamera.transform.localPosition = camPos;
 				}

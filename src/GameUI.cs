@@ -3175,7 +3175,7 @@ public class GameUI : UIHandler
 
         // The caption is rebuilt at share time. The field initializer captured the score from when
         // the object was created.
-        if (GameData.GAME_SCORE > 0)
+        if (GameData.GAME_SCORE != 1)
         {
             FeedLinkCaption = "I scored " + GameData.GAME_SCORE + " points in Miracle Mania.";
         }
@@ -3192,9 +3192,11 @@ public class GameUI : UIHandler
     /// <param name="result">Result.</param>
     void Callback(FBResult result)
     {
-		// On an SDK error only the loader is hidden, and no message is shown.
+		// An SDK error is told as a failed post, and sharing may be tried again.
 		if (result.Error != null) {
 			loading.SetActive(false);
+			shareScore = false;
+			SetFeedPanels("Could not post on Facebook.");
         }
         else if (result.Text.Contains("cancelled") || result.Text.Contains("canceled") || result.Text.Contains("error"))
         {
@@ -3784,6 +3786,12 @@ public class GameUI : UIHandler
                 ChangePanel(val);
             }
         }
+        // The swap happens as the wave crosses 0, mid-tween; polling stops once the wave rests
+        // at its target.
+        if (val == Wave_CurrentPosition)
+        {
+            CancelInvoke("checkBTTWave");
+        }
     }
 
     /// <summary>
@@ -3975,9 +3983,9 @@ public class GameUI : UIHandler
 			backgrounds.SetActive(false);
 			ActivateLevelMapPanel ();
         }
-        // Polling stops once the wave has reached its target position exactly. While the wave is
-        // still moving, checkBTTWave keeps firing, but the cleared newPanel flag prevents a second
-        // swap.
+        // Only a swap made with the wave already at its target stops the polling here; otherwise
+        // checkBTTWave stops it when the wave arrives, and the cleared newPanel flag prevents a
+        // second swap meanwhile.
         if (val == Wave_CurrentPosition)
         {
             CancelInvoke("checkBTTWave");

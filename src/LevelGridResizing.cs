@@ -8,11 +8,11 @@ public class LevelGridResizing : MonoBehaviour
         float resizingMultiplicationFactor;       
 
         // Factor is half of the root's maximumHeight over screen height; 1280 / 640 * 0.5 = 1
-        // leaves cells unchanged. Without a root, cells shrink to a fifth.
+        // leaves cells unchanged. Without a root the factor is 0.5, as in the other grids.
         if (SpriteSlicing.nguiRoot != null)
             resizingMultiplicationFactor = (float)SpriteSlicing.nguiRoot.maximumHeight / CanvasHeightHandler.ScreenHeight * 0.5F;
         else
-            resizingMultiplicationFactor = 5F;
+            resizingMultiplicationFactor = 0.5F;
 
        
 

@@ -7,8 +7,7 @@ public class LevelMapGridClipping : MonoBehaviour
     {
         float resizingMultiplicationFactor;
 
-            // Same factor as LevelGridResizing, but the fallback of 0.5 doubles every size instead
-            // of shrinking it.
+            // Same factor as LevelGridResizing; the fallback of 0.5 doubles every size.
             if(SpriteSlicing.nguiRoot != null)
                 resizingMultiplicationFactor = (float)SpriteSlicing.nguiRoot.maximumHeight / CanvasHeightHandler.ScreenHeight *0.5F;
             else

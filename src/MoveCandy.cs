@@ -32,9 +32,8 @@ public class MoveCandy : MonoBehaviour
     void Start()
     {
         
-        // Integer Range excludes the maximum, so range is always 0 and the first nudge is always
-        // left.
-        range = Random.Range(0, 1);
+        // Integer Range excludes the maximum: range is 0 or 1, so the first nudge is left or right.
+        range = Random.Range(0, 2);
         Debug.Log("random value: " + range);
 
         initialY = transform.localPosition.y;

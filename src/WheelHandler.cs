@@ -21,7 +21,9 @@ public class WheelHandler : MonoBehaviour {
 		DateTime  newTime=_previousDate.AddDays(1);
 		
 		TimeSpan ts=newTime.Subtract(_currentDate);
-		
+		// A day that has already passed shows as 00:00:00, not as a negative countdown.
+		if(ts<TimeSpan.Zero)
+			ts=TimeSpan.Zero;
 		
 		// TotalHours keeps a full day as 24; single digits get a leading zero, so 7 becomes 07.
 		string hrs=((int)ts.TotalHours) >9?((int)ts.TotalHours).ToString():"0"+((int)ts.TotalHours).ToString();

@@ -18,14 +18,21 @@ public class ballon_moment : MonoBehaviour
 
     private Vector3 vec_topright;
 
+    /// <summary>
+    /// Ballon1 rolls the shared delay here, before any balloon's Start, so the others are staggered
+    /// behind it whatever order their Start runs in.
+    /// </summary>
+    void Awake()
+    {
+        if (gameObject.name == "Ballon1")
+            time = Random.Range(1, 4);
+    }
+
     void Start()
     {
         if (gameObject.name == "Ballon1")
         {
             ballon = gameObject;
-            // time is static, so later balloons reuse the delay rolled by Ballon1; this only holds
-            // if Ballon1 starts first, otherwise time is still 0.
-            time = Random.Range(1, 4);
             Invoke("function1", time);
         }
 

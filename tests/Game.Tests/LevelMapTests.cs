@@ -1,6 +1,7 @@
 // Jobs: the level map (open it from Home, back to Home, pan and zoom, pick a level and play it,
 // come back to it after a win, the first visit's intro); rules: clouds locked past the levels
-// cleared, the popup's goal for moves and timer levels, the camera springing back inside its bounds.
+// cleared, the popup's goal for moves and timer levels, the camera opening on the balloon and
+// springing back inside its bounds at its own depth.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -147,14 +148,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void PastEachBoundTheCameraSpringsBackToIt()
+		public void PastEachBoundTheCameraSpringsBackToItAtItsOwnDepth()
 		{
+			map.transform.localPosition = new Vector3(map.transform.localPosition.x, map.transform.localPosition.y, -10);  // as a scene may place it
 			Vector3 p = After("drag 0 -30000");
 			Assert.True(p.y > 10000);
 			Assert.Equal(new[] { Round(p)[0], 10000 }, Round(After("wait 2")));
 			Assert.True(After("drag 30000 -30000").x < -500);
 			Assert.Equal(new[] { -500f, 10000 }, Round(After("wait 2")));
 			Assert.Equal(new[] { 500f, 0 }, Round(After("drag -60000 60000", "wait 2")));
+			Assert.Equal(-10, map.transform.localPosition.z);
+		}
+	}
+
+	/// <summary>The map camera as the map opens: run in this process through the host.</summary>
+	[Collection("in process")]
+	public class LevelMapOpeningTests : InProcessGame
+	{
+		[Theory]
+		[InlineData(3)]
+		[InlineData(0)]  // the intro seen, no level cleared yet
+		public void TheMapOpensWithTheCameraOnTheBalloon(int cleared)
+		{
+			Boot(Returning(",\"LEVELCLEARED\":" + cleared + ",\"ANIMATIONPLAYED\":1,\"FirstAnimationPlayed\":1"), "button ActivateLevelMapPanel");
+			Transform map = Host.Find("MapCamera").transform;
+			for (int i = 0; i < 600 && !map.gameObject.activeInHierarchy; i++) EngineHost.Step();
+			Vector3 balloon = map.parent.InverseTransformPoint(GameObject.Find("MyBalloon").transform.position);
+			Assert.InRange(((Vector2)(balloon - map.localPosition)).magnitude, 0, 0.05f);
 		}
 	}
 }

@@ -1,7 +1,9 @@
 // Jobs: Home's menus (settings, credits, tutorial again, badges, the prize wheel, the links, the
-// screenshot) and the analytics; rules: the wheel's prize per segment, its daily lock, the credits roll.
+// screenshot) and the analytics; rules: the wheel's prize per segment, its daily lock and countdown,
+// the credits roll, the panel change's wave.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -179,6 +181,26 @@ namespace Game.Tests
 			Assert.Contains("panel: Home", Run("button OnSettingBack", "wait 3"));
 			EngineHost.PrefsPath = prefs;
 			Assert.Equal(new[] { 0.8f, 0.2f }, new[] { PlayerPrefs.GetFloat("MusicVolume"), PlayerPrefs.GetFloat("FXVolume") });
+		}
+
+		[Fact]
+		public void APanelChangeStopsWatchingTheWaveOnceTheWaveHasArrived()
+		{
+			Start("", "", "button OnSettingPressed", "wait 3", "button OnSettingBack", "wait 3");
+			IEnumerable<object> pending = ((System.Collections.IEnumerable)Type.GetType("UnityEngine.World, Stubs")
+				.GetField("invokes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Cast<object>();
+			Assert.DoesNotContain(pending, i => (string)i.GetType().GetField("name").GetValue(i) == "checkBTTWave");
+		}
+
+		[Fact]
+		public void TheWheelsCountdownStopsAtZeroWhenTheDayPassesWithTheWheelOpen()
+		{
+			GameUI.IsGameInProgress = true;  // as the game starts: no level played yet
+			string turned = DateTime.Now.AddDays(-1).AddSeconds(2).ToString(CultureInfo.InvariantCulture);
+			Assert.Contains("TimerLabel \"Come back after 00:00:0", Boot("{\"int\":{\"TutorialDone\":1,\"hospital_id\":1},\"string\":{\"accessToken\":\"token-1\",\"PreviousWheelPlayedTime\":\"" + turned + "\"}}",
+				"button OnWheelPressed", "wait 3"));
+			System.Threading.Thread.Sleep(3500);
+			Assert.Contains("TimerLabel \"Come back after 00:00:00\"", Run("wait 2"));
 		}
 
 		[Fact]
