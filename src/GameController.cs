@@ -222,11 +222,11 @@ public class GameController : BaseController
 			_columnIndex >= 0 && _columnIndex <= 7 &&
 			CurrentCandy != null && TargetCandy != null)
 		{
-			GameObject mTableDown = GridObjects[_targetRow][_targetColumn];
+			GameObject candyAtTarget = GridObjects[_targetRow][_targetColumn];
 			GridObjects[_targetRow][_targetColumn] = GridObjects[_rowIndex][_columnIndex];
 			GridObjects[_targetRow][_targetColumn].transform.name = _targetRow + "-" + _targetColumn;
 			
-			GridObjects[_rowIndex][_columnIndex] = mTableDown;
+			GridObjects[_rowIndex][_columnIndex] = candyAtTarget;
 			GridObjects[_rowIndex][_columnIndex].transform.name = _rowIndex + "-" + _columnIndex;
 			
 			_scanCount = 0;
@@ -241,10 +241,10 @@ public class GameController : BaseController
 				_scanCount = 0;
 				ApplyTransitionFast(TargetCandy, GridPoints[_targetRow][_targetColumn]);
 				ApplyTransitionFast(CurrentCandy, GridPoints[_rowIndex][_columnIndex]);
-				GameObject mTable = GridObjects[_targetRow][_targetColumn];
+				GameObject swappedCandy = GridObjects[_targetRow][_targetColumn];
 				GridObjects[_targetRow][_targetColumn] = GridObjects[_rowIndex][_columnIndex];
 				GridObjects[_targetRow][_targetColumn].transform.name = _targetRow + "-" + _targetColumn;
-				GridObjects[_rowIndex][_columnIndex] = mTable;
+				GridObjects[_rowIndex][_columnIndex] = swappedCandy;
 				GridObjects[_rowIndex][_columnIndex].transform.name = _rowIndex + "-" + _columnIndex;
 				SendLog.LogWarning("IsSwiping " + IsSwiping);
 				ActivateSwipe();
@@ -975,8 +975,7 @@ public class GameController : BaseController
 		}
 		
 		//Deques empty locations
-		int extraObjectCount = _extraObjects.Count;
-		if(extraObjectCount > 0)
+		if(_extraObjects.Count > 0)
 		{
 			List<GameObject> candiesToReshuffle = new List<GameObject>();
 			for(int i = 0 ; i < 8 ; i++)
@@ -1233,9 +1232,9 @@ public class GameController : BaseController
 										hasUpgraded = true;
 										mUpgradedAtlas = GridObjects[i][j-k].GetComponent<UISprite>().atlas;
 									}
-									string[] split1 = GridObjects[i][j-k].transform.name.Split(new string[] { "-" },System.StringSplitOptions.None);
-									TLPivot.RowNo = int.Parse(split1[0]);
-									TLPivot.ColumnNo = int.Parse(split1[1]);
+									string[] nameParts = GridObjects[i][j-k].transform.name.Split(new string[] { "-" },System.StringSplitOptions.None);
+									TLPivot.RowNo = int.Parse(nameParts[0]);
+									TLPivot.ColumnNo = int.Parse(nameParts[1]);
 								}
 							}
 							//lastly check for any upgraded candy here.
@@ -2443,8 +2442,6 @@ public class GameController : BaseController
 		RC_Struct startPoint = new RC_Struct();
 		startPoint = startPoint.Add(mCandy.name);
 		
-		GameObject _target = mCandy;
-		
 		List<GameObject> mLocations = new List<GameObject>();
 		
 		_MATCHES.Add(mCandy);
@@ -2471,7 +2468,7 @@ public class GameController : BaseController
 			mEmptyGridData.Add(Data);
 		}
 		
-		GetComponent<trail_random>().ShowLightningEffect(_target, mLocations.ToArray());
+		GetComponent<trail_random>().ShowLightningEffect(mCandy, mLocations.ToArray());
 		CurrentAnimationType = AnimationType.FIVE_COMBO_BLAST;
 	}
 	
@@ -2600,8 +2597,7 @@ public class GameController : BaseController
 						prefab.transform.localScale = mCandyScale;
 						
 						float mCandySize = GridPoints[0][0].y - GridPoints[1][0].y;
-						string mObjName = j+"-"+mEmptyGridData[i].ColumnID ;
-						prefab.name = mObjName;
+						prefab.name = j+"-"+mEmptyGridData[i].ColumnID ;
 						
 						ExistingSpriteName.Add(prefab.name);
 						SendLog.Log("Creating " + prefab.name);
@@ -2822,7 +2818,7 @@ public class GameController : BaseController
 			
 			
 			bool newFiveVFive = false;
-			List<GameObject> _TEMP = new List<GameObject>();
+			List<GameObject> spawnedCandies = new List<GameObject>();
 			
 			for(int i = 0 ; i < mEmptyGridData.Count ; i++)
 			{
@@ -2833,7 +2829,7 @@ public class GameController : BaseController
 				for(int j = 0 ; j < mEmptyGridData[i].EmptyRowLength; j++)
 				{
 					GameObject prefab = (GameObject)Instantiate(CandyPrefab);
-					_TEMP.Add(prefab);
+					spawnedCandies.Add(prefab);
 					prefab.transform.parent = mMatrix.transform;
 					prefab.transform.localScale = mCandyScale ;
 					
@@ -2961,17 +2957,17 @@ public class GameController : BaseController
 					mAtlasToSet = ImageAtlasUpgraded;
 				}
 				
-				_TEMP[1].GetComponent<UISprite>().atlas = mAtlasToSet;
+				spawnedCandies[1].GetComponent<UISprite>().atlas = mAtlasToSet;
 				
 				string spriteName = getCorrespondingSpriteName(mAtlasToSet, CurrentMatchedKey);
 								
 				if(mAtlasToSet != ImageAtlasBomb)
 				{
-					_TEMP[1].GetComponent<UISprite>().spriteName = spriteName;
+					spawnedCandies[1].GetComponent<UISprite>().spriteName = spriteName;
 				}
 				else 
 				{
-					_TEMP[1].GetComponent<UISprite>().spriteName = ImageAtlasBomb.GetListOfSprites()[0];
+					spawnedCandies[1].GetComponent<UISprite>().spriteName = ImageAtlasBomb.GetListOfSprites()[0];
 				}
 			}
 #endregion
@@ -3140,9 +3136,9 @@ public class GameController : BaseController
 		
 		for(int i = 0 ; i < mAtlasSpriteList.size ; i++)
 		{
-			string substring1 = mSprite.Substring(0,7);
-			string substring2 = mAtlasSpriteList[i].Substring(0,7);  
-			if(substring1 == substring2)
+			string wantedColour = mSprite.Substring(0,7);
+			string atlasColour = mAtlasSpriteList[i].Substring(0,7);  
+			if(wantedColour == atlasColour)
 			{
 				spriteName = mAtlasSpriteList[i];
 				break;
@@ -3198,17 +3194,17 @@ public class GameController : BaseController
 			{
 				int newi = i;
 				int newj = j;
-				List<GameObject> G = new List<GameObject>();
+				List<GameObject> hintCandies = new List<GameObject>();
 				if(newi+1 < 8 && newj -1 >= 0 &&  newj+1 < 8 
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+1][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7) 
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+1][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj-1].gameObject);
-					G.Add(GridObjects[newi+1][newj+1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj+1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-1 >= 0 && newj-1 >= 0 && newj+1 < 8 && 
@@ -3217,10 +3213,10 @@ public class GameController : BaseController
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi-1][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-1][newj-1].gameObject);
-					G.Add(GridObjects[newi-1][newj+1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj+1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if( newi+1 < 8 && newj+2 < 8 &&
@@ -3229,10 +3225,10 @@ public class GameController : BaseController
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi+1][newj+2].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj+1].gameObject);
-					G.Add(GridObjects[newi+1][newj+2].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj+1].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj+2].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-1 >= 0 && newj+2 < 8 && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
@@ -3240,10 +3236,10 @@ public class GameController : BaseController
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi-1][newj+2].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-1][newj+1].gameObject);
-					G.Add(GridObjects[newi-1][newj+2].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj+1].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj+2].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+1 < 8 && newi-1 >= 0 && newj-1 >=0
@@ -3252,10 +3248,10 @@ public class GameController : BaseController
 					&& GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi-1][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj-1].gameObject);
-					G.Add(GridObjects[newi-1][newj-1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj-1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+1 < 8 && newi-1 >=0 && newj+1 < 8 && 
@@ -3264,10 +3260,10 @@ public class GameController : BaseController
 					GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi-1][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj+1].gameObject);
-					G.Add(GridObjects[newi-1][newj+1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj+1].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj+1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-1 >= 0 && newj-2 >= 0 && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
@@ -3275,10 +3271,10 @@ public class GameController : BaseController
 					GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) ==
 					GridObjects[newi-1][newj-2].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-1][newj-1].gameObject);
-					G.Add(GridObjects[newi-1][newj-2].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj-2].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+1 < 8 && newj-2 >= 0 &&
@@ -3287,50 +3283,50 @@ public class GameController : BaseController
 					GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+1][newj-2].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj-1].gameObject);
-					G.Add(GridObjects[newi+1][newj-2].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj-2].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+2 < 8 && newj-1 >= 0 &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+1][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7) &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+2][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj-1].gameObject);
-					G.Add(GridObjects[newi+2][newj-1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi+2][newj-1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+2 < 8 && newj+1 < 8 &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+1][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7) &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+2][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+1][newj+1].gameObject);
-					G.Add(GridObjects[newi+2][newj+1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+1][newj+1].gameObject);
+					hintCandies.Add(GridObjects[newi+2][newj+1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-2 >= 0 && newj+1 < 8 &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-1][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7) && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-2][newj+1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-1][newj+1].gameObject);
-					G.Add(GridObjects[newi-2][newj+1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj+1].gameObject);
+					hintCandies.Add(GridObjects[newi-2][newj+1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-2 >= 0 && newj-1 >= 0 &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-1][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7) &&  GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-2][newj-1].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-1][newj-1].gameObject);
-					G.Add(GridObjects[newi-2][newj-1].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-1][newj-1].gameObject);
+					hintCandies.Add(GridObjects[newi-2][newj-1].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				
@@ -3338,40 +3334,40 @@ public class GameController : BaseController
 					GridObjects[newi][newj+2].GetComponent<UISprite>().spriteName.Substring(0,7) && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi][newj+3].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi][newj+2].gameObject);
-					G.Add(GridObjects[newi][newj+3].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi][newj+2].gameObject);
+					hintCandies.Add(GridObjects[newi][newj+3].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newj-3 >= 0 && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi][newj-2].GetComponent<UISprite>().spriteName.Substring(0,7) && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi][newj-3].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi][newj-2].gameObject);
-					G.Add(GridObjects[newi][newj-3].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi][newj-2].gameObject);
+					hintCandies.Add(GridObjects[newi][newj-3].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi+3 < 8 && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+2][newj].GetComponent<UISprite>().spriteName.Substring(0,7) && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi+3][newj].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi+2][newj].gameObject);
-					G.Add(GridObjects[newi+3][newj].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+2][newj].gameObject);
+					hintCandies.Add(GridObjects[newi+3][newj].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 				else if(newi-3 >= 0 && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-2][newj].GetComponent<UISprite>().spriteName.Substring(0,7) && GridObjects[newi][newj].GetComponent<UISprite>().spriteName.Substring(0,7) == 
 					GridObjects[newi-3][newj].GetComponent<UISprite>().spriteName.Substring(0,7))
 				{
-					G.Add(GridObjects[newi][newj].gameObject);
-					G.Add(GridObjects[newi-2][newj].gameObject);
-					G.Add(GridObjects[newi-3][newj].gameObject);
-					IlluminateObject(G);
+					hintCandies.Add(GridObjects[newi][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-2][newj].gameObject);
+					hintCandies.Add(GridObjects[newi-3][newj].gameObject);
+					IlluminateObject(hintCandies);
 					return true;
 				}
 			}
@@ -3383,13 +3379,13 @@ public class GameController : BaseController
 	/// The highlight list replaces the old one. Alpha ping-pongs between full and half over 0.5 s
 	/// until DisableIllumination or a scan removes the tween.
 	/// </summary>
-	void IlluminateObject (List<GameObject> g)
+	void IlluminateObject (List<GameObject> candies)
 	{
-		IlluminatedObject = g;
-		foreach(GameObject g1 in g)
+		IlluminatedObject = candies;
+		foreach(GameObject candy in candies)
 		{
-			TweenAlpha.Begin(g1, 0.5f, 0.5f);
-			g1.GetComponent<TweenAlpha>().style = UITweener.Style.PingPong;
+			TweenAlpha.Begin(candy, 0.5f, 0.5f);
+			candy.GetComponent<TweenAlpha>().style = UITweener.Style.PingPong;
 		}
 	}
 	
@@ -3528,9 +3524,9 @@ public class GameController : BaseController
 		{
 			if(candy.GetComponent<UISprite>().atlas == ImageAtlasUpgradedWrapper)
 			{
-				string[] mList = candy.name.Split(new string[]{"-"}, StringSplitOptions.None);
-				pivot.RowNo = int.Parse(mList[0]);
-				pivot.ColumnNo = int.Parse(mList[1]);
+				string[] nameParts = candy.name.Split(new string[]{"-"}, StringSplitOptions.None);
+				pivot.RowNo = int.Parse(nameParts[0]);
+				pivot.ColumnNo = int.Parse(nameParts[1]);
 				break;
 			}
 		}
@@ -3644,9 +3640,9 @@ public class GameController : BaseController
 						index = i;
 						if(i == _MATCHES.Count-1)
 						{
-							string[] th = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
-							int row = int.Parse(th[0]);
-							int col = int.Parse(th[1]);
+							string[] nameParts = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
+							int row = int.Parse(nameParts[0]);
+							int col = int.Parse(nameParts[1]);
 							int totModifiedSize = 0;
 							if(!_MATCHES.Contains(GridObjects[row][col+1]))
 							{
@@ -3675,9 +3671,9 @@ public class GameController : BaseController
 						}
 						else if(i == 0)
 						{
-							string[] th = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
-							int row = int.Parse(th[0]);
-							int col = int.Parse(th[1]);
+							string[] nameParts = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
+							int row = int.Parse(nameParts[0]);
+							int col = int.Parse(nameParts[1]);
 							int totModifiedSize = 0;
 							if(!_MATCHES.Contains(GridObjects[row][col-1]))
 							{
@@ -3707,9 +3703,9 @@ public class GameController : BaseController
 						else 
 						{
 							
-							string[] th = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
-							int row = int.Parse(th[0]);
-							int col = int.Parse(th[1]);
+							string[] nameParts = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
+							int row = int.Parse(nameParts[0]);
+							int col = int.Parse(nameParts[1]);
 							int totModifiedSize = 1;
 							if(row < 7)
 							{
@@ -3740,9 +3736,9 @@ public class GameController : BaseController
 				{
 					if(match.GetComponent<UISprite>().atlas == ImageAtlasUpgraded)
 					{
-						string[] th1 = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
-						pivotPoint.RowNo = int.Parse(th1[0]);
-						pivotPoint.ColumnNo = int.Parse(th1[1]);
+						string[] nameParts = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
+						pivotPoint.RowNo = int.Parse(nameParts[0]);
+						pivotPoint.ColumnNo = int.Parse(nameParts[1]);
 						break;
 					}
 				}
@@ -3806,9 +3802,9 @@ public class GameController : BaseController
 				{
 					if(match.GetComponent<UISprite>().atlas == ImageAtlasUpgraded)
 					{
-						string[] th1 = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
-						pivotPoint.RowNo = int.Parse(th1[0]);
-						pivotPoint.ColumnNo = int.Parse(th1[1]);
+						string[] nameParts = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
+						pivotPoint.RowNo = int.Parse(nameParts[0]);
+						pivotPoint.ColumnNo = int.Parse(nameParts[1]);
 						break;
 					}
 				}
@@ -3875,9 +3871,9 @@ public class GameController : BaseController
 				{
 					if(match.GetComponent<UISprite>().atlas == ImageAtlasUpgraded)
 					{
-						string[] th1 = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
-						pivotPoint.RowNo = int.Parse(th1[0]);
-						pivotPoint.ColumnNo = int.Parse(th1[1]);
+						string[] nameParts = match.name.Split(new string[]{"-"},  StringSplitOptions.None);
+						pivotPoint.RowNo = int.Parse(nameParts[0]);
+						pivotPoint.ColumnNo = int.Parse(nameParts[1]);
 						break;
 					}
 				}
@@ -3945,9 +3941,9 @@ public class GameController : BaseController
 		{
 			if(_MATCHES[i].GetComponent<UISprite>().atlas == ImageAtlasUpgraded)
 			{
-				string[] th1 = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
-				int row1 = int.Parse(th1[0]);
-				int col1 = int.Parse(th1[1]);
+				string[] nameParts = _MATCHES[i].name.Split(new string[]{"-"},  StringSplitOptions.None);
+				int row1 = int.Parse(nameParts[0]);
+				int col1 = int.Parse(nameParts[1]);
 				pivotPoint = new RC_Struct(row1,col1);
 				break;
 			}
@@ -4255,21 +4251,21 @@ public class GameController : BaseController
 		{
 			HasSpecialBlast = true;
 			GameData.BOOST_BIGGER_BLAST_COUNT--;
-			List<GameObject> g = new List<GameObject>();
+			List<GameObject> specialCandies = new List<GameObject>();
 			for(int i = 0 ; i < 8 ; i ++)
 			{
 				for(int j = 0 ; j < 8 ; j++)
 				{
 					if(GridObjects[i][j].GetComponent<UISprite>().atlas != ImageAtlas)
 					{
-						g.Add(GridObjects[i][j]) ;
+						specialCandies.Add(GridObjects[i][j]) ;
 					}
 				}
 			}
 			
-			if(g.Count != 0)
+			if(specialCandies.Count != 0)
 			{
-				StartCoroutine(ProcessSpecialBoost(g));
+				StartCoroutine(ProcessSpecialBoost(specialCandies));
 			}
 		}
 		
@@ -4277,21 +4273,21 @@ public class GameController : BaseController
 	
 	public void OnupdatePressed ()
 	{	
-		List<GameObject> g = new List<GameObject>();
+		List<GameObject> specialCandies = new List<GameObject>();
 		for(int i = 0 ; i < 8 ; i ++)
 		{
 			for(int j = 0 ; j < 8 ; j++)
 			{
 				if(GridObjects[i][j].GetComponent<UISprite>().atlas != ImageAtlas)
 				{
-					g.Add(GridObjects[i][j]) ;
+					specialCandies.Add(GridObjects[i][j]) ;
 				}
 			}
 		}
 		
-		if(g.Count != 0)
+		if(specialCandies.Count != 0)
 		{
-			StartCoroutine(ProcessSpecialBoost(g));
+			StartCoroutine(ProcessSpecialBoost(specialCandies));
 		}
 	}	
 	
@@ -4493,8 +4489,7 @@ public class GameController : BaseController
 		HasBiggerBlastCandy = false;
 		CurrentAnimationType = AnimationType.NORMAL;
 		
-		int _score = matches.Count*GameSettings.ONE_CANDY_BLAST_SCORE;
-		GameData.GAME_SCORE += _score;
+		GameData.GAME_SCORE += matches.Count*GameSettings.ONE_CANDY_BLAST_SCORE;
 		
 		GameData.GAME_COINS = Mathf.FloorToInt(GameData.GAME_SCORE*GameData.CURR_MULTIPLIER * PowerupFactor);
 		uiRefrence.UpdateLabels();
