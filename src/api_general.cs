@@ -112,7 +112,7 @@ public class api_general : MonoBehaviour {
 
 		if( PushNotificationsListner.HEX_TOKEN == null ||   PushNotificationsListner.HEX_TOKEN== string.Empty )
 		{
-			form.AddField ("device_token", SystemInfo.deviceUniqueIdentifier.ToString());
+			form.AddField ("device_token", SystemInfo.deviceUniqueIdentifier);
 		}
 		else
 		{
@@ -183,126 +183,124 @@ public class api_general : MonoBehaviour {
 			
 			GameData.accessToken = fb_data["access_token"].ToString();
 			
-			int val8;
-			int.TryParse(fb_data["push_status"].ToString(),out val8);
-			GameData.pushStatus=val8;
+			int pushStatus;
+			int.TryParse(fb_data["push_status"].ToString(),out pushStatus);
+			GameData.pushStatus=pushStatus;
 			
-			int val;
-			int.TryParse(fb_data["level"].ToString(),out val);
-			GameData.LEVEL_CLEARED=val;
+			int levelCleared;
+			int.TryParse(fb_data["level"].ToString(),out levelCleared);
+			GameData.LEVEL_CLEARED=levelCleared;
 			
 			GameData.CALL_FROM_SERVER = true;
 			
 			GameData.Instance.SaveData();
 			
-			int val1;
-			int.TryParse(fb_data["high_score"].ToString(),out val1);
-			GameData.TOTAL_SCORE=val1;
+			int highScore;
+			int.TryParse(fb_data["high_score"].ToString(),out highScore);
+			GameData.TOTAL_SCORE=highScore;
 			SetBadges();
 
-			int val14;
-			int.TryParse(fb_data["new_reg"].ToString(),out val14);
-			GameData.new_reg=val14;
+			int newReg;
+			int.TryParse(fb_data["new_reg"].ToString(),out newReg);
+			GameData.new_reg=newReg;
 			
 			// id 2
-			int val2;
-			int.TryParse(fb_data["coins"].ToString(),out val2);
-			GameData.TOTAL_COINS=val2;
+			int coins;
+			int.TryParse(fb_data["coins"].ToString(),out coins);
+			GameData.TOTAL_COINS=coins;
 			
 			// id 3
-			int val3;
-			int.TryParse(fb_data["points"].ToString(),out val3);
-			GameData.TOTAL_SCORE=val3;
+			int points;
+			int.TryParse(fb_data["points"].ToString(),out points);
+			GameData.TOTAL_SCORE=points;
 			
 			//id 4
-			int val4;
-			int.TryParse(fb_data["boost_bigger_blast"].ToString(),out val4);
-			GameData.BOOST_BIGGER_BLAST_COUNT=val4;
+			int boostBiggerBlast;
+			int.TryParse(fb_data["boost_bigger_blast"].ToString(),out boostBiggerBlast);
+			GameData.BOOST_BIGGER_BLAST_COUNT=boostBiggerBlast;
 			
 			//id 5
-			int val5;
-			int.TryParse(fb_data["boost_freeze_time"].ToString(),out val5);
-			GameData.BOOST_FREEZE_TIME_COUNT=val5;
+			int boostFreezeTime;
+			int.TryParse(fb_data["boost_freeze_time"].ToString(),out boostFreezeTime);
+			GameData.BOOST_FREEZE_TIME_COUNT=boostFreezeTime;
 			
 			//id 6
-			int val9;
-			int.TryParse(fb_data["boost_bomb"].ToString(),out val9);
-			GameData.BOOST_BOMB_COUNT=val9;
+			int boostBomb;
+			int.TryParse(fb_data["boost_bomb"].ToString(),out boostBomb);
+			GameData.BOOST_BOMB_COUNT=boostBomb;
 			
 			//id 7
-			int val10;
-			int.TryParse(fb_data["boost_multiplier"].ToString(),out val10);
-			GameData.BOOST_MULTIPLIER_COUNT=val10;
+			int boostMultiplier;
+			int.TryParse(fb_data["boost_multiplier"].ToString(),out boostMultiplier);
+			GameData.BOOST_MULTIPLIER_COUNT=boostMultiplier;
 			
 			//id 8
-			int val11;
-			int.TryParse(fb_data["boost_illegal_swipe"].ToString(),out val11);
-			GameData.BOOST_ILLEGALSWIPE_COUNT=val11;
+			int boostIllegalSwipe;
+			int.TryParse(fb_data["boost_illegal_swipe"].ToString(),out boostIllegalSwipe);
+			GameData.BOOST_ILLEGALSWIPE_COUNT=boostIllegalSwipe;
 
 			//id 10
-			int val12;
-			int.TryParse(fb_data["power_up_bigger_blast"].ToString(),out val12);
-			GameData.POWERUP_BIGGER_BLAST_COUNT=val12;
+			int powerUpBiggerBlast;
+			int.TryParse(fb_data["power_up_bigger_blast"].ToString(),out powerUpBiggerBlast);
+			GameData.POWERUP_BIGGER_BLAST_COUNT=powerUpBiggerBlast;
 
 			//id 11
-			int val13;
-			int.TryParse(fb_data["power_up_freeze_time"].ToString(),out val13);
-			GameData.POWERUP_FREEZE_TIME_COUNT=val13;
+			int powerUpFreezeTime;
+			int.TryParse(fb_data["power_up_freeze_time"].ToString(),out powerUpFreezeTime);
+			GameData.POWERUP_FREEZE_TIME_COUNT=powerUpFreezeTime;
 
 			//id 12
-			int val15;
-			int.TryParse(fb_data["power_up_multiplier"].ToString(),out val15);
-			GameData.POWERUP_MULTIPLIER_COUNT=val15;
+			int powerUpMultiplier;
+			int.TryParse(fb_data["power_up_multiplier"].ToString(),out powerUpMultiplier);
+			GameData.POWERUP_MULTIPLIER_COUNT=powerUpMultiplier;
 			
 			//id 17
 			GameData.POWERUP_USED_TIME = back_to_utc(fb_data["power_up_time"].ToString());
 
 			//id 13
-			int power_up_name=0;
+			int powerUpCode=0;
 			if(fb_data["power_up_name"].ToString()=="power_up_bigger_blast")
 			{
-				power_up_name=1;
+				powerUpCode=1;
 			}
 			else if(fb_data["power_up_name"].ToString()=="power_up_freeze_time")
 			{
-				power_up_name=2;
+				powerUpCode=2;
 			}
 			else if(fb_data["power_up_name"].ToString()=="power_up_multiplier")
 			{
-				power_up_name=3;
+				powerUpCode=3;
 			}
 			
 
-			if(power_up_name==1)
+			if(powerUpCode==1)
 			{
 				GameData.CURRENT_POWERUP = PowerUpType.TYPE.BIGGER_BLAST;
 				GameData.HAS_USED_THE_POWERUP = true;
 			}
 			
-			else if (power_up_name== 2)
+			else if (powerUpCode== 2)
 			{
 				GameData.CURRENT_POWERUP = PowerUpType.TYPE.FREEZE_TIME;				
 				GameData.HAS_USED_THE_POWERUP = true;
 			}
 			
-			else if (power_up_name== 3)
+			else if (powerUpCode== 3)
 			{
 				GameData.CURRENT_POWERUP = PowerUpType.TYPE.MULTIPLIER;
 				GameData.HAS_USED_THE_POWERUP = true;
 			}
 
-			if(power_up_name!=0)
+			if(powerUpCode!=0)
 				GameData.Instance.UpdatePowerUpTime((int)GameData.CURRENT_POWERUP);
 
 			//id 16
-			string dt = fb_data["popup"].ToString();
-			
-			IList data_inside  = (IList)fb_data["popup"];
+			IList popups  = (IList)fb_data["popup"];
 			
 			
-			for(int i=0;i<data_inside.Count;i++)
+			for(int i=0;i<popups.Count;i++)
 			{
-				IDictionary popupdata = (IDictionary)data_inside[i];
+				IDictionary popupdata = (IDictionary)popups[i];
 				
 				if(popupdata==null)
 				{
@@ -362,10 +360,8 @@ public class api_general : MonoBehaviour {
 		
 		String time = dateTime.ToString("T", CultureInfo.InvariantCulture);
 		
-		String[] splitArray= date.Split(new string[] { "/" }, StringSplitOptions.None);
-		String final = splitArray[2]+ "-" + splitArray[0] +"-"+splitArray[1] +" "+ time;
-		
-		return final;
+		String[] dateParts= date.Split(new string[] { "/" }, StringSplitOptions.None);
+		return dateParts[2]+ "-" + dateParts[0] +"-"+dateParts[1] +" "+ time;
 	}
 	
 	static string back_to_utc(string _date)
@@ -376,12 +372,12 @@ public class api_general : MonoBehaviour {
 		if (_date == "0000-00-00 00:00:00")
 			return string.Empty;
 
-		String[] splitArray= _date.Split(new string[] { " " }, StringSplitOptions.None);
-		string date = splitArray [0];
-		string time = splitArray [1];
+		String[] dateAndTime= _date.Split(new string[] { " " }, StringSplitOptions.None);
+		string date = dateAndTime [0];
+		string time = dateAndTime [1];
 
-		string[] splitArray1 = date.Split(new string[] { "-" }, StringSplitOptions.None);
-		date=splitArray1[1]+"/"+splitArray1[2] +"/"+splitArray1[0] +" "+ time;
+		string[] dateParts = date.Split(new string[] { "-" }, StringSplitOptions.None);
+		date=dateParts[1]+"/"+dateParts[2] +"/"+dateParts[0] +" "+ time;
 
 		DateTime dateTime = Convert.ToDateTime (date, CultureInfo.InvariantCulture);
 
@@ -541,7 +537,7 @@ public class api_general : MonoBehaviour {
 
 		if( PushNotificationsListner.HEX_TOKEN == null ||   PushNotificationsListner.HEX_TOKEN== string.Empty )
 		{
-			form.AddField ("device_token" , SystemInfo.deviceUniqueIdentifier.ToString());
+			form.AddField ("device_token" , SystemInfo.deviceUniqueIdentifier);
 		}
 		else
 		{
@@ -576,41 +572,39 @@ public class api_general : MonoBehaviour {
 			}
 
 			
-			IDictionary fb_data = (IDictionary)login_data["data"];
+			IDictionary userData = (IDictionary)login_data["data"];
 			
-			string user_id = fb_data["user_id"].ToString();
+			string user_id = userData["user_id"].ToString();
 
-			GameData.accessToken = fb_data["access_token"].ToString();
+			GameData.accessToken = userData["access_token"].ToString();
 
-			int val8;
-			int.TryParse(fb_data["push_status"].ToString(),out val8);
-			GameData.pushStatus=val8;
+			int pushStatus;
+			int.TryParse(userData["push_status"].ToString(),out pushStatus);
+			GameData.pushStatus=pushStatus;
 			
-			int val;
-			int.TryParse(fb_data["level"].ToString(),out val);
-			GameData.LEVEL_CLEARED=val;
+			int levelCleared;
+			int.TryParse(userData["level"].ToString(),out levelCleared);
+			GameData.LEVEL_CLEARED=levelCleared;
 
 			GameData.Instance.SaveData();
 			
 			GameData.CALL_FROM_SERVER = true;
 			
-			int val1;
-			int.TryParse(fb_data["high_score"].ToString(),out val1);
-			GameData.TOTAL_SCORE=val1;
+			int highScore;
+			int.TryParse(userData["high_score"].ToString(),out highScore);
+			GameData.TOTAL_SCORE=highScore;
 			SetBadges();
 
-			int val14;
-			int.TryParse(fb_data["new_reg"].ToString(),out val14);
-			GameData.new_reg=val14;
+			int newReg;
+			int.TryParse(userData["new_reg"].ToString(),out newReg);
+			GameData.new_reg=newReg;
 			
 			//id 16
-			string dt = fb_data["popup"].ToString();
+			IList popups  = (IList)userData["popup"];
 			
-			IList data_inside  = (IList)fb_data["popup"];
-			
-			for(int i=0;i<data_inside.Count;i++)
+			for(int i=0;i<popups.Count;i++)
 			{
-				IDictionary popupdata = (IDictionary)data_inside[i];
+				IDictionary popupdata = (IDictionary)popups[i];
 				
 				if(popupdata==null)
 				{
@@ -874,9 +868,9 @@ public class api_general : MonoBehaviour {
 			for(int i=0; i<data.Count; i++)
 			{
 				
-				IDictionary check = (IDictionary)data[i];
+				IDictionary entry = (IDictionary)data[i];
 				
-				if(check==null)
+				if(entry==null)
 				{
 					
 					SendLog.Log("null value caught");
@@ -888,12 +882,12 @@ public class api_general : MonoBehaviour {
 					
 					
 					int val;
-					int.TryParse(check["user_id"].ToString(), out val);
+					int.TryParse(entry["user_id"].ToString(), out val);
 					_leader._id = val;
 					
-					_leader.points = check["points"].ToString();
+					_leader.points = entry["points"].ToString();
 					
-					_leader._name = check["user_name"].ToString();
+					_leader._name = entry["user_name"].ToString();
 					
 					user_leaderboard.Add(_leader);
 					
@@ -918,9 +912,9 @@ public class api_general : MonoBehaviour {
 			for(int i=0; i<hospital_data.Count; i++)
 			{
 				
-				IDictionary check = (IDictionary)hospital_data[i];
+				IDictionary entry = (IDictionary)hospital_data[i];
 				
-				if(check==null)
+				if(entry==null)
 				{
 					
 					SendLog.Log("null value caught");
@@ -932,12 +926,12 @@ public class api_general : MonoBehaviour {
 					
 					
 					int val;
-					int.TryParse(check["hospital_id"].ToString(), out val);
+					int.TryParse(entry["hospital_id"].ToString(), out val);
 					_leader._id = val;
 					
-					_leader.points = check["points"].ToString();
+					_leader.points = entry["points"].ToString();
 					
-					_leader._name = check["hospital_name"].ToString();
+					_leader._name = entry["hospital_name"].ToString();
 					
 					hospital_leaderboard.Add(_leader);
 					
@@ -970,12 +964,12 @@ public class api_general : MonoBehaviour {
 		
 		if(w.error == null)
 		{
-			IDictionary _ledaerboard_data = Json.Deserialize(w.text) as IDictionary;
+			IDictionary leaderboard_response = Json.Deserialize(w.text) as IDictionary;
 			
 			
 			if(w.text.Contains("error"))
 			{
-				string flag = _ledaerboard_data["flag"].ToString();
+				string flag = leaderboard_response["flag"].ToString();
 				
 				if(flag=="0")
 				{
@@ -989,9 +983,9 @@ public class api_general : MonoBehaviour {
 				yield break;
 			}
 			
-			IDictionary ledaerboard_data = (IDictionary)_ledaerboard_data["leader_board"];
+			IDictionary leaderboard_data = (IDictionary)leaderboard_response["leader_board"];
 			
-			IList data = (IList)ledaerboard_data["users"];
+			IList data = (IList)leaderboard_data["users"];
 			
 			
 			{
@@ -1005,8 +999,8 @@ public class api_general : MonoBehaviour {
 					{
 						
 						SendLog.Log(user_leaderboard[k]._id.ToString());
-						SendLog.Log(user_leaderboard[k]._name.ToString());
-						SendLog.Log(user_leaderboard[k].points.ToString());
+						SendLog.Log(user_leaderboard[k]._name);
+						SendLog.Log(user_leaderboard[k].points);
 						
 						k++;
 					}
@@ -1014,7 +1008,7 @@ public class api_general : MonoBehaviour {
 				}
 			}
 			
-			IList hospital_data = (IList)ledaerboard_data["hospitals"];
+			IList hospital_data = (IList)leaderboard_data["hospitals"];
 			
 			
 			{
@@ -1031,8 +1025,8 @@ public class api_general : MonoBehaviour {
 				{
 					
 					SendLog.Log(hospital_leaderboard[k]._id.ToString());
-					SendLog.Log(hospital_leaderboard[k].points.ToString());
-					SendLog.Log(hospital_leaderboard[k]._name.ToString());
+					SendLog.Log(hospital_leaderboard[k].points);
+					SendLog.Log(hospital_leaderboard[k]._name);
 					k++;
 				}
 				
@@ -1175,8 +1169,6 @@ public class api_general : MonoBehaviour {
 		
 		if(w.error == null)
 		{
-			IDictionary update_logged = Json.Deserialize(w.text) as IDictionary;
-			
 			if(FB.IsLoggedIn)
 			{
 				FB.Logout ();
@@ -1260,7 +1252,6 @@ public class api_general : MonoBehaviour {
 		
 		WWW w = new WWW(fetch_hospital_url,form);
 		
-		string URL = fetch_hospital_url;
 		yield return w;
 		
 		if(w.error!=null)
@@ -1310,12 +1301,11 @@ public class api_general : MonoBehaviour {
 		
 		for(int i=0; i<data.Count; i++)
 		{
-			IDictionary check = (IDictionary)data[i];
+			IDictionary entry = (IDictionary)data[i];
 			
-			string _hospital_state = check["full_state_name"].ToString();
-			string _hospitalname = check["hospital_name"].ToString();
-			string _hospitalID = check["hospital_id"].ToString();
-			string _statename = check["full_state_name"].ToString();
+			string _hospital_state = entry["full_state_name"].ToString();
+			string _hospitalname = entry["hospital_name"].ToString();
+			string _hospitalID = entry["hospital_id"].ToString();
 			
 			if(!HospitalIDInfo.ContainsKey(_hospitalname))
 			{
@@ -1338,8 +1328,7 @@ public class api_general : MonoBehaviour {
 			
 			else
 			{
-				List<string> NEW = new List<string>();
-				_STORAGE.Add(_hospital_state, NEW);
+				_STORAGE.Add(_hospital_state, new List<string>());
 				
 				_STORAGE[_hospital_state].Add(_hospitalname);
 				
