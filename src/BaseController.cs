@@ -207,19 +207,19 @@ public class BaseController : MonoBehaviour {
 
         for (int i = 0; i < 8; i++)
         {
-            List<GameObject> KS = new List<GameObject>();
-            List<Vector3> VS = new List<Vector3>();
+            List<GameObject> rowCells = new List<GameObject>();
+            List<Vector3> rowPoints = new List<Vector3>();
             for (int j = 0; j < 8; j++)
             {
                 mRows[count].transform.position = new Vector3(TopLeftAnchor.transform.position.x + (j * RowWidth), TopLeftAnchor.transform.position.y - (i * RowHeight), TopLeftAnchor.transform.position.z);
                 // The "row-col" name is later parsed back by GetPivotRC_Values and RC_Struct.Add.
                 mRows[count].transform.name = i + "-" + j;
-                VS.Add((mRows[count].transform.localPosition));
-                KS.Add(mRows[count].gameObject);
+                rowPoints.Add((mRows[count].transform.localPosition));
+                rowCells.Add(mRows[count].gameObject);
                 count++;
             }
-            GridObjects.Add(KS.ToArray());
-            GridPoints.Add(i, VS.ToArray());
+            GridObjects.Add(rowCells.ToArray());
+            GridPoints.Add(i, rowPoints.ToArray());
         }
 
         AssignImages();

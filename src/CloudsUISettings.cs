@@ -52,7 +52,7 @@ public class CloudsUISettings : MonoBehaviour
 		/// True only until the first ReArrangeLevelMap run, so the map root is hidden exactly once,
 		/// right after Awake has built it.
 		/// </summary>
-		private bool ServerCallHandler = true;
+		private bool IsFirstLayout = true;
 
 		void Awake ()
 		{
@@ -110,12 +110,12 @@ public class CloudsUISettings : MonoBehaviour
 						MyBalloon.transform.parent = transform;
 						MyBalloon.transform.localPosition = new Vector3 (-175.4f, 261.2884f, 0);
 				}
-				if (ServerCallHandler) {
+				if (IsFirstLayout) {
 						// Hides the whole map root after the first layout; this object's OnEnable
 						// then runs when the map is shown again.
 						transform.parent.parent.gameObject.SetActive (false);
 				}
-				ServerCallHandler = false;
+				IsFirstLayout = false;
 		}
 
 		public void StartMyBalloonAnimation ()
@@ -231,15 +231,15 @@ public class CloudsUISettings : MonoBehaviour
 				// and goes to 124.
 				float XDelta = MaxCloudLocalPos.x - MinCloudLocalPos.x;
 
-				float _newCl1Position = (MinCloudLocalPos.x - XDelta / 10) / 5;
-				float _newCl2Position = (MaxCloudLocalPos.x + XDelta / 10) / 5;
-				TweenPosition.Begin (_cl1, 1, new Vector2 (MinCloudLocalPos.x, _cl1.transform.localPosition.y) + new Vector2 (_newCl1Position, 0));
-				TweenPosition.Begin (_cl2, 1, new Vector2 (MinCloudLocalPos.x, _cl2.transform.localPosition.y) + new Vector2 (_newCl1Position, 0));
-				TweenPosition.Begin (_cl3, 1, new Vector2 (MaxCloudLocalPos.x, _cl3.transform.localPosition.y) + new Vector2 (_newCl2Position, 0));
+				float leftOffset = (MinCloudLocalPos.x - XDelta / 10) / 5;
+				float rightOffset = (MaxCloudLocalPos.x + XDelta / 10) / 5;
+				TweenPosition.Begin (_cl1, 1, new Vector2 (MinCloudLocalPos.x, _cl1.transform.localPosition.y) + new Vector2 (leftOffset, 0));
+				TweenPosition.Begin (_cl2, 1, new Vector2 (MinCloudLocalPos.x, _cl2.transform.localPosition.y) + new Vector2 (leftOffset, 0));
+				TweenPosition.Begin (_cl3, 1, new Vector2 (MaxCloudLocalPos.x, _cl3.transform.localPosition.y) + new Vector2 (rightOffset, 0));
 				StartCoroutine (PlayCloudColorAnimationReverse (_cl1, _cl2, _cl3, OriginalCloud1Pos, OriginalCloud2Pos, OriginalCloud3Pos));
 		}
 
-		IEnumerator PlayCloudColorAnimationReverse (GameObject _cl1, GameObject _cl2, GameObject _cl3, Vector3 _o1, Vector3 _o2, Vector3 _o3)
+		IEnumerator PlayCloudColorAnimationReverse (GameObject _cl1, GameObject _cl2, GameObject _cl3, Vector3 originalPos1, Vector3 originalPos2, Vector3 originalPos3)
 		{
 				// A zero wait still defers the fade by one frame.
 				yield return new WaitForSeconds (0);
@@ -249,19 +249,19 @@ public class CloudsUISettings : MonoBehaviour
 				_cl1.GetComponent<TweenColor> ().animationCurve = CloudOpeningCurve;
 				_cl2.GetComponent<TweenColor> ().animationCurve = CloudOpeningCurve;
 				_cl3.GetComponent<TweenColor> ().animationCurve = CloudOpeningCurve;
-				StartCoroutine (PlayCloudAnimationReverse (_cl1, _cl2, _cl3, _o1, _o2, _o3));
+				StartCoroutine (PlayCloudAnimationReverse (_cl1, _cl2, _cl3, originalPos1, originalPos2, originalPos3));
 		}
 
-		IEnumerator PlayCloudAnimationReverse (GameObject _cl1, GameObject _cl2, GameObject _cl3, Vector3 _o1, Vector3 _o2, Vector3 _o3)
+		IEnumerator PlayCloudAnimationReverse (GameObject _cl1, GameObject _cl2, GameObject _cl3, Vector3 originalPos1, Vector3 originalPos2, Vector3 originalPos3)
 		{
 				// Waits for the 1 s outward tween before the clouds move back to their saved
 				// positions.
 				yield return new WaitForSeconds (1);
 #region
 				SetCloudsCollider (true);
-				TweenPosition.Begin (_cl1, 1, _o1);
-				TweenPosition.Begin (_cl2, 1, _o2);
-				TweenPosition.Begin (_cl3, 1, _o3);
+				TweenPosition.Begin (_cl1, 1, originalPos1);
+				TweenPosition.Begin (_cl2, 1, originalPos2);
+				TweenPosition.Begin (_cl3, 1, originalPos3);
 				if (_cl1.transform.parent.name != "level49") {
 						_cl1.GetComponent<UISprite> ().alpha = 0.1f;
 						_cl2.GetComponent<UISprite> ().alpha = 0.1f;
@@ -341,26 +341,26 @@ public class CloudsUISettings : MonoBehaviour
 								LevelBalloons [j].SetActive (true);
 								Clouds [j].collider.enabled = true;
 								for (int z = 1; z < 4; z++) {
-										Transform _cloudTransformType = mObjects [j].transform.FindChild ("Cloud" + z);
+										Transform cloudPart = mObjects [j].transform.FindChild ("Cloud" + z);
 										// A cloud lacking a "CloudN" child is logged and skipped,
 										// not allowed to stop the loop.
 										try {
 												SendLog.LogWarning ("Setting Dark Color for " + Clouds [j].name);
-												_cloudTransformType.GetComponent<UISprite> ().color = new Color (1, 1, 1, 1);
+												cloudPart.GetComponent<UISprite> ().color = new Color (1, 1, 1, 1);
 										} catch (Exception) {
-												SendLog.LogError ("Error Occured : " + _cloudTransformType.transform.parent.name);
+												SendLog.LogError ("Error Occured : " + cloudPart.transform.parent.name);
 										}
 								}
 						} else {
 								Clouds [j].collider.enabled = false;
 								LevelBalloons [j].SetActive (false);
 								for (int z = 1; z < 4; z++) {
-										Transform _cloudTransformType = mObjects [j].transform.FindChild ("Cloud" + z);
+										Transform cloudPart = mObjects [j].transform.FindChild ("Cloud" + z);
 										try {
 												SendLog.LogWarning ("Setting Dark Color for " + Clouds [j].name);
-												_cloudTransformType.GetComponent<UISprite> ().color = CloudLockedStateColor;
+												cloudPart.GetComponent<UISprite> ().color = CloudLockedStateColor;
 										} catch (Exception) {
-												SendLog.LogError ("Error Occured : " + _cloudTransformType.transform.parent.name);
+												SendLog.LogError ("Error Occured : " + cloudPart.transform.parent.name);
 										}
 								}
 						}
@@ -395,21 +395,21 @@ public class CloudsUISettings : MonoBehaviour
 						LevelBalloons.Add (_balloon);
 						_levelBalloonLabels.Add (_balloonLabel);
 						_balloon.SetActive (false);
-						Vector2 Cl4Pos = Vector2.zero;
+						Vector2 cloudPosSum = Vector2.zero;
 						mObjects [i].transform.localScale = TargetCloudScale;
 						for (int j = 1; j < 4; j++) {
 								int _newXPos = UnityEngine.Random.Range ((int)MinCloudLocalPos.x, (int)MaxCloudLocalPos.x);
 								int _newYPos = UnityEngine.Random.Range ((int)MinCloudLocalPos.y, (int)MaxCloudLocalPos.y);
-								Cl4Pos.x += _newXPos;
-								Cl4Pos.y += _newYPos;
-								Transform _cloudTransformType = mObjects [i].transform.FindChild ("Cloud" + j);
+								cloudPosSum.x += _newXPos;
+								cloudPosSum.y += _newYPos;
+								Transform cloudPart = mObjects [i].transform.FindChild ("Cloud" + j);
 								try {
-										_cloudTransformType.transform.localPosition = new Vector3 (_newXPos, _newYPos, _cloudTransformType.transform.localPosition.z);
-										_cloudTransformType.GetComponent<UISprite> ().alpha = 1;
+										cloudPart.transform.localPosition = new Vector3 (_newXPos, _newYPos, cloudPart.transform.localPosition.z);
+										cloudPart.GetComponent<UISprite> ().alpha = 1;
 								} catch (Exception) {
 								}
 						}
-						_balloon.transform.localPosition = new Vector3 (Cl4Pos.x / 3f, Cl4Pos.y / 3f, _balloon.transform.localPosition.z);
+						_balloon.transform.localPosition = new Vector3 (cloudPosSum.x / 3f, cloudPosSum.y / 3f, _balloon.transform.localPosition.z);
 				}
 		}
 
@@ -478,9 +478,8 @@ public class CloudsUISettings : MonoBehaviour
 				// opposite edge and its direction flips.
 				int _count = 2;
 				for (int i = 0; i < mObjects.Length; i++) {
-						float _f = 0;
-						_f = (IsRightTurn) ? _newXPosLeft : _newXPosRight;
-						mObjects [i].transform.localPosition = new Vector3 (_f + (Direction * _count * _delta), mObjects [i].transform.localPosition.y, mObjects [i].transform.localPosition.z);
+						float rowStartX = (IsRightTurn) ? _newXPosLeft : _newXPosRight;
+						mObjects [i].transform.localPosition = new Vector3 (rowStartX + (Direction * _count * _delta), mObjects [i].transform.localPosition.y, mObjects [i].transform.localPosition.z);
 
 						_count++;
 
@@ -519,16 +518,16 @@ public class CloudsUISettings : MonoBehaviour
 		void PlayLevel ()
 		{
 				ClosePopup ();
-				GameUI _temp = GameObject.Find ("UI").GetComponent<GameUI> ();
+				GameUI gameUI = GameObject.Find ("UI").GetComponent<GameUI> ();
 				// Kills every running HOTween tween, not only this map's.
 				Holoville.HOTween.HOTween.Kill ();
-				_temp.levelWave.transform.localPosition = new Vector3 (_temp.levelWave.transform.localPosition.x, -1000.0f, _temp.levelWave.transform.localPosition.z);
-				Destroy (_temp.homeInst);
+				gameUI.levelWave.transform.localPosition = new Vector3 (gameUI.levelWave.transform.localPosition.x, -1000.0f, gameUI.levelWave.transform.localPosition.z);
+				Destroy (gameUI.homeInst);
 				_levelMapParent.GetComponent<CameraHandler> ().enabled = true;
 				Destroy (mCamera.GetComponent<SpringPanel> ());
 				levelPopup.GetComponent<TweenScale> ().onFinished.Clear ();
 				// Once the popup's close tween finishes, the level-map panel is deactivated.
-				levelPopup.GetComponent<TweenScale> ().onFinished.Add (new EventDelegate (new EventDelegate.Callback (_temp.DeactivateLevelMapPanel)));
+				levelPopup.GetComponent<TweenScale> ().onFinished.Add (new EventDelegate (new EventDelegate.Callback (gameUI.DeactivateLevelMapPanel)));
 				GameObject.Find ("UI").SendMessage ("DeActivateBackButton", SendMessageOptions.DontRequireReceiver);
 				SetCloudsCollider (true);
 				FlurryAgent.Instance.logEvent ("Level" + GameData.CurrentPlayingLevel + "_play");
@@ -537,25 +536,24 @@ public class CloudsUISettings : MonoBehaviour
 		void OpenPopup ()
 		{
 				GameData.CurrentPlayingLevel = LevelNo;
-				CurrentLevelData _temp = new CurrentLevelData ();
-				_temp = LevelParsing.LevelParser (GameData.CurrentPlayingLevel);
-				GameUI _sc = GameObject.Find ("UI").GetComponent<GameUI> ();
+				CurrentLevelData levelData = LevelParsing.LevelParser (GameData.CurrentPlayingLevel);
+				GameUI gameUI = GameObject.Find ("UI").GetComponent<GameUI> ();
 				levelPopup.transform.position = new Vector3 (mCamera.transform.position.x, mCamera.transform.position.y, levelPopup.transform.position.z);
 				levelPopup.SetActive (true);
-				_sc.currentPanel = levelPopup;
-				_sc.CoinsSepratedByComma (_temp.target.ToString (), targetValue);
+				gameUI.currentPanel = levelPopup;
+				gameUI.CoinsSepratedByComma (levelData.target.ToString (), targetValue);
 				Debug.Log ("current gametype:" + GameData.CurrentGameType);
-				if (_temp.levelType == GameType.TYPE.TIMER_LEVEL)
-						targetTime.text = "in " + _temp.time.ToString () + " Seconds!";
+				if (levelData.levelType == GameType.TYPE.TIMER_LEVEL)
+						targetTime.text = "in " + levelData.time.ToString () + " Seconds!";
 				else
-						targetTime.text = "in " + _temp.moves.ToString () + " Moves!";
+						targetTime.text = "in " + levelData.moves.ToString () + " Moves!";
 				GameData.Instance.SaveData ();
 				levelPopup.transform.localScale = Vector3.zero;
 				levelLabel.text = "LEVEL " + LevelNo.ToString ();
 				TweenScale.Begin (levelPopup, 0.3f, new Vector3 (0.6927865f, 0.6927865f, 0.6927865f));
 				levelPopup.GetComponent<TweenScale> ().animationCurve = OpeningCurve;
 				_levelMapParent.GetComponent<CameraHandler> ().enabled = false;
-				_sc.SendMessage ("DeActivateBackButtonCollider", SendMessageOptions.DontRequireReceiver);
+				gameUI.SendMessage ("DeActivateBackButtonCollider", SendMessageOptions.DontRequireReceiver);
 				SetCloudsCollider (false);      
 		}
 
@@ -585,9 +583,9 @@ public class CloudsUISettings : MonoBehaviour
 				// stays visible.
 				Invoke ("DeactivatePopup", 1);
 				_levelMapParent.GetComponent<CameraHandler> ().enabled = true;
-				GameUI _sc = GameObject.Find ("UI").GetComponent<GameUI> ();
-				_sc.SendMessage ("ActivateBackButtonCollider", SendMessageOptions.DontRequireReceiver);
-				_sc.currentPanel = _sc.levelMap;
+				GameUI gameUI = GameObject.Find ("UI").GetComponent<GameUI> ();
+				gameUI.SendMessage ("ActivateBackButtonCollider", SendMessageOptions.DontRequireReceiver);
+				gameUI.currentPanel = gameUI.levelMap;
 				SetCloudsCollider (true);                       
 		}
 

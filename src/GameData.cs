@@ -225,14 +225,14 @@ public class GameData {
 			string LastPlayedTime = PlayerPrefs.GetString("PreviousWheelPlayedTime");
 			// Times are kept in the invariant culture's format, so a change of the device's region
 			// does not stop them parsing; a value that will not parse throws here.
-			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime, CultureInfo.InvariantCulture);
-			WHEEL_TURN_TIME = LpTime.ToString(CultureInfo.InvariantCulture);
+			System.DateTime LastTime = Convert.ToDateTime(LastPlayedTime, CultureInfo.InvariantCulture);
+			WHEEL_TURN_TIME = LastTime.ToString(CultureInfo.InvariantCulture);
 			
 			// Expected wait is always exactly one day; the wheel unlocks once more than 24 hours
 			// have passed since the stored time, not at midnight.
-			System.DateTime BackTime 		= LpTime.AddDays(1.0f);
-			TimeSpan ExpectedWaitTime 	= BackTime - LpTime;
-			TimeSpan ActualWaitTime 		= CurrentTime - LpTime;
+			System.DateTime BackTime 		= LastTime.AddDays(1.0f);
+			TimeSpan ExpectedWaitTime 	= BackTime - LastTime;
+			TimeSpan ActualWaitTime 		= CurrentTime - LastTime;
 			
 			if(ActualWaitTime>ExpectedWaitTime) {
 				///ANother Day Activitied
@@ -250,12 +250,12 @@ public class GameData {
 			return;
 		}
 		if(PlayerPrefs.GetString("PreviousPowerupUsedTime") != string.Empty) {
-			string LastPlayedTime = PlayerPrefs.GetString("PreviousPowerupUsedTime");
-			System.DateTime LpTime = Convert.ToDateTime(LastPlayedTime, CultureInfo.InvariantCulture);
-			System.DateTime BackTime 		= LpTime.AddDays(1.0f);
-			POWERUP_USED_TIME = LpTime.ToString(CultureInfo.InvariantCulture);
-			TimeSpan ExpectedWaitTime 	= BackTime - LpTime;
-			TimeSpan ActualWaitTime 		= CurrentTime - LpTime;
+			string LastUsedTime = PlayerPrefs.GetString("PreviousPowerupUsedTime");
+			System.DateTime LastTime = Convert.ToDateTime(LastUsedTime, CultureInfo.InvariantCulture);
+			System.DateTime BackTime 		= LastTime.AddDays(1.0f);
+			POWERUP_USED_TIME = LastTime.ToString(CultureInfo.InvariantCulture);
+			TimeSpan ExpectedWaitTime 	= BackTime - LastTime;
+			TimeSpan ActualWaitTime 		= CurrentTime - LastTime;
 			
 			if(ActualWaitTime>ExpectedWaitTime) {
 				///ANother Day Activitied
