@@ -50,11 +50,11 @@ public class GameUI : UIHandler
 
     #region Public Lists
     /// <summary>
-    /// The I.
+    /// The states' ids.
     /// </summary>
     public List<string> ID = new List<string>();
     /// <summary>
-    /// The hospitals I.
+    /// The hospitals' ids.
     /// </summary>
     public List<string> hospitalsID = new List<string>();
     /// <summary>
@@ -71,7 +71,7 @@ public class GameUI : UIHandler
     /// <summary>
     /// The badges name.
     /// </summary>
-    Texture[] BadgesName = new Texture[11];
+    Texture[] badgeTextures = new Texture[11];
     #endregion
 
     #region Public Variables
@@ -109,7 +109,7 @@ public class GameUI : UIHandler
     /// </summary>
     public bool currentStatus;
     /// <summary>
-    /// The C heck API.
+    /// Set once the server call of the hospital choice has finished.
     /// </summary>
     public bool CheckAPI;
     /// <summary>
@@ -329,11 +329,11 @@ public class GameUI : UIHandler
     /// </summary>
     float StartTime;
     /// <summary>
-    /// The wav e_ current position.
+    /// The wave's target position.
     /// </summary>
     float Wave_CurrentPosition;
     /// <summary>
-    /// The level wav e_ current position.
+    /// The level wave's target position.
     /// </summary>
     float levelWave_CurrentPosition;
     #endregion
@@ -385,7 +385,7 @@ public class GameUI : UIHandler
     /// <summary>
     /// The get component.
     /// </summary>
-    UIButtonMessage[] getComponent;
+    UIButtonMessage[] buttonMessages;
 
     /// <summary>
     /// The collider off.
@@ -410,8 +410,8 @@ public class GameUI : UIHandler
     /// <summary>
     /// The achievement panel.
     /// </summary>
-    GameObject achievementPanel, achievementInst, chooseHospital, earnedLabel, filldata,
-        powerEquipped, equippedInst, scroll_List, scrollName, scrollInst;
+    GameObject achievementPanel, achievementInst, chooseHospital, badgesGrid, filldata,
+        powerEquipped, equippedInst, scroll_List, activeScroll, scrollInst;
 
     /// <summary>
     /// The leaderboard scroll.
@@ -440,11 +440,11 @@ public class GameUI : UIHandler
     UISprite selectHospital, selectGlobal;
 
     /// <summary>
-    /// The game pla yui.
+    /// The game play UI.
     /// </summary>
     private GameObject GamePlayui;
     /// <summary>
-    /// The coin s_ label.
+    /// The coins label.
     /// </summary>
     private GameObject coinsLabel;
     /// <summary>
@@ -586,7 +586,7 @@ public class GameUI : UIHandler
         levelWave = GameObject.Find("LevelWave"); 
         GamePlayui = GameObject.Find("UI Root");
         BtmToTopWave = GameObject.Find("BTTWave");
-        rootCamera = GameObject.Find("Camera").gameObject;
+        rootCamera = GameObject.Find("Camera");
 
 		Parent = transform.FindChild("UICamera").gameObject;
         
@@ -623,11 +623,11 @@ public class GameUI : UIHandler
         creditsScreen = Resources.Load<GameObject>("CreditsScreen");
 
         //Load Badges
-        waveHeight = BtmToTopWave.gameObject.GetComponent<UITexture> ().height;
+        waveHeight = BtmToTopWave.GetComponent<UITexture> ().height;
         // Badge textures fill indices 1 to 10, so a badge rank indexes the array directly.
         for (i = 1; i <= 10; i++)
         {
-            BadgesName[i] = Resources.Load<Texture>("BadgesTextures/" + i);
+            badgeTextures[i] = Resources.Load<Texture>("BadgesTextures/" + i);
         }
 
         levelTop.SetActive(false);
@@ -932,25 +932,19 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Coinses the sepratedby comma.
+    /// Writes a number into a label with a comma between each group of three digits.
     /// </summary>
     /// <param name="coinsCount">Coins count.</param>
     /// <param name="label">Label.</param>
     public void CoinsSepratedByComma(string coinsCount, UILabel label)
     {
-        // The 20-character buffer is replaced on the next assignment. Only the digit array from
-        // ToCharArray is used.
-        char[] s = new char[20];
-
-        string z = coinsCount.ToString();
-
-        s = coinsCount.ToString().ToCharArray();
+        char[] digits = coinsCount.ToCharArray();
 
         // Up to three digits need no separator. For example, "999" is shown as is, followed by "
         // Points" or " Coins" when the label's parent or the label itself is named for them.
-        if (s.Length <= 3)
+        if (digits.Length <= 3)
         {
-            label.text = coinsCount.ToString();
+            label.text = coinsCount;
 
             if (label.parent.name == "Score" || label.parent.name == "BestScore")
             {
@@ -963,22 +957,22 @@ public class GameUI : UIHandler
         }
         else 
         {
-            string h = string.Empty;
+            string grouped = string.Empty;
             // A comma goes after index i whenever i == Length - 1 - 3j, counting groups of three
             // from the right. For "12345" (length 5, j = 1) the comma follows index 1, giving
             // "12,345". For "1234567" (j = 1 and 2) commas follow indices 3 and 0, giving
             // "1,234,567". For "123456", j = 2 would give index -1, which is never reached, so the
             // result is "123,456".
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < digits.Length; i++)
             {
-                h = h + s[i];
+                grouped = grouped + digits[i];
                 // The loop bound Length/3 covers every group boundary. Any j whose index falls
                 // below 0 never matches.
-                for (int j = 1; j <= s.Length/3; j++)
+                for (int j = 1; j <= digits.Length/3; j++)
                 {
-                    if (i == s.Length - 1 - 3 * j) 
+                    if (i == digits.Length - 1 - 3 * j) 
                     {
-                            h = h + ",";
+                            grouped = grouped + ",";
                     }
                 }
             }
@@ -989,11 +983,11 @@ public class GameUI : UIHandler
             // other labels get just the grouped digits.
             if (label.name == "GameOverCoins")
             {
-                label.text += "Congratulations! You earned " + h + " Points for your Hospital.";
+                label.text += "Congratulations! You earned " + grouped + " Points for your Hospital.";
             }
             else
             {
-                label.text += h;
+                label.text += grouped;
             }
             // The suffix is chosen by the parent name ("Score" or "BestScore") or by the label's
             // own name ("Coins"). Renaming these prefab nodes drops the suffix.
@@ -1058,7 +1052,6 @@ public class GameUI : UIHandler
     /// <summary>
     /// Finishes the game.
     /// </summary>
-    /// <returns>The game.</returns>
     public IEnumerator FinishGame()
     {
         // IsTimeOver also drives the Update counter, which forces IsMoveFinished true after 2.5 s.
@@ -1460,13 +1453,13 @@ public class GameUI : UIHandler
     /// The first color is used for a real choice. The second is used when the text is still the
     /// hospital placeholder.
     /// </summary>
-    void setHospital_Selection(string name, UILabel labelName, byte r1, byte g1, byte b1, byte r2, byte g2, byte b2)
+    void setHospital_Selection(string name, UILabel label, byte r1, byte g1, byte b1, byte r2, byte g2, byte b2)
     {
         if (name != "Choose your Hospital") {
-            labelName.color = new Color32(r1, g1, b1, 255);
+            label.color = new Color32(r1, g1, b1, 255);
         }
         else {
-            labelName.color = new Color32(r2, g2, b2, 255);
+            label.color = new Color32(r2, g2, b2, 255);
         }            
     }
 
@@ -1496,7 +1489,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Successfullies the L o gged I.
+    /// Goes on after a login: the pending share, or the home screen.
     /// </summary>
     public void Successfully_LoggedIN()
     {
@@ -1529,7 +1522,7 @@ public class GameUI : UIHandler
     #endregion
 
     /// <summary>
-    /// Gets the boost panel.
+    /// Opens the popup that offers a boost for coins.
     /// </summary>
     /// <param name="FunctionName">Function name.</param>
     /// <param name="boostName">Boost name.</param>
@@ -1563,23 +1556,23 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Sets the type of the target function.
+    /// Makes a panel the current one and points its buttons at this object.
     /// </summary>
-    /// <param name="name">Name of the panel.</param>
-    void SetTargetFunction(GameObject name)
+    /// <param name="panel">The panel.</param>
+    void SetTargetFunction(GameObject panel)
     {
         // Every panel opened through here becomes currentPanel, which the Escape handling and the
         // collider toggling depend on. All its buttons send their messages to this object.
         previousPanel = currentPanel;
-        currentPanel = name;
-        getComponent = name.GetComponentsInChildren<UIButtonMessage>();
-        foreach (UIButtonMessage B in getComponent)
+        currentPanel = panel;
+        buttonMessages = panel.GetComponentsInChildren<UIButtonMessage>();
+        foreach (UIButtonMessage B in buttonMessages)
         {
             B.target = gameObject;
         }
         // The home screen starts the timed tips coroutine each time it opens. It is started by
         // name so StopCoroutine("ShowAlerts") could reach it.
-        if (name.name == "Home")
+        if (panel.name == "Home")
         {
             StartCoroutine("ShowAlerts");
         }
@@ -1727,10 +1720,10 @@ public class GameUI : UIHandler
     /// <summary>
     /// Fills the data.
     /// </summary>
-    /// <param name="L">L.</param>
-    /// <param name="I">The index.</param>
+    /// <param name="labels">The rows' texts.</param>
+    /// <param name="ids">The rows' ids.</param>
     /// <param name="name">Name.</param>
-    void FillData(List<string> L, List<string> I, string name)
+    void FillData(List<string> labels, List<string> ids, string name)
     {
         if (listInst == null)
         {
@@ -1748,7 +1741,7 @@ public class GameUI : UIHandler
 			if(Grid.transform.childCount > 0)
 				Destroy(Grid.transform.GetChild(0).gameObject);
 
-            for (int i = 0; i < L.Count; i++)
+            for (int i = 0; i < labels.Count; i++)
             {
                 GameObject B = NGUITools.AddChild(Grid, filldata);
                 B.GetComponent<UIStretch>().uiCamera = Parent.camera;
@@ -1756,8 +1749,8 @@ public class GameUI : UIHandler
 
                 // Each row is named by its id, so the row's button can report which entry was
                 // picked.
-                B.name = I[i];
-                B.GetComponentInChildren<UILabel>().text = L[i];
+                B.name = ids[i];
+                B.GetComponentInChildren<UILabel>().text = labels[i];
                 // Rows are stacked downward one cell at a time. With a 60 px cell, they sit at y =
                 // 0, -60, -120, and so on.
                 B.transform.localPosition = new Vector3(0, OriginalY, 0);
@@ -1817,7 +1810,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Proceeds the next.s
+    /// Goes on from the hospital choice once a state and a hospital are picked.
     /// </summary>
     public void ProceedNext()
     {
@@ -2164,7 +2157,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Successfullies the L ogout.
+    /// Goes on after a logout: the notice, and the saved data wiped.
     /// </summary>
     public void Successful_Logout()
     {
@@ -2292,7 +2285,7 @@ public class GameUI : UIHandler
 		HitButton = false;
     }
     /// <summary>
-    /// Ons the L e aderboard pressed.
+    /// Opens the leaderboard.
     /// </summary>
     public void OnLeaderBoardPressed()
     {
@@ -2388,8 +2381,8 @@ public class GameUI : UIHandler
                 // The first child of LeaderboardScroll is the active list. Its name
                 // ("Hospital_Scroll" or "Global_Scroll") decides which data the switch buttons
                 // load.
-                scrollName = leaderBoardInst.transform.FindChild("LeaderboardScroll").GetChild(0).gameObject;
-                leaderboardScroll.GetComponent<UIDragScrollView>().scrollView = scrollName.GetComponent<UIScrollView>();
+                activeScroll = leaderBoardInst.transform.FindChild("LeaderboardScroll").GetChild(0).gameObject;
+                leaderboardScroll.GetComponent<UIDragScrollView>().scrollView = activeScroll.GetComponent<UIScrollView>();
 
                 hospitalScroll = leaderBoardInst.transform.FindChild("LeaderboardScroll/Hospital_Scroll").gameObject;
                 Fill_Leaderboard_Data(hospitalScroll, leaderboard_Data);
@@ -2403,10 +2396,11 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Fills the L eaderboard data.
+    /// Fills a leaderboard scroll with the top 10 of the list that the scroll's name selects.
     /// </summary>
-    /// <param name="L_Name">L_ name.</param>
-    public void Fill_Leaderboard_Data(GameObject L_Name, GameObject type)
+    /// <param name="scroll">The scroll.</param>
+    /// <param name="rowPrefab">The row prefab.</param>
+    public void Fill_Leaderboard_Data(GameObject scroll, GameObject rowPrefab)
     {
         // The same Hospital_Scroll object is renamed to "Global_Scroll" when the view switches, so
         // its current name selects the data source.
@@ -2415,22 +2409,22 @@ public class GameUI : UIHandler
             // At most the top 10 entries are shown. Fewer entries show as many rows as exist.
             if (api_general.hospital_leaderboard.Count > 10)
             {
-                FillDataInChildern(L_Name, 10, type);
+                FillDataInChildern(scroll, 10, rowPrefab);
             }
             else
             {
-                FillDataInChildern(L_Name, api_general.hospital_leaderboard.Count, type);
+                FillDataInChildern(scroll, api_general.hospital_leaderboard.Count, rowPrefab);
             }
         }
         else
         {
             if (api_general.user_leaderboard.Count > 10)
             {
-                FillDataInChildern(L_Name, 10, type);
+                FillDataInChildern(scroll, 10, rowPrefab);
             }
             else
             {
-                FillDataInChildern(L_Name, api_general.user_leaderboard.Count, type);
+                FillDataInChildern(scroll, api_general.user_leaderboard.Count, rowPrefab);
             }
         }
     }
@@ -2438,26 +2432,26 @@ public class GameUI : UIHandler
     /// <summary>
     /// Fills the data in childern.
     /// </summary>
-    /// <param name="Parent_Name">Parent_ name.</param>
-    /// <param name="number">Number.</param>
-    /// <param name="Inst">Inst.</param>
-    void FillDataInChildern(GameObject Parent_Name, int number, GameObject Inst)
+    /// <param name="scroll">The scroll.</param>
+    /// <param name="rowCount">The number of rows.</param>
+    /// <param name="rowPrefab">The row prefab.</param>
+    void FillDataInChildern(GameObject scroll, int rowCount, GameObject rowPrefab)
     {
         float OriginalY = 0;
-        float CellHeight = Parent_Name.transform.GetChild(0).GetComponent<UIGrid>().cellHeight;
+        float CellHeight = scroll.transform.GetChild(0).GetComponent<UIGrid>().cellHeight;
 
 		// Old rows are destroyed before refilling, so switching views does not stack lists.
-		if(Parent_Name.transform.GetChild(0).childCount > 0)
+		if(scroll.transform.GetChild(0).childCount > 0)
 		{
-			foreach (Transform bulk in Parent_Name.transform.GetChild(0))
+			foreach (Transform bulk in scroll.transform.GetChild(0))
 			{
 				Destroy(bulk.gameObject);
 			}
 		}
 
-        for (int i = 0; i < number; i++)
+        for (int i = 0; i < rowCount; i++)
         {
-            dataInst = NGUITools.AddChild(Parent_Name.transform.GetChild(0).gameObject, Inst);
+            dataInst = NGUITools.AddChild(scroll.transform.GetChild(0).gameObject, rowPrefab);
             dataInst.transform.localPosition = new Vector3(0, OriginalY, 0);
             
             dataInst.transform.FindChild("Line").GetComponent<UIStretch>().uiCamera = Parent.camera;
@@ -2474,7 +2468,7 @@ public class GameUI : UIHandler
 
             OriginalY -= CellHeight;
 
-            if (Parent_Name.name == "Hospital_Scroll")
+            if (scroll.name == "Hospital_Scroll")
             {
                 dataInst.transform.FindChild("HospitalName").GetComponent<UILabel>().text = api_general.hospital_leaderboard[i]._name;
                 CoinsSepratedByComma(api_general.hospital_leaderboard[i].points, dataInst.transform.FindChild("Points").GetComponent<UILabel>()); 
@@ -2494,9 +2488,9 @@ public class GameUI : UIHandler
     /// </summary>
     void OnGlobal_LeaderBoardPressed()
     {
-        if (scrollName.name == "Hospital_Scroll")
+        if (activeScroll.name == "Hospital_Scroll")
         {
-            InstantiateLeaderboardScroll(hospitalScroll, scrollName, "Global_Scroll", Global_Data);
+            InstantiateLeaderboardScroll(hospitalScroll, activeScroll, "Global_Scroll", Global_Data);
         }
         selectGlobal.spriteName = "OptionsGlobal-BIG";
         selectHospital.spriteName = "OptionsHospitalWise";
@@ -2508,9 +2502,9 @@ public class GameUI : UIHandler
     /// </summary>
     void OnHospital_LeaderBoardPressed()
     {
-        if (scrollName.name == "Global_Scroll")
+        if (activeScroll.name == "Global_Scroll")
         {
-            InstantiateLeaderboardScroll(hospitalScroll, scrollName, "Hospital_Scroll", leaderboard_Data);
+            InstantiateLeaderboardScroll(hospitalScroll, activeScroll, "Hospital_Scroll", leaderboard_Data);
         }
         selectHospital.spriteName = "OptionsHospitalWise-BIG";
         selectGlobal.spriteName = "OptionsGlobal";
@@ -2530,15 +2524,15 @@ public class GameUI : UIHandler
     /// <summary>
     /// Instantiates the leaderboard scroll.
     /// </summary>
-    /// <param name="Type">Type.</param>
+    /// <param name="scroll">The scroll.</param>
     /// <param name="deleteScroll">Delete scroll.</param>
-    /// <param name="name">Name.</param>
-    /// <param name="leaderboardType">Leaderboard type.</param>
-    void InstantiateLeaderboardScroll(GameObject Type, GameObject deleteScroll, string name, GameObject leaderboardType)
+    /// <param name="scrollName">The scroll's new name.</param>
+    /// <param name="rowPrefab">The row prefab.</param>
+    void InstantiateLeaderboardScroll(GameObject scroll, GameObject deleteScroll, string scrollName, GameObject rowPrefab)
     {
-        Type.name = name;
-        scrollName = Type;
-        Fill_Leaderboard_Data(Type, leaderboardType);
+        scroll.name = scrollName;
+        activeScroll = scroll;
+        Fill_Leaderboard_Data(scroll, rowPrefab);
     }
 
 
@@ -2598,31 +2592,31 @@ public class GameUI : UIHandler
                 badgesInst.transform.localPosition = new Vector3(0, 0, 900);
                 SetTargetFunction(badgesInst);
                 badgeTexture = badgesInst.transform.FindChild("Options/Name").gameObject;
-                earnedLabel = GameObject.Find("Grid");
+                badgesGrid = GameObject.Find("Grid");
 
                 // Every badge up to and including the current rank is marked Earned. Rank 0 marks
                 // none.
                 switch (GameData.Badges_Rank)
                 {
-                    case 1: SetBadgesStatus(1, earnedLabel);
+                    case 1: SetBadgesStatus(1, badgesGrid);
                         break;
-                    case 2: SetBadgesStatus(2, earnedLabel);
+                    case 2: SetBadgesStatus(2, badgesGrid);
                         break;
-                    case 3: SetBadgesStatus(3, earnedLabel);
+                    case 3: SetBadgesStatus(3, badgesGrid);
                         break;
-                    case 4: SetBadgesStatus(4, earnedLabel);
+                    case 4: SetBadgesStatus(4, badgesGrid);
                         break;
-                    case 5: SetBadgesStatus(5, earnedLabel);
+                    case 5: SetBadgesStatus(5, badgesGrid);
                         break;
-                    case 6: SetBadgesStatus(6, earnedLabel);
+                    case 6: SetBadgesStatus(6, badgesGrid);
                         break;
-                    case 7: SetBadgesStatus(7, earnedLabel);
+                    case 7: SetBadgesStatus(7, badgesGrid);
                         break;
-                    case 8: SetBadgesStatus(8, earnedLabel);
+                    case 8: SetBadgesStatus(8, badgesGrid);
                         break;
-                    case 9: SetBadgesStatus(9, earnedLabel);
+                    case 9: SetBadgesStatus(9, badgesGrid);
                         break;
-                    case 10: SetBadgesStatus(10, earnedLabel);
+                    case 10: SetBadgesStatus(10, badgesGrid);
                       break;
                     default: break;
                 }
@@ -2631,7 +2625,7 @@ public class GameUI : UIHandler
                 {
                     // The textures were loaded into indices 1 to 10 in Start. Index 0 is never
                     // filled, so only ranks above 0 read from the array.
-                    badgeTexture.GetComponent<UITexture>().mainTexture = BadgesName[GameData.Badges_Rank];
+                    badgeTexture.GetComponent<UITexture>().mainTexture = badgeTextures[GameData.Badges_Rank];
                     badgeTexture.GetComponent<UIWidget>().MakePixelPerfect();
                 }
 
@@ -2646,11 +2640,11 @@ public class GameUI : UIHandler
         }
     }
 
-    private void SetBadgesStatus(int getChildnumber, GameObject status)
+    private void SetBadgesStatus(int earnedCount, GameObject grid)
     {
-        for (int i = 1; i <= getChildnumber; i++)
+        for (int i = 1; i <= earnedCount; i++)
         {
-            status.transform.FindChild(i.ToString()).FindChild("Points").GetComponent<UILabel>().text = "Earned";
+            grid.transform.FindChild(i.ToString()).FindChild("Points").GetComponent<UILabel>().text = "Earned";
         }
     }
 
@@ -2803,15 +2797,15 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Randoms the prize.
+    /// Grants the prize that a roll of 1 to 5 picks from the kind named.
     /// </summary>
-    /// <param name="count">Count.</param>
+    /// <param name="prizeRoll">The roll.</param>
     /// <param name="name">Name.</param>
-    void RandomPrize(int count, string name)
+    void RandomPrize(int prizeRoll, string name)
     {
         // The Boosts prize gives five of one boost type, and values 4 and 5 are only reached by
         // the Boosts roll. Combos give one of each boost plus one power-up.
-        if (count == 1)
+        if (prizeRoll == 1)
         {
             if (name == "Boosts")
             {                
@@ -2827,7 +2821,7 @@ public class GameUI : UIHandler
                 UpdateBiggerBlastPowerUp();
             }
         }
-        else if (count == 2)
+        else if (prizeRoll == 2)
         {
             if (name == "Boosts")
             {
@@ -2843,7 +2837,7 @@ public class GameUI : UIHandler
                 UpdateFreezeTimePowerUp();
             }
         }
-        else if (count == 3)
+        else if (prizeRoll == 3)
         {
             if (name == "Boosts")
             {
@@ -2859,11 +2853,11 @@ public class GameUI : UIHandler
                 UpdateMultiplierPowerUp();
             }
         }
-        else if (count == 4)
+        else if (prizeRoll == 4)
         {
             UpdateBombBoost(5);
         }
-        else if (count == 5)
+        else if (prizeRoll == 5)
         {
             UpdateIllegalBoost(5);
         }
@@ -2884,12 +2878,10 @@ public class GameUI : UIHandler
     /// <summary>
     /// Updates the wheel prize inventory.
     /// </summary>
-    /// <param name="prizeName">Prize name.</param>
-    void UpdateWheelPrizeInventory(int prizeName)
+    /// <param name="coinAmount">The coins won.</param>
+    void UpdateWheelPrizeInventory(int coinAmount)
     {
-        // The parameter carries a coin amount despite its name. It is added directly to
-        // TOTAL_COINS.
-        GameData.TOTAL_COINS += prizeName;
+        GameData.TOTAL_COINS += coinAmount;
         GameData.Instance.SaveData();
     }
 
@@ -3214,7 +3206,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Loginf the back.
+    /// Shows a message in a popup and hides the loader.
     /// </summary>
     /// <param name="msg">Message.</param>
     void SetFeedPanels(string msg)
@@ -3390,7 +3382,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ons the buy100 coins.
+    /// Buys 1,000 coins.
     /// </summary>
     void OnBuy1000Coins(){
 
@@ -3402,7 +3394,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ons the buy250 coins.
+    /// Buys 2,500 coins.
     /// </summary>
     void OnBuy2500Coins(){
         
@@ -3412,7 +3404,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ons the buy400 coins.
+    /// Buys 4,000 coins.
     /// </summary>
     void OnBuy4000Coins(){
         
@@ -3422,7 +3414,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ons the buy1000 coins.
+    /// Buys 10,000 coins.
     /// </summary>
     void OnBuy10000Coins(){
         
@@ -3432,7 +3424,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ons the buy2500 coins.
+    /// Buys 25,000 coins.
     /// </summary>
     void OnBuy25000Coins(){
         
@@ -3575,7 +3567,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Applyhos the tween.
+    /// Swaps Home for the game screen, building it if none exists yet.
     /// </summary>
     public void OnTweenComplete (){
         // Home is found and destroyed by name. The game UI is created only if none exists yet.
@@ -3761,7 +3753,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Checks the BT t wave.
+    /// Swaps the panel once the bottom-to-top wave has passed y = 0.
     /// </summary>
     void checkBTTWave()
     {
@@ -4104,9 +4096,9 @@ public class GameUI : UIHandler
     /// <summary>
     /// Instantiates the store grid.
     /// </summary>
-    /// <param name="name">Name.</param>
+    /// <param name="gridPrefab">The grid's prefab.</param>
     /// <param name="gridName">Grid name.</param>
-    void InstantiateStoreGrid(GameObject name, string gridName)
+    void InstantiateStoreGrid(GameObject gridPrefab, string gridName)
     {
         GameObject toBeDestoyed;
         // Only one grid exists under the store at a time, so the first match found is the one
@@ -4132,7 +4124,7 @@ public class GameUI : UIHandler
             Destroy(toBeDestoyed);
         }
 
-        storegridInst = NGUITools.AddChild(storeGrid, name);
+        storegridInst = NGUITools.AddChild(storeGrid, gridPrefab);
         // New grids are placed at a fixed offset inside the store panel.
         storegridInst.transform.localPosition = new Vector3(-150, 100, 0);
         storegridInst.name = gridName;
@@ -4140,21 +4132,19 @@ public class GameUI : UIHandler
         SetTargetFunction(storegridInst);
         if (gridName == "BoostsGrid")
         {
-            name = storegridInst;
             // Label order in the boosts grid is 1 Bomb, 2 Freeze, 3 Multiplier, 4 BiggerBlast, 5
             // Illegal swipe. The update methods below use the same numbers.
-            name.transform.FindChild("1/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_BOMB_COUNT.ToString();
-            name.transform.FindChild("2/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_FREEZE_TIME_COUNT.ToString();
-            name.transform.FindChild("3/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_MULTIPLIER_COUNT.ToString();
-            name.transform.FindChild("4/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_BIGGER_BLAST_COUNT.ToString();
-            name.transform.FindChild("5/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_ILLEGALSWIPE_COUNT.ToString();
+            storegridInst.transform.FindChild("1/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_BOMB_COUNT.ToString();
+            storegridInst.transform.FindChild("2/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_FREEZE_TIME_COUNT.ToString();
+            storegridInst.transform.FindChild("3/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_MULTIPLIER_COUNT.ToString();
+            storegridInst.transform.FindChild("4/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_BIGGER_BLAST_COUNT.ToString();
+            storegridInst.transform.FindChild("5/Icon").GetComponentInChildren<UILabel>().text = GameData.BOOST_ILLEGALSWIPE_COUNT.ToString();
         }
         else if (gridName == "PowerUpsGrid")
         {
-            name = storegridInst;
-            name.transform.FindChild("1/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_BIGGER_BLAST_COUNT.ToString();
-            name.transform.FindChild("2/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_FREEZE_TIME_COUNT.ToString();
-            name.transform.FindChild("3/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_MULTIPLIER_COUNT.ToString();
+            storegridInst.transform.FindChild("1/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_BIGGER_BLAST_COUNT.ToString();
+            storegridInst.transform.FindChild("2/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_FREEZE_TIME_COUNT.ToString();
+            storegridInst.transform.FindChild("3/Icon").GetComponentInChildren<UILabel>().text = GameData.POWERUP_MULTIPLIER_COUNT.ToString();
         }
     }
 
@@ -4296,9 +4286,8 @@ public class GameUI : UIHandler
     }     
 
     /// <summary>
-    /// Loader_s the timer.
+    /// Gives up on a server call after about 400 frames.
     /// </summary>
-    /// <returns>The timer.</returns>
     public IEnumerator Loader_Timer()
     {
         // StartTime counts 0.05 per frame, not per second. The timeout of 20 is about 400 frames,
@@ -4333,9 +4322,8 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Facebook_s the loader_ timer.
+    /// Gives up on a Facebook call after about 400 frames.
     /// </summary>
-    /// <returns>The loader_ timer.</returns>
     public IEnumerator Facebook_Loader_Timer()
     {
         StartTime = 0;
@@ -4371,9 +4359,8 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Ins the app_ timer.
+    /// Gives up on a purchase after about 400 frames.
     /// </summary>
-    /// <returns>The app_ timer.</returns>
     public IEnumerator InAppTimer()
     {
         StartTime = 0;
@@ -4610,7 +4597,7 @@ public class GameUI : UIHandler
     }
 
     /// <summary>
-    /// Raises the G u i1 event.
+    /// A debug menu; Unity does not call it under this name.
     /// </summary>
     void OnGUI1()
     {
