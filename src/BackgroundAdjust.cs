@@ -10,19 +10,17 @@ public class BackgroundAdjust : MonoBehaviour {
 	
         GameCamera = GameObject.Find("UICamera").GetComponent<UICamera>();
 
-        // Viewport (1,1) is the top-right corner, so BottomRight actually holds the top-right
-        // point.
         Vector3 TopLeft = GameCamera.camera.ViewportToWorldPoint(new Vector3(0, 1, 0));
         Vector3 BottomLeft = GameCamera.camera.ViewportToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 BottomRight = GameCamera.camera.ViewportToWorldPoint(new Vector3(1, 1, 0));
+        Vector3 TopRight = GameCamera.camera.ViewportToWorldPoint(new Vector3(1, 1, 0));
 
         GameObject BL = new GameObject("BottomLeft");
         GameObject TL = new GameObject("TopLeft");
-        GameObject BR = new GameObject("TopRight");
+        GameObject TR = new GameObject("TopRight");
 
         BL.transform.position = BottomLeft;
         TL.transform.position = TopLeft;
-        BR.transform.position = BottomRight;
+        TR.transform.position = TopRight;
 
         GameObject ui = GameObject.Find("UI");
 
@@ -30,10 +28,10 @@ public class BackgroundAdjust : MonoBehaviour {
         // in UI units.
         BL.transform.parent = ui.transform;
         TL.transform.parent = ui.transform;
-        BR.transform.parent = ui.transform;
+        TR.transform.parent = ui.transform;
 
         float height = Mathf.Abs(TL.transform.localPosition.y - BL.transform.localPosition.y);
-        float width = Mathf.Abs(TL.transform.localPosition.x - BR.transform.localPosition.x);
+        float width = Mathf.Abs(TL.transform.localPosition.x - TR.transform.localPosition.x);
 
         transform.localScale = new Vector3(width, height,transform.localScale.z);
 

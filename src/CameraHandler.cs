@@ -39,7 +39,7 @@ public class CameraHandler : MonoBehaviour {
 	public float SpringInertia = 1.0f;
 	
 	//  DELTA distance moved 
-	Vector2 Y_DELTA = Vector2.zero;
+	Vector2 panDelta = Vector2.zero;
 	Vector2 SpringVelocity = Vector2.zero;	
 	
 	bool mScrollEnded = true;
@@ -71,14 +71,12 @@ public class CameraHandler : MonoBehaviour {
 		// After a release the flick keeps panning; the Lerp ratio reaches 1 at SpringInertia
 		// seconds after release, so velocity falls linearly to zero.
 		if(SpringVelocity!=Vector2.zero) {
-			float CurrTime = Time.time;
-			float lastTime = TouchLeft;			
-			float _ratio = (CurrTime - lastTime) / SpringInertia;
+			float _ratio = (Time.time - TouchLeft) / SpringInertia;
 			
 			Vector2 newVelocity = Vector2.Lerp(SpringVelocity, Vector2.zero, _ratio);
-			Y_DELTA = newVelocity * Time.deltaTime;
+			panDelta = newVelocity * Time.deltaTime;
 			
-			OnPanning(-Y_DELTA);			
+			OnPanning(-panDelta);			
 			// Each flick frame checks the bounds, and a side that is crossed has its velocity
 			// zeroed so the spring and the flick do not fight.
 			OnPanningLeft(mCamera.transform.localPosition);	
@@ -97,7 +95,7 @@ public class CameraHandler : MonoBehaviour {
 				 
 				mCurrPos = touch.position;
 				mPrevPos = mCurrPos;
-				Y_DELTA = Vector2.zero;
+				panDelta = Vector2.zero;
 				
 				StartPos = mCurrPos;
 				StartTime = Time.time;
@@ -120,13 +118,13 @@ public class CameraHandler : MonoBehaviour {
 				mCurrPos = touch.position;
 				
 				// Compute DISTANCE moved
-				Y_DELTA = mCurrPos- mPrevPos;
+				panDelta = mCurrPos- mPrevPos;
 				
 				// Moves of 2 pixels or less are ignored as jitter; the delta is scaled so a swipe
 				// covers the same map distance at any height, e.g. 10 px at 2048 high gives 5
 				// units.
-				if(Y_DELTA.magnitude > 2) 
-					OnPanning(-Y_DELTA*1024f/Screen.height);
+				if(panDelta.magnitude > 2) 
+					OnPanning(-panDelta*1024f/Screen.height);
 				
 				mPrevPos = mCurrPos;
 				 
@@ -222,45 +220,45 @@ Debug.Log("Forcing mZoomOut out ");
 		
 		
 		
-		Vector3 _thresholdValue = Vector3.zero;
+		Vector3 springTarget = Vector3.zero;
 		
 		// A zero position is taken as nothing to do, so a camera sitting at the origin is never
 		// pulled back.
 		if(_currPos == Vector2.zero)
 			return;
 		if(_currPos.x > XMax && _currPos.y > YMax) {
-			_thresholdValue = new Vector3(XMax,YMax,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMax,YMax,mCamera.transform.localPosition.z);
 			SpringVelocity = Vector2.zero;
 		} else if(_currPos.x > XMax &&_currPos.y < YMax &&_currPos.y > YMin) {
-			_thresholdValue = new Vector3(XMax,mCamera.transform.localPosition.y,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMax,mCamera.transform.localPosition.y,mCamera.transform.localPosition.z);
 			SpringVelocity.x = 0;
 		}
 		else if(_currPos.y > YMax && _currPos.x < XMax && _currPos.x > XMin) {
-			_thresholdValue = new Vector3(mCamera.transform.localPosition.x,YMax,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(mCamera.transform.localPosition.x,YMax,mCamera.transform.localPosition.z);
 			SpringVelocity.y = 0;
 		}
 		else if(_currPos.x < XMin && _currPos.y < YMin) {
-			_thresholdValue = new Vector3(XMin,YMin,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMin,YMin,mCamera.transform.localPosition.z);
 			SpringVelocity = Vector2.zero;
 		}
 		else if(_currPos.x < XMin && _currPos.y > YMin && _currPos.y < YMax) {
-			_thresholdValue = new Vector3(XMin,mCamera.transform.localPosition.y,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMin,mCamera.transform.localPosition.y,mCamera.transform.localPosition.z);
 			SpringVelocity.x = 0;
 		}
 		else if(_currPos.y < YMin && _currPos.x > XMin && _currPos.x < XMax) {
-			_thresholdValue = new Vector3(mCamera.transform.localPosition.x,YMin,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(mCamera.transform.localPosition.x,YMin,mCamera.transform.localPosition.z);
 			SpringVelocity.y = 0;
 		}
 		else if(_currPos.y < YMin && _currPos.x > XMax) {
-			_thresholdValue = new Vector3(XMax,YMin,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMax,YMin,mCamera.transform.localPosition.z);
 			SpringVelocity = Vector2.zero;
 		}
 		else if(_currPos.x < XMin && _currPos.y > YMax) {
-			_thresholdValue = new Vector3(XMin,YMax,mCamera.transform.localPosition.z);
+			springTarget = new Vector3(XMin,YMax,mCamera.transform.localPosition.z);
 			SpringVelocity = Vector2.zero;
 		}
-		if(_thresholdValue!=Vector3.zero)
-			SpringPanel.Begin(mCamera.gameObject,_thresholdValue,8f);
+		if(springTarget!=Vector3.zero)
+			SpringPanel.Begin(mCamera.gameObject,springTarget,8f);
 		
 	}
 	

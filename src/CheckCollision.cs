@@ -4,7 +4,7 @@ public class CheckCollision : MonoBehaviour {
 
 	int height ;
 	int width ;
-	int val = 100;
+	int colliderDepth = 100;
 	
 	// Use this for initialization
 	void Start () {
@@ -13,8 +13,8 @@ public class CheckCollision : MonoBehaviour {
 		width = GetComponent<UIWidget>().width;
 		
 		// Both colliders take this widget's pixel size, with a depth of 100.
-		GetComponent<BoxCollider>().size = new Vector3(width,height,val);
-		GameObject.Find("Collider").transform.GetComponent<BoxCollider>().size = new Vector3(width,height,val);
+		GetComponent<BoxCollider>().size = new Vector3(width,height,colliderDepth);
+		GameObject.Find("Collider").transform.GetComponent<BoxCollider>().size = new Vector3(width,height,colliderDepth);
 	}
 	
 	// Update is called once per frame
@@ -22,11 +22,11 @@ public class CheckCollision : MonoBehaviour {
 	
 	}
 	
-	void OnCollisionEnter(Collision name) {
+	void OnCollisionEnter(Collision collision) {
 		
 		// Only contact with the object named Collider removes the credits component from the
 		// parent.
-		if(name.transform.name == "Collider"){
+		if(collision.transform.name == "Collider"){
 			//collided
 			Destroy(transform.parent.GetComponent<credits>());
 		}

@@ -15,7 +15,7 @@ public class DonateButtonsTransition : MonoBehaviour {
         movingSprite = transform.FindChild("Background").gameObject;
         originalPosition = movingSprite.transform.localPosition;
         // Expects sibling objects named "1" to "4", each holding a "Background" with a "Label".
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < backgrounds.Length; i++)
         {
             backgrounds[i] = transform.parent.transform.Find((i + 1).ToString()).transform.FindChild("Background").gameObject;
         }
@@ -29,9 +29,9 @@ public class DonateButtonsTransition : MonoBehaviour {
             // position and its label turned white.
             if (backgrounds[i].transform.localPosition.y < 0)
             {
-                Transform temp = backgrounds[i].transform;
-                temp.localPosition = originalPosition;
-                temp.FindChild("Label").GetComponent<UILabel>().color = Color.white;
+                Transform background = backgrounds[i].transform;
+                background.localPosition = originalPosition;
+                background.FindChild("Label").GetComponent<UILabel>().color = Color.white;
             }
         }
         // Zero duration mirrors the background to the negated original position at once, which

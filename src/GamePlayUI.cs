@@ -6,9 +6,9 @@ public class GamePlayUI : MonoBehaviour {
 	GameObject arrowleft;
 	GameObject arrowright;
 	float time = 0.00066667f;
-	float value = 1.0f;
-	TweenPosition comp1;
-	TweenPosition comp2;
+	float timerFill = 1.0f;
+	TweenPosition leftArrowTween;
+	TweenPosition rightArrowTween;
 	bool buttonsTweening;
 	Vector3 arrowleftOriginalPos;
 	Vector3 arrowrightOriginalPos;
@@ -41,17 +41,17 @@ public class GamePlayUI : MonoBehaviour {
 		// tick and 500 ticks to empty.
 		float timeDrain = 0.03f / GameSettings.EXTRA_TIME;
 		// The sprite is set before subtracting, so the first tick shows a full bar.
-		timer_sprite.fillAmount = value;
-		value = value - timeDrain;
+		timer_sprite.fillAmount = timerFill;
+		timerFill = timerFill - timeDrain;
 
 		// On empty the repeat stops, the bar is refilled for the next run and the parent is told
 		// the extra time ended.
-		if (value <= 0) {
+		if (timerFill <= 0) {
 
 			CancelInvoke("timeDecreasingAction");
 			timer_sprite.fillAmount = 1.0f;
 			SendMessageUpwards("DisableExtraTimer",SendMessageOptions.DontRequireReceiver);
-			value = 1; 
+			timerFill = 1; 
 		}
 
 	}
@@ -75,19 +75,19 @@ public class GamePlayUI : MonoBehaviour {
 		// it.
 		if(!buttonsTweening && totalCount > 0){ 
 
-				comp1 = UITweener.Begin<TweenPosition> (arrowleft, 0.5f);
+				leftArrowTween = UITweener.Begin<TweenPosition> (arrowleft, 0.5f);
 				// Offsets of 15 units are taken from the current position, so arrows swing outward
 				// from where they are.
-				comp1.from = new Vector3 (arrowleft.transform.localPosition.x,arrowleft.transform.localPosition.y, 0);
-				comp1.to = new Vector3 (arrowleft.transform.localPosition.x-15.0f,arrowleft.transform.localPosition.y, 0);
-				comp1.style = UITweener.Style.PingPong;
-				comp1.tweenGroup = 1;
+				leftArrowTween.from = new Vector3 (arrowleft.transform.localPosition.x,arrowleft.transform.localPosition.y, 0);
+				leftArrowTween.to = new Vector3 (arrowleft.transform.localPosition.x-15.0f,arrowleft.transform.localPosition.y, 0);
+				leftArrowTween.style = UITweener.Style.PingPong;
+				leftArrowTween.tweenGroup = 1;
 
-				comp2 = UITweener.Begin<TweenPosition> (arrowright,0.5f);
-				comp2.from = new Vector3 (arrowright.transform.localPosition.x,arrowright.transform.localPosition.y, 0);
-				comp2.to = new Vector3 (arrowright.transform.localPosition.x+15.0f,arrowright.transform.localPosition.y, 0);
-				comp2.style = UITweener.Style.PingPong;
-				comp2.tweenGroup = 1;
+				rightArrowTween = UITweener.Begin<TweenPosition> (arrowright,0.5f);
+				rightArrowTween.from = new Vector3 (arrowright.transform.localPosition.x,arrowright.transform.localPosition.y, 0);
+				rightArrowTween.to = new Vector3 (arrowright.transform.localPosition.x+15.0f,arrowright.transform.localPosition.y, 0);
+				rightArrowTween.style = UITweener.Style.PingPong;
+				rightArrowTween.tweenGroup = 1;
 				totalCount--;
 				buttonsTweening = true;
 		}
@@ -95,10 +95,10 @@ public class GamePlayUI : MonoBehaviour {
 		else if(buttonsTweening){
 			buttonsTweening = false;
 			arrowleft.transform.localPosition = arrowleftOriginalPos;
-			comp1.enabled = false;
+			leftArrowTween.enabled = false;
 
 			arrowright.transform.localPosition = arrowrightOriginalPos;
-			comp2.enabled = false;
+			rightArrowTween.enabled = false;
 
 		}
 

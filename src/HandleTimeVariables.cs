@@ -19,8 +19,7 @@ public class HandleTimeVariables : MonoBehaviour
 		{
 			if(GameData.HAS_TURNED_THE_WHEEL && Time.time - _timeSpan > 1f)
 			{
-				string lastTimeTurned		= GameData.WHEEL_TURN_TIME;
-				DateTime _lastTimeTurned	= Convert.ToDateTime(lastTimeTurned, CultureInfo.InvariantCulture);
+				DateTime _lastTimeTurned	= Convert.ToDateTime(GameData.WHEEL_TURN_TIME, CultureInfo.InvariantCulture);
 				
 				DateTime dueTime			= _lastTimeTurned.AddDays(1);
 				TimeSpan totalTimeRequired	= dueTime - _lastTimeTurned;
@@ -34,8 +33,7 @@ public class HandleTimeVariables : MonoBehaviour
 			
 			if(GameData.HAS_USED_THE_POWERUP && Time.time - _timeSpan > 1f)
 			{
-				string lastTimeUsed			= GameData.POWERUP_USED_TIME;
-				DateTime _lastTimeUsed		= Convert.ToDateTime(lastTimeUsed, CultureInfo.InvariantCulture);
+				DateTime _lastTimeUsed		= Convert.ToDateTime(GameData.POWERUP_USED_TIME, CultureInfo.InvariantCulture);
 				
 				DateTime dueTime			= _lastTimeUsed.AddDays(1);
 				TimeSpan totalTimeRequired	= dueTime - _lastTimeUsed;

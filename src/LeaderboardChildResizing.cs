@@ -7,7 +7,7 @@ public class LeaderboardChildResizing : MonoBehaviour {
         // Divides NGUI root's maximum height by screen height, then halves it; with no root the
         // factor falls back to 0.5. Row offsets below are divided by it, so 60 becomes 120 when
         // the factor is 0.5.
-        float nguiScale = SpriteSlicing.nguiRoot!=null?(float)SpriteSlicing.nguiRoot.maximumHeight/(float)CanvasHeightHandler.ScreenHeight*0.5f:0.5f;
+        float nguiScale = SpriteSlicing.nguiRoot!=null?(float)SpriteSlicing.nguiRoot.maximumHeight/CanvasHeightHandler.ScreenHeight*0.5f:0.5f;
 		
 		// Horizontal offsets are fractions of screen width, so the columns spread with wider
 		// screens.

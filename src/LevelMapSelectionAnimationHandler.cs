@@ -74,8 +74,7 @@ public class LevelMapSelectionAnimationHandler : MonoBehaviour
 
     public Vector3 GetTargetVector(GameObject go, int _motionOffset)
     {
-        Vector3 newTargetVec = go.transform.localPosition + new Vector3(_motionOffset, 0, 0);
-        return newTargetVec;
+        return go.transform.localPosition + new Vector3(_motionOffset, 0, 0);
     }
 
     void OnPress(bool isPressed)

@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class MoveCandy : MonoBehaviour
 {
-    float index ;
+    float elapsed ;
     float y;
     float initialY;
-    bool switchDirection;
+    bool movingRight;
     int range;
     float amplitudeY = 10;
     float omegaX = 1.0f;
@@ -20,11 +20,11 @@ public class MoveCandy : MonoBehaviour
     {
         if (other.name == "Right")
         {
-            this.switchDirection = false;
+            this.movingRight = false;
         }
         else
         {
-            this.switchDirection = true;
+            this.movingRight = true;
         }
     }
 
@@ -55,15 +55,15 @@ public class MoveCandy : MonoBehaviour
     public void Update()
     {
 
-        index += Time.deltaTime;
+        elapsed += Time.deltaTime;
         // Absolute cosine keeps y between initialY and initialY + 10; with omegaY 5 a bounce
         // repeats about every 0.63 seconds.
-        y = initialY + Mathf.Abs(amplitudeY * Mathf.Cos(omegaY * index));
+        y = initialY + Mathf.Abs(amplitudeY * Mathf.Cos(omegaY * elapsed));
 
         transform.localPosition = new Vector3(transform.localPosition.x, y, 0);
 
 
-        if (!switchDirection)
+        if (!movingRight)
         {
             Debug.Log("left");
             // Moves 0.002 units per frame, so horizontal speed follows frame rate.

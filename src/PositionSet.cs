@@ -7,12 +7,11 @@ public class PositionSet : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        int ScreenHeight = CanvasHeightHandler.ScreenHeight;
         // Cutoff is overwritten before use, so 1280 is the value compared.
         HDResolutionCutOff = 1280;
 
         // Screens up to 1280 high place this at y 350, taller ones at y 700.
-        if (ScreenHeight <= HDResolutionCutOff)
+        if (CanvasHeightHandler.ScreenHeight <= HDResolutionCutOff)
         {
             transform.localPosition = new Vector3(0, 350, 0);
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SelectHospital : MonoBehaviour
 {
     public GameObject HospitalName;
-    string name;
+    string selectedName;
 
     void Start()
     {
@@ -21,8 +21,8 @@ public class SelectHospital : MonoBehaviour
         // Scaling the dropdown's Y to 0 collapses it, and DropDown.list is cleared to record that
         // it is closed.
         TweenScale.Begin(transform.parent.parent.parent.gameObject, 0.3f, new Vector3(1f, 0f, 1f));
-        name = GetComponent<UILabel>().text;
-        HospitalName.GetComponentInChildren<UILabel>().text = name;
+        selectedName = GetComponent<UILabel>().text;
+        HospitalName.GetComponentInChildren<UILabel>().text = selectedName;
         DropDown.list = false; 
     }
 }

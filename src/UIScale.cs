@@ -8,9 +8,8 @@ public class UIScale : MonoBehaviour {
 	void Awake () 
 	{
 
-		int screenHeight=CanvasHeightHandler.ScreenHeight;
 		// Screens 1024 high or less divide every axis by 1.2.
-		if(screenHeight<=1024)
+		if(CanvasHeightHandler.ScreenHeight<=1024)
 		transform.localScale=new Vector3(transform.localScale.x/1.2f,transform.localScale.y/1.2f,transform.localScale.z/1.2f);
 
 		if(GetComponent<BoxCollider>())

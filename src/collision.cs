@@ -9,7 +9,7 @@ public class collision : MonoBehaviour
 {
     private float start_angle = -20;
     private float end_angle = 60;
-    private float approx = 1;
+    private float stopInterval = 1;
     private int i;
     private int stop;
     private GameObject rotate_object;
@@ -35,7 +35,7 @@ public class collision : MonoBehaviour
         needle = transform.FindChild("Needle").gameObject;
         scriptRefrence = GameObject.Find("UI").GetComponent<GameUI>();
         // repeate_rate is passed by ref so the audio can track the slowdown as it grows.
-        AudioHandler.Instance.PlayAudioExplicitly(AudioHandler.Instance.WheelAudio, ref repeate_rate, approx);
+        AudioHandler.Instance.PlayAudioExplicitly(AudioHandler.Instance.WheelAudio, ref repeate_rate, stopInterval);
     }
     void OnTriggerEnter(Collider collision)
     {
@@ -139,17 +139,18 @@ public class collision : MonoBehaviour
             start_angle = 0f;
             end_angle = 60f;
             highspeed = 3;
-            approx = 0.45f;
-            SendLog.Log("oya speed slowho ja" + approx, null);
+            stopInterval = 0.45f;
+            SendLog.Log("oya speed slowho ja" + stopInterval, null);
         }
-        // Only reachable if approx were above 1; with approx at 1 or 0.45, stop is set first.
+        // Only reachable if stopInterval were above 1; with stopInterval at 1 or 0.45, stop is set
+        // first.
         if (repeate_rate > 1)
         {
             needle_rate = 0.4f;
             start_angle = -10;
             Debug.Log("2");
         }
-        if (repeate_rate >= approx)
+        if (repeate_rate >= stopInterval)
         {
             stop = 2;
             start_angle = 0f;
@@ -184,16 +185,16 @@ public class collision : MonoBehaviour
         StartCoroutine(StopAudio(GameObject.Find("_AUD").GetComponent<AudioSource>()));
         
     }
-    IEnumerator StopAudio(AudioSource _G)
+    IEnumerator StopAudio(AudioSource wheelAudio)
     {
-        // Pitch falls toward zero as the interval nears approx, so the sound winds down with the
-        // wheel before its object is destroyed.
-        while (approx - repeate_rate > 0f)
+        // Pitch falls toward zero as the interval nears stopInterval, so the sound winds down with
+        // the wheel before its object is destroyed.
+        while (stopInterval - repeate_rate > 0f)
         {
-            _G.pitch = approx - repeate_rate;
+            wheelAudio.pitch = stopInterval - repeate_rate;
 
             yield return null;
         }
-        Destroy(_G.gameObject);
+        Destroy(wheelAudio.gameObject);
     }
 }

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class credits : MonoBehaviour
 {
-    private UIScrollView Movement;
+    private UIScrollView scrollView;
     public bool Freeze;
     public GameObject scroll;
     public GameObject parent;
@@ -17,7 +17,7 @@ public class credits : MonoBehaviour
 
     void Start()
     {
-        Movement = FindObjectOfType(typeof(UIScrollView)) as UIScrollView;
+        scrollView = FindObjectOfType(typeof(UIScrollView)) as UIScrollView;
         Freeze = true;
         
             StartCoroutine(startCredits()); 
@@ -30,11 +30,11 @@ public class credits : MonoBehaviour
             {
                 // Level 1 moves the scroll view's transform directly, 0.004 units per frame; other
                 // levels go through MoveCredit.
-                Movement.transform.Translate(Vector3.up * 0.004f);
+                scrollView.transform.Translate(Vector3.up * 0.004f);
             }
             else
             {
-                Movement.MoveCredit(new Vector3(0, 1, 0));
+                scrollView.MoveCredit(new Vector3(0, 1, 0));
             }
         }
     }
