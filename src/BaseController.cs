@@ -212,7 +212,7 @@ public class BaseController : MonoBehaviour {
             for (int j = 0; j < 8; j++)
             {
                 mRows[count].transform.position = new Vector3(TopLeftAnchor.transform.position.x + (j * RowWidth), TopLeftAnchor.transform.position.y - (i * RowHeight), TopLeftAnchor.transform.position.z);
-                // The "row-col" name is later parsed back by GetPivotRC_Values and RC_Struct.Add.
+                // The "row-col" name is later parsed back by GetPivotRC_Values and RC_Struct.Parse.
                 mRows[count].transform.name = i + "-" + j;
                 rowPoints.Add((mRows[count].transform.localPosition));
                 rowCells.Add(mRows[count].gameObject);

@@ -35,7 +35,7 @@ public class RC_Struct
     /// Ignores this instance and parses a "row-col" name into a new one; throws on a name without
     /// both numbers.
     /// </summary>
-    public RC_Struct Add(string Name)
+    public RC_Struct Parse(string Name)
     {
         string[] ObjectRC = Name.Split(new string[] { "-" }, System.StringSplitOptions.None);
         return new RC_Struct() { RowNo = int.Parse(ObjectRC[0]), ColumnNo = int.Parse(ObjectRC[1]) };

@@ -764,7 +764,7 @@ public class GameController : BaseController
 			{
 				RC_Struct duplicatePoint = new RC_Struct();
 				SendLog.LogError("Duplicate Object found " + rows[i].gameObject.name);
-				duplicatePoint = duplicatePoint.Add(rows[i].gameObject.name);
+				duplicatePoint = duplicatePoint.Parse(rows[i].gameObject.name);
 				_DUPLICATE_POINT = duplicatePoint;
 				break;
 			}
@@ -2156,7 +2156,7 @@ public class GameController : BaseController
 				if(candy.GetComponent<UISprite>().atlas == ImageAtlasUpgradedWrapper)
 				{
 					
-					pivotPOint = pivotPOint.Add(candy.name);
+					pivotPOint = pivotPOint.Parse(candy.name);
 					break;
 				}
 			}
@@ -2185,7 +2185,7 @@ public class GameController : BaseController
 				if(candy.GetComponent<UISprite>().atlas == ImageAtlasUpgradedWrapper)
 				{
 					
-					pivotPOint = pivotPOint.Add(candy.name);
+					pivotPOint = pivotPOint.Parse(candy.name);
 					break;
 				}
 			}
@@ -2273,7 +2273,7 @@ public class GameController : BaseController
 	private void ProcessUpgradedBlast (ref List<GameObject> _MATCHES, GameObject mCandy)
 	{
 		RC_Struct startPoint = new RC_Struct();
-		startPoint = startPoint.Add(mCandy.name);
+		startPoint = startPoint.Parse(mCandy.name);
 		
 		for(int i = 0 ; i < 3 ; i++)
 		{
@@ -2401,7 +2401,7 @@ public class GameController : BaseController
 	private void ProcessWrapperBlast (ref List<GameObject> _MATCHES, GameObject mCandy)
 	{
 		RC_Struct startPoint = new RC_Struct();
-		startPoint = startPoint.Add(mCandy.name);
+		startPoint = startPoint.Parse(mCandy.name);
 		
 		for(int i = 0 ; i < 8 ; i++)
 		{
@@ -2440,7 +2440,7 @@ public class GameController : BaseController
 	private void ProcessBombBlast (ref List<GameObject> _MATCHES, GameObject mCandy)
 	{
 		RC_Struct startPoint = new RC_Struct();
-		startPoint = startPoint.Add(mCandy.name);
+		startPoint = startPoint.Parse(mCandy.name);
 		
 		List<GameObject> mLocations = new List<GameObject>();
 		
@@ -3422,7 +3422,7 @@ public class GameController : BaseController
 		{
 			if(candy.GetComponent<UISprite>().atlas == ImageAtlasUpgradedWrapper)
 			{
-				pivot = pivot.Add(candy.name);
+				pivot = pivot.Parse(candy.name);
 				break;
 			}
 		}

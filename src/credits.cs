@@ -29,12 +29,12 @@ public class credits : MonoBehaviour
             if (Application.loadedLevel == 1)
             {
                 // Level 1 moves the scroll view's transform directly, 0.004 units per frame; other
-                // levels go through MoveCredit.
+                // levels go through MoveRelative.
                 scrollView.transform.Translate(Vector3.up * 0.004f);
             }
             else
             {
-                scrollView.MoveCredit(new Vector3(0, 1, 0));
+                scrollView.MoveRelative(new Vector3(0, 1, 0));
             }
         }
     }

@@ -133,8 +133,8 @@ public class UIAnchor : MonoBehaviour { }
 
 public class UIScrollView : MonoBehaviour
 {
-	/// <summary>The credits roll: moves the scrolled content by <paramref name="relative"/> local units.</summary>
-	public void MoveCredit(Vector3 relative)
+	/// <summary>Moves the scrolled content by <paramref name="relative"/> local units.</summary>
+	public void MoveRelative(Vector3 relative)
 	{
 		transform.localPosition = transform.localPosition + relative;
 	}
