@@ -2677,24 +2677,24 @@ public class GameController : BaseController
 						updatedCandies.Add(prefab);
 					}
 					
-					// Scattered refill. farCandies starts at the number of voids in the column and
+					// Scattered refill. voidsBelow starts at the number of voids in the column and
 					// drops by one at each void met from the top, so each survivor moves down by
 					// the number of voids below it. Voids {2,5} give 0→2, 1→3, 3→4, 4→5, and rows
 					// 6 and 7 stay put.
-					int farCandies = mEmptyGridData[i].EmptyLocations.Count;
+					int voidsBelow = mEmptyGridData[i].EmptyLocations.Count;
 					for(int r = 0 ; r < 8 ; r++)
 					{
 						if(mEmptyGridData[i].EmptyLocations.Count != 0)
 						{
 							if(!mEmptyGridData[i].EmptyLocations.Contains(r))
 							{
-								GridObjects[r][mEmptyGridData[i].ColumnID].name = (r+farCandies).ToString()+"-"+ mEmptyGridData[i].ColumnID;
+								GridObjects[r][mEmptyGridData[i].ColumnID].name = (r+voidsBelow).ToString()+"-"+ mEmptyGridData[i].ColumnID;
 								updatedCandies.Add(GridObjects[r][mEmptyGridData[i].ColumnID]);
 							}
 							else 
 							{
 								SendLog.Log("found void");
-								farCandies--;
+								voidsBelow--;
 							}
 						}
 					}
@@ -3096,20 +3096,20 @@ public class GameController : BaseController
 					}
 					
 					
-					int newColumnCandy = mEmptyGridData[i].EmptyLocations.Count;
+					int voidsBelow = mEmptyGridData[i].EmptyLocations.Count;
 					for(int r = 0 ; r < 8 ; r++)
 					{
 						if(mEmptyGridData[i].EmptyLocations.Count != 0)
 						{
 							if(!mEmptyGridData[i].EmptyLocations.Contains(r))
 							{
-								GridObjects[r][mEmptyGridData[i].ColumnID].name = (r+newColumnCandy).ToString()+"-"+ mEmptyGridData[i].ColumnID;
+								GridObjects[r][mEmptyGridData[i].ColumnID].name = (r+voidsBelow).ToString()+"-"+ mEmptyGridData[i].ColumnID;
 								updatedCandies.Add(GridObjects[r][mEmptyGridData[i].ColumnID]);
 							}
 							else 
 							{
 								SendLog.Log("found void");
-								newColumnCandy--;
+								voidsBelow--;
 							}
 						}
 					}
