@@ -73,7 +73,7 @@ public Material mat;
 			done [i] = 1;
 			alpha [i] = 1f;
 
-			SendLog.Log ("points= "+points[i]+"points_final ="+points[i] );
+			SendLog.Log ("points= "+points[i]);
 
 			toPivot [i] = (pivot - points [i]);
 			SendLog.Log ("delta_factor:="+toPivot [i].x+"intermain:-"+toPivot[i]);
